@@ -1,0 +1,131 @@
+using UnityEngine;
+
+/// <summary>
+/// Works like St06_Input_01, but plays the key sound itself and locks its inputs once solved.
+/// </summary>
+public class St06_Input_02 : MonoBehaviour {
+	//モード
+	public enum Mode {
+		Sprite,
+		Color,
+		Position,
+		Rotation
+	}
+	[SerializeField]
+	private Mode mode ;
+
+	//入力されているか判定を取るオブジェクト達
+	[SerializeField]
+	private GameObject[] input_objs ;
+	//スプライトの配列
+	[SerializeField]
+	private SpriteController[] change_sprt ;
+	//変化に必要なもの配列
+	[SerializeField]
+	private Vector3[] change_transform ;
+	//色の配列
+	[SerializeField]
+	private Color[] change_color ;
+	//答え
+	public string answer_text ;
+	//最大数値
+	public int input_max ;
+	//オートチェック
+	public bool autocheck ;
+	//どの要素が入力されたか
+	public int[] input_num { get; set; }
+	//クリアイベント
+	[SerializeField]
+	private UnityEngine.Events.UnityEvent clear ;
+
+	// Use this for initialization
+	void Start () {
+		// One counter per input object, all starting at 0.
+		input_num = new int[input_objs.Length] ;
+	}
+
+	//押されていたら
+	public void ToggleInput(int num){
+		AudioController.Play("input_key_01") ;
+
+		//入力決定
+		if(num == 100){
+			// 100 submits and 101 resets; any other num must be a valid index into input_objs.
+			ToggleCheck() ;
+		//リセット
+		}else if(num == 101){
+			TenkeyReset() ;
+		//押されたら
+		}else{
+			// Wraps at input_max: with input_max 3, an element goes 0, 1, 2, 0.
+			if(input_num[num] == input_max - 1){
+				input_num[num] = 0 ;
+			}else{
+				input_num[num] += 1 ;
+			}
+
+			ToggleElement(num) ;
+
+			if(autocheck){
+				ToggleCheck() ;
+			}
+		}
+	}
+	//押されたオブジェクトをモードでエフェクト
+	private void ToggleElement(int num){
+		//スプライト変更
+		if(mode == Mode.Sprite){
+			SpriteController sprt = input_objs[num].GetComponent<SpriteController>() ;
+			sprt.ChangeNum(input_num[num]) ;
+		//色をトグル式
+		}else if(mode == Mode.Color){
+			SpriteRenderer sprt2 = input_objs[num].GetComponent<SpriteRenderer>() ;
+			sprt2.color = change_color[input_num[num]] ;
+		//移動トグル式
+		}else if(mode == Mode.Position){
+			Transform transf = input_objs[num].transform ;
+			transf.localPosition = change_transform[input_num[num]] ;
+		//回転トグル式
+		}else if(mode == Mode.Rotation){
+			Transform transf = input_objs[num].transform ;
+			transf.localEulerAngles = change_transform[input_num[num]] ;
+		}
+	}
+	//リセット
+	public void TenkeyReset(){
+		for(int i = 0 ; i < input_num.Length ; i++){
+			input_num[i] = 0 ;
+		}
+		for(int i = 0 ; i < input_objs.Length ; i++){
+			//スプライト変更
+			if(mode == Mode.Sprite){
+			//色をトグル式
+			}else if(mode == Mode.Color){
+				input_objs[i].GetComponent<SpriteRenderer>().color = change_color[0] ;
+			//移動トグル式
+			}else if(mode == Mode.Position){
+				input_objs[i].transform.localPosition = change_transform[0] ;
+			//回転トグル式
+			}else if(mode == Mode.Rotation){
+				input_objs[i].transform.localEulerAngles = change_transform[0] ;
+			}
+		}
+	}
+	//入力がされたか ※他のオブジェクトのトグルを参照
+	public void ToggleCheck(){
+		// Counters are joined with no separator, so {2, 0, 1} gives "201", and answer_text must
+		// use the same form.
+		string check_str = string.Empty ;
+		for(int i = 0 ; i < input_num.Length ; i++){
+			check_str += input_num[i] ;
+		}
+		if(check_str == answer_text){
+			// Colliders are turned off before the clear event so no further press can change the
+			// solved state or fire the event again.
+			for(int i = 0 ; i < input_objs.Length ; i++){
+				input_objs[i].GetComponent<Collider>().enabled = false ;
+			}
+			clear.Invoke() ;
+		}
+	}
+}
