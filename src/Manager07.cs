@@ -71,7 +71,7 @@ public class Manager07 : GameManager
         // that.
         yield return StartCoroutine(ui.fade.FadeOut(2f, 1f, 0f));
 
-		yield return StartCoroutine(ToolbarFade(open_close:"in",speed:0.01f));
+		yield return StartCoroutine(ToolbarFade(mode:"in",fade_time:0.01f));
 
         Intro_Event();
     }

@@ -96,7 +96,7 @@ public class Manager10 : GameManager
 		black_fade.Init();
 		yield return StartCoroutine(base.Start());
 		yield return StartCoroutine(ui.fade.FadeOut(2f, 1f, 0f));
-		yield return StartCoroutine(ToolbarFade(fadeMode: "in", fadeSpeed: 0.01f));
+		yield return StartCoroutine(ToolbarFade(mode: "in", fade_time: 0.01f));
 		Intro_Event();
 	}
 

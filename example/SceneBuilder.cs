@@ -1,0 +1,413 @@
+// The host's part of Unity's player: builds a scene as the engine would load it from the editor's
+// scene file, which is not here. Common parts, the scene's manager, one object for each of the
+// manager's object fields (named after the field), puzzles with an answer and their events wired.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+
+public static class SceneBuilder
+{
+	public static readonly string[] SceneNames = {"Prologue", "Stage00", "Stage01", "Stage02", "Stage03", "Stage04", "Stage05",
+		"Stage06", "Stage07", "Stage08", "Stage09", "Stage10", "Stage11", "Stage12", "Stage13", "Stage14", "Epilogue", "StageSelect"};
+
+	public static readonly string[] ScreenNames = {"1F Entrance", "Top", "Stairs", "Dining", "Kitchen", "Mezzanine", "Guest Room",
+		"Bathroom", "Master Room", "Shower Room", "Control Room", "Passage", "Basement", "Service Corridor", "Hall", "Front Stairs",
+		"Hospital", "Stage", "Mansion", "Sakura", "Old Entrance"};
+
+	// The common open/close pairs: array, name of its objects, first number (0: none), close-up, screen.
+	static readonly object[][] Pairs = {
+		new object[] {"sc00_drawer_open", "Sc00_Drawer", 0, "Sc00_Drawer", 0},
+		new object[] {"sc01_drawer_open", "Sc01_Drawer", 1, "Sc01_Cabinet", 1},
+		new object[] {"sc02_drawer_open", "Sc02_Drawer", 1, "Sc02_Cabinet", 2},
+		new object[] {"sc06_bed_open", "Sc06_Bed", 0, "Sc06_Bed", 6},
+		new object[] {"sc06_cabinet_open", "Sc06_Drawer", 1, "Sc06_Cabinet", 6},
+		new object[] {"sc06_pillow_open", "Sc06_Pillow", 1, "Sc06_Pillow", 6},
+		new object[] {"sc07_shelf_01_open", "Sc07_ShelfDoor", 1, "Sc07_Shelf_01", 7},
+		new object[] {"sc07_shelf_02_open", "Sc07_ShelfDoor", 3, "Sc07_Shelf_02", 7},
+		new object[] {"sc07_shower_open", "Sc07_Handle", 1, "Sc07_Shower", 7},
+		new object[] {"sc08_pillow_open", "Sc08_Pillow", 0, "Sc08_Pillow", 8},
+		new object[] {"sc08_bed_open", "Sc08_Bed", 0, "Sc08_Bed", 8},
+		new object[] {"sc09_piano_open", "Sc09_Piano", 0, "Sc09_Piano", 9},
+		new object[] {"sc09_cabinet_open", "Sc09_Drawer", 1, "Sc09_Cabinet", 9},
+		new object[] {"sc11_wineshelf_open", "Sc11_WineShelf", 0, "Sc11_WineShelf", 11},
+		new object[] {"sc11_cabinet_open", "Sc11_Drawer", 1, "Sc11_Cabinet", 11},
+	};
+
+	// Puzzle events whose handler is not Input{Clear,Faild}{_}NN of the field's number.
+	static readonly Dictionary<string, string> Handlers = new Dictionary<string, string> {
+		{"st10_input_01.clear2", "InputClear_02"},
+		{"st10_input_02.clear", "InputClear_03"},
+	};
+
+	public const string ToggleAnswer = "2101";
+	public const string TenkeyAnswer = "2580";
+	public const string KeyboardAnswer = "KEY";
+
+	// Printed by the start: each puzzle and how to solve it.
+	public static readonly List<string> Puzzles = new List<string> ();
+
+	static float cell;
+
+	public static Type ManagerType (string scene)
+	{
+		switch (scene) {
+		case "Prologue": return typeof (Prologue);
+		case "Epilogue": return typeof (Epilogue);
+		case "StageSelect": return typeof (SelectManager);
+		case "Stage08": return typeof (Manager08);
+		}
+		return typeof (GameManager).Assembly.GetType ("Manager" + scene.Substring (5));
+	}
+
+	public static GameManager Build (string scene)
+	{
+		EngineHost.Reset ();
+		AudioController.Clear ();
+		SceneManager.SetActiveSceneName (scene);
+		Puzzles.Clear ();
+		cell = 0f;
+
+		Make ("Main Camera", null, new Vector3 (0, 0, -10), typeof (Camera)).tag = "MainCamera";
+		GameObject ui_camera = Make ("UI Camera", null, new Vector3 (100, 0, -10), typeof (Camera), typeof (UICamera));
+		Make ("AudioController", null, Vector3.zero, typeof (AudioController));
+		Make ("AdManager", null, Vector3.zero, typeof (AdManager));
+
+		GameManager manager = (GameManager)Make ("Manager", null, Vector3.zero).AddComponent (ManagerType (scene));
+		manager.ui_camera = ui_camera;
+		manager.ui = BuildUI (manager);
+		manager.screen = BuildScreens ();
+		manager.up_screen = BuildUpscreen (manager.screen);
+		manager.item = BuildItems (manager.ui);
+		manager.btn = Make ("Buttons", null, Vector3.zero).AddComponent<BtnManager> ();
+		manager.btn.manager = manager;
+		manager.ui.clear.btn = manager.btn;
+		manager.clear = Make ("Clear", null, Vector3.zero).AddComponent<ClearManager> ();
+		BuildFields (manager, scene);
+		return manager;
+	}
+
+	static GameObject Make (string name, Transform parent, Vector3 pos, params Type[] components)
+	{
+		GameObject obj = new GameObject (name);
+		if (parent != null) obj.transform.SetParent (parent);
+		obj.transform.position = pos;
+		foreach (Type type in components) obj.AddComponent (type);
+		return obj;
+	}
+
+	// A tappable scene object in its own place on the screen.
+	static GameObject Prop (string name, Transform parent, float z = 0f)
+	{
+		Vector3 pos = new Vector3 (-5f + (cell % 20f) * 0.5f, -9f + Mathf.Floor (cell / 20f) * 0.5f, z);
+		cell++;
+		GameObject obj = Make (name, parent, pos, typeof (SpriteRenderer), typeof (SpriteController));
+		obj.AddComponent<BoxCollider> ().size = new Vector3 (0.4f, 0.4f, 0.1f);
+		obj.AddComponent<BoxCollider2D> ().enabled = false;
+		obj.GetComponent<SpriteController> ().sprites = Sprites (name, 6);
+		foreach (Type type in new[] {typeof (TweenAlpha), typeof (TweenPosition), typeof (TweenRotation), typeof (TweenScale)}) {
+			((Behaviour)obj.AddComponent (type)).enabled = false;
+		}
+		obj.GetComponent<TweenAlpha> ().from = 0f;
+		obj.GetComponent<TweenAlpha> ().to = 1f;
+		return obj;
+	}
+
+	static Sprite[] Sprites (string name, int count)
+	{
+		Sprite[] sprites = new Sprite[count];
+		for (int i = 0; i < count; i++) sprites [i] = new Sprite { name = name + "_" + i };
+		return sprites;
+	}
+
+	// A UI button: a 2D collider in the UI camera's view.
+	static GameObject UIObj (string name, Transform parent, params Type[] components)
+	{
+		GameObject obj = Make (name, parent, new Vector3 (100f, 0f, 0f), components);
+		if (obj.GetComponent<UIWidget> () == null) obj.AddComponent<UI2DSprite> ();
+		return obj;
+	}
+
+	static T UI<T> (string name, Transform parent) where T : Component
+	{
+		return UIObj (name, parent, typeof (T)).GetComponent<T> ();
+	}
+
+	static UIManager BuildUI (GameManager manager)
+	{
+		Transform root = Make ("UI Root", null, new Vector3 (100, 0, 0)).transform;
+		UIManager ui = UI<UIManager> ("UI", root);
+		ui.text_dl = ui.gameObject.AddComponent<TextDownload> ();
+
+		ui.tool = UI<UI_Toolbar> ("Toolbar", root);
+		ui.tool.top.obj = UIObj ("TopToolbar", root, typeof (UI2DSprite), typeof (UI_Fade), typeof (TweenAlpha));
+		ui.tool.top.menu = UIObj ("BtnMenu", ui.tool.top.obj.transform);
+		ui.tool.top.event_menu = UIObj ("EventMenu", ui.tool.top.obj.transform);
+		ui.tool.top.hint = UIObj ("BtnHint", ui.tool.top.obj.transform);
+		ui.tool.top.location_frame = UIObj ("LocationFrame", ui.tool.top.obj.transform);
+		ui.tool.top.location_label = UI<UILabel> ("LocationLabel", ui.tool.top.location_frame.transform);
+		ui.tool.bottom.obj = UIObj ("BottomToolbar", root, typeof (UI2DSprite), typeof (UI_Fade), typeof (TweenAlpha));
+		Transform bottom = ui.tool.bottom.obj.transform;
+		ui.tool.bottom.text_frame = UIObj ("TextFrame", bottom, typeof (TweenPosition), typeof (ShakeScreen));
+		ui.tool.bottom.chara_frame = UIObj ("CharaFrame", ui.tool.bottom.text_frame.transform);
+		ui.tool.move.obj = UIObj ("MoveBtns", bottom, typeof (UI2DSprite));
+		ui.tool.move.btn_left = UIObj ("BtnLeft", ui.tool.move.obj.transform);
+		ui.tool.move.btn_right = UIObj ("BtnRight", ui.tool.move.obj.transform);
+		ui.tool.move.btn_center = UIObj ("BtnCenter", ui.tool.move.obj.transform);
+		ui.tool.action.obj = UIObj ("ActionBtns", bottom, typeof (UI2DSprite));
+		ui.tool.action.btn_tap = UIObj ("BtnTap", ui.tool.action.obj.transform);
+		ui.tool.action.btn_back = UIObj ("BtnBack", ui.tool.action.obj.transform);
+		ui.tool.action.btn_close = UIObj ("BtnClose", ui.tool.action.obj.transform);
+		foreach (GameObject bar in new[] {ui.tool.top.obj, ui.tool.bottom.obj}) {
+			TweenAlpha tween = bar.GetComponent<TweenAlpha> ();
+			tween.from = 0f;
+			tween.to = 1f;
+			tween.enabled = false;
+		}
+		ShakeScreen shake = ui.tool.bottom.text_frame.GetComponent<ShakeScreen> ();
+		shake.tween = ui.tool.bottom.text_frame.GetComponent<TweenPosition> ();
+		shake.tween.enabled = false;
+		shake.tween.to = new Vector3 (0.1f, 0f, 0f);
+		shake.shake_cnt = 3;
+		shake.shake_speed = 0.1f;
+		Wire (shake, "shake_event", manager, "ShakeEnd");
+
+		ui.text = UI<UI_Text> ("Text", ui.tool.bottom.text_frame.transform);
+		ui.text.text_labels = UI<UILabel> ("TextLabel", ui.text.transform);
+
+		ui.fade = UI<UI_Fade> ("Fade", root);
+		ui.fade.start_alpha = 1f;
+
+		ui.map = UI<UI_Map> ("Map", root);
+		ui.map.obj = UIObj ("MapPanel", root, typeof (TweenPosition));
+		TweenPosition slide = ui.map.obj.GetComponent<TweenPosition> ();
+		slide.from = new Vector3 (0f, -20f, 0f);
+		slide.to = Vector3.zero;
+		slide.duration = 0.5f;
+		ui.map.btn_map = UIObj ("BtnMap", ui.tool.top.obj.transform);
+		string[] places = {"Entrance", "Stairs", "Kitchen", "Dining", "Hall", "Control", "Master", "Mezzanine", "Guest", "Basement"};
+		ui.map.move_btns = new GameObject[places.Length];
+		for (int i = 0; i < places.Length; i++) {
+			GameObject place = UIObj ("BtnPlace_" + places [i], ui.map.obj.transform, typeof (NGUISpriteController), typeof (BoxCollider2D));
+			place.GetComponent<NGUISpriteController> ().sprites = Sprites (place.name, 2);
+			ui.map.move_btns [i] = place;
+		}
+
+		ui.menu = UI<UI_Menu> ("Menu", root);
+		ui.menu.obj = UIObj ("MenuWindow", root);
+		ui.menu.close = UIObj ("MenuClose", ui.menu.obj.transform);
+		ui.joint = UI<UI_Joint> ("Joint", root);
+		ui.joint.obj = UIObj ("JointWindow", root);
+		foreach (Component window in new Component[] {ui.menu, ui.joint}) {
+			Transform parent = ((GameObject)window.GetType ().GetField ("obj").GetValue (window)).transform;
+			foreach (string label in new[] {"st_num", "title_label", "subtitle_label"}) {
+				window.GetType ().GetField (label).SetValue (window, UI<UILabel> (label, parent));
+			}
+			foreach (string part in new[] {"before_rect", "after_rect", "iap_banner", "and_btns", "ios_btns"}) {
+				window.GetType ().GetField (part).SetValue (window, UIObj (part, parent));
+			}
+		}
+		ui.hint = UI<UI_Hint> ("Hint", root);
+		ui.hint.obj = UIObj ("HintWindow", root);
+		ui.hint.hint_label = UI<UILabel> ("HintLabel", ui.hint.obj.transform);
+		ui.hint.answer_label = UI<UILabel> ("AnswerLabel", ui.hint.obj.transform);
+		ui.hint.hint2_label = UI<UILabel> ("Hint2Label", ui.hint.obj.transform);
+		ui.clear = UI<UI_Clear> ("Clear", root);
+		ui.clear.obj = UIObj ("ClearWindow", root);
+		ui.clear.label = UI<UILabel> ("ClearLabel", ui.clear.obj.transform);
+		ui.clear.joint = ui.joint;
+
+		ui.chara = UI<UI_Character> ("Character", root);
+		ui.chara.name_label = UI<UILabel> ("NameLabel", ui.tool.bottom.chara_frame.transform);
+		ui.chara.left = UI<UI2DSprite> ("CharaLeft", root);
+		ui.chara.right = UI<UI2DSprite> ("CharaRight", root);
+		ui.chara.setting = new UI_Character.Character[16];
+		for (int i = 0; i < 16; i++) ui.chara.setting [i] = new UI_Character.Character { name = "", tag = "", sprite = new Sprite { name = "chara_" + i } };
+		ui.chara.setting [13] = new UI_Character.Character { name = "サトル", tag = "Satoru", sprite = new Sprite { name = "Satoru" } };
+		ui.chara.setting [14] = new UI_Character.Character { name = "？？？", tag = "Jin", sprite = new Sprite { name = "Jin" } };
+		ui.chara.setting [15] = new UI_Character.Character { name = "？？？", tag = "Ayane", sprite = new Sprite { name = "Ayane" } };
+		return ui;
+	}
+
+	static ScreenManager BuildScreens ()
+	{
+		ScreenManager screen = Make ("Screens", null, Vector3.zero).AddComponent<ScreenManager> ();
+		screen.screens = new GameObject[ScreenNames.Length];
+		for (int i = 0; i < ScreenNames.Length; i++) screen.screens [i] = Make ("Screen" + i.ToString ("00"), screen.transform, Vector3.zero);
+		screen.screen_name = ScreenNames;
+		screen.blocker = Make ("Blocker", null, new Vector3 (0, 0, -9));
+		screen.blocker.AddComponent<BoxCollider> ().size = new Vector3 (1000f, 1000f, 0.1f);
+		screen.sc07_steam = Make ("Sc07_Steam", screen.screens [7].transform, Vector3.zero);
+		screen.sc07_water = Make ("Sc07_Water", screen.screens [7].transform, Vector3.zero);
+		return screen;
+	}
+
+	static UpscreenManager BuildUpscreen (ScreenManager screens)
+	{
+		UpscreenManager up = Make ("Upscreen", null, Vector3.zero).AddComponent<UpscreenManager> ();
+		// The close-up's backdrop lies in front of the screen, its objects in front of it.
+		up.obj = Make ("UpscreenRoot", null, new Vector3 (0, 0, -2));
+		up.obj.AddComponent<BoxCollider> ().size = new Vector3 (1000f, 1000f, 0.1f);
+		up.item_view = Make ("ItemView", up.obj.transform, new Vector3 (100, 0, 0), typeof (UI2DSprite));
+		up.objects.Add (Make ("TextUp", up.obj.transform, new Vector3 (0, 0, -2)));
+		up.objects.Add (Make ("MapView", up.obj.transform, new Vector3 (0, 0, -2)));
+		foreach (object[] pair in Pairs) {
+			string closeup = (string)pair [3];
+			GameObject view = up.objects.Find (o => o.name == closeup);
+			if (view == null) {
+				view = Make (closeup, up.obj.transform, new Vector3 (0, 0, -2));
+				up.objects.Add (view);
+				Prop (closeup, screens.screens [(int)pair [4]].transform);
+			}
+			FieldInfo field = typeof (UpscreenManager).GetField ((string)pair [0]);
+			int first = (int)pair [2];
+			int count = (string)pair [0] == "sc00_drawer_open" || first == 0 || (string)pair [0] == "sc07_shelf_02_open" ? 2 : (field.Name.Contains ("drawer") || field.Name.Contains ("cabinet") ? 6 : 4);
+			GameObject[] objs = new GameObject[count];
+			for (int i = 0; i < count; i++) {
+				string number = first == 0 ? "" : "_" + (first + i / 2).ToString ("00");
+				objs [i] = Prop ((string)pair [1] + (i % 2 == 0 ? "_Open" : "_Close") + number, view.transform, -3f);
+				objs [i].SetActive (i % 2 == 1);
+			}
+			field.SetValue (up, objs);
+		}
+		GameObject shower = up.objects.Find (o => o.name == "Sc07_Shower");
+		up.sc07_handle_dummy = new[] {Prop ("Sc07_Handle_Dummy_01", shower.transform, -3f), Prop ("Sc07_Handle_Dummy_02", shower.transform, -3f)};
+		up.sc07_water = Make ("Up_Sc07_Water", shower.transform, Vector3.zero);
+		up.sc07_steam = Make ("Up_Sc07_Steam", shower.transform, Vector3.zero);
+		return up;
+	}
+
+	static ItemManager BuildItems (UIManager ui)
+	{
+		ItemManager item = Make ("Items", null, Vector3.zero).AddComponent<ItemManager> ();
+		item.slots = new GameObject[8];
+		for (int i = 0; i < 8; i++) item.slots [i] = UIObj ("ItemSlot" + i, ui.tool.top.obj.transform);
+		item.select_frame = UIObj ("ItemSelect", ui.tool.top.obj.transform);
+		return item;
+	}
+
+	// "st07_bottle" is named "St07_Bottle".
+	public static string ObjectName (string field)
+	{
+		return string.Join ("_", field.Split ('_').Select (s => s.Length == 0 ? s : char.ToUpper (s [0]) + s.Substring (1)));
+	}
+
+	static void BuildFields (GameManager manager, string scene)
+	{
+		Transform parent = Make ("Stage", null, Vector3.zero).transform;
+		for (Type type = manager.GetType (); type != typeof (GameManager); type = type.BaseType) {
+			foreach (FieldInfo field in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				if (!field.IsPublic && field.GetCustomAttribute<SerializeField> () == null) continue;
+				object value = FieldValue (field.FieldType, field.Name, parent, manager);
+				if (value != null) field.SetValue (manager, value);
+			}
+		}
+		if (scene == "StageSelect") {
+			SelectManager select = (SelectManager)manager;
+			for (int i = 0; i < select.btn_select.Length; i++) {
+				select.btn_select [i].name = "BtnSelect_" + (i + 1).ToString ("00");
+				select.btn_select [i].GetComponent<BoxCollider2D> ().enabled = false;
+			}
+		}
+		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
+	}
+
+	static object FieldValue (Type type, string name, Transform parent, GameManager manager)
+	{
+		if (type == typeof (GameObject)) return Prop (ObjectName (name), parent);
+		if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>))) {
+			Type element = type.IsArray ? type.GetElementType () : type.GetGenericArguments () [0];
+			if (!typeof (UnityEngine.Object).IsAssignableFrom (element)) return null;
+			IList list = type.IsArray ? (IList)Array.CreateInstance (element, 16) : (IList)Activator.CreateInstance (type);
+			for (int i = 0; i < 16; i++) {
+				object item = FieldValue (element, name + "_" + i.ToString ("00"), parent, manager);
+				if (type.IsArray) list [i] = item;
+				else list.Add (item);
+			}
+			return list;
+		}
+		if (type == typeof (Transform)) return Prop (ObjectName (name), parent).transform;
+		if (!typeof (Component).IsAssignableFrom (type)) return null;
+		GameObject obj = Prop (ObjectName (name), parent);
+		Component component = obj.GetComponent (type) ?? obj.AddComponent (type);
+		if (component is UI_Fade) obj.AddComponent<UI2DSprite> ();
+		if (component is TutorialMarker) ((TutorialMarker)component).target = new[] {Prop ("Target_0", parent).transform, Prop ("Target_1", parent).transform, Prop ("Target_2", parent).transform};
+		Puzzle (component, name, parent, manager);
+		return component;
+	}
+
+	// Gives a puzzle its parts and answer, and wires its events to the manager's handlers.
+	static void Puzzle (Component puzzle, string name, Transform parent, GameManager manager)
+	{
+		Type type = puzzle.GetType ();
+		if (type.GetField ("answer_text") == null) return;
+		if (Has (puzzle, "input_objs")) {
+			GameObject[] objs = new GameObject[ToggleAnswer.Length];
+			for (int i = 0; i < objs.Length; i++) objs [i] = Prop (ObjectName (name) + "_Obj_" + i, parent);
+			Set (puzzle, "input_objs", objs);
+			Set (puzzle, "change_sprt", objs.Select (o => o.GetComponent<SpriteController> ()).ToArray ());
+			Set (puzzle, "change_transform", Enumerable.Range (0, 3).Select (i => new Vector3 (0, i, 0)).ToArray ());
+			Set (puzzle, "change_color", new[] {Color.white, Color.red, Color.blue});
+			Set (puzzle, "input_max", 3);
+			Set (puzzle, "answer_text", ToggleAnswer);
+			Set (puzzle, "answer_text_02", "1020");
+			Puzzles.Add (name + ": answer " + ToggleAnswer + " (call " + name + ".ToggleInput i to turn part i; 100 checks)");
+		} else if (Has (puzzle, "tenkey_obj")) {
+			Set (puzzle, "tenkey_obj", Enumerable.Range (0, 12).Select (i => Prop (ObjectName (name) + "_Key_" + i, parent)).ToArray ());
+			Set (puzzle, "display_num", Enumerable.Range (0, 6).Select (i => Prop (ObjectName (name) + "_Display_" + i, parent)).ToArray ());
+			Set (puzzle, "input_max", TenkeyAnswer.Length);
+			Set (puzzle, "answer_text", type.GetField ("answer_text").FieldType == typeof (string[]) ? (object)new[] {TenkeyAnswer} : TenkeyAnswer);
+			Puzzles.Add (name + ": answer " + TenkeyAnswer + " (call " + name + ".TenkeyInput d for each digit; 100 checks, 101 resets)");
+		} else if (Has (puzzle, "input")) {
+			Set (puzzle, "input_label", puzzle.gameObject.AddComponent<UILabel> ());
+			Set (puzzle, "input", puzzle.gameObject.AddComponent<UIInput> ());
+			Set (puzzle, "answer_text", new[] {KeyboardAnswer});
+			Puzzles.Add (name + ": answer " + KeyboardAnswer);
+		} else {
+			return;
+		}
+		Set (puzzle, "autocheck", true);
+		string number = new string (name.Reverse ().TakeWhile (char.IsDigit).Reverse ().ToArray ());
+		foreach (string ev in new[] {"clear", "clear2", "faild"}) {
+			string handler;
+			if (!Handlers.TryGetValue (name + "." + ev, out handler)) {
+				string kind = ev == "faild" ? "InputFaild" : "InputClear";
+				handler = manager.GetType ().GetMethod (kind + number) != null ? kind + number : kind + "_" + number;
+			}
+			if (Has (puzzle, ev)) Wire (puzzle, ev, manager, handler);
+		}
+	}
+
+	static bool Has (object target, string field)
+	{
+		return Field (target.GetType (), field) != null;
+	}
+
+	static FieldInfo Field (Type type, string field)
+	{
+		for (; type != null; type = type.BaseType) {
+			FieldInfo info = type.GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (info != null) return info;
+		}
+		return null;
+	}
+
+	static void Set (object target, string field, object value)
+	{
+		FieldInfo info = Field (target.GetType (), field);
+		if (info != null) info.SetValue (target, value);
+	}
+
+	// Hooks a UnityEvent field to a parameterless method of the manager, as the scene's inspector does.
+	static void Wire (object target, string field, GameManager manager, string method)
+	{
+		MethodInfo handler = manager.GetType ().GetMethod (method, Type.EmptyTypes);
+		UnityEvent ev = new UnityEvent ();
+		if (handler != null) ev.AddListener (() => handler.Invoke (manager, null));
+		Set (target, field, ev);
+	}
+}
