@@ -11,10 +11,12 @@ public class Play
 	public readonly Player Player;
 	public readonly List<string> Output = new List<string> ();
 
-	public Play (string scene, int seed = 1)
+	// texts: registers the scene's text assets before it starts.
+	public Play (string scene, System.Action texts = null, int seed = 1)
 	{
 		PlayerPrefs.DeleteAll ();
 		Resources.Clear ();
+		if (texts != null) texts ();
 		IAPExtention.SetItemFlugForTest ("remove_ads", false);
 		Random.InitState (seed);
 		Player = new Player (scene);
