@@ -44,6 +44,17 @@ public static class SceneBuilder
 		{"st10_input_02.clear", "InputClear_03"},
 	};
 
+	// Scene objects whose name is not the field's (the manager's Gimmic taps them by this name).
+	static readonly Dictionary<string, string> Names = new Dictionary<string, string> {
+		{"st11_screw_01", "Sc12_Get_Screw"}, {"st11_magnet_01", "Sc13_Get_Magnet"}, {"st11_bottle_02", "Sc11_Get_Wine_Open"},
+		{"st11_get_box", "Sc11_Get_Box"}, {"st11_door_base", "Up_DoorBase"},
+		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
+		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
+	};
+
+	// Puzzles checked by their own check button, not as soon as the code is complete.
+	static readonly HashSet<string> CheckButton = new HashSet<string> {"st11_input_03"};
+
 	public const string ToggleAnswer = "2101";
 	public const string TenkeyAnswer = "2580";
 	public const string KeyboardAnswer = "KEY";
@@ -144,13 +155,14 @@ public static class SceneBuilder
 		ui.text_dl = ui.gameObject.AddComponent<TextDownload> ();
 
 		ui.tool = UI<UI_Toolbar> ("Toolbar", root);
-		ui.tool.top.obj = UIObj ("TopToolbar", root, typeof (UI2DSprite), typeof (UI_Fade), typeof (TweenAlpha));
+		ui.tool.obj = ui.tool.gameObject;
+		ui.tool.top.obj = UIObj ("TopToolbar", ui.tool.transform, typeof (UI2DSprite), typeof (UI_Fade), typeof (TweenAlpha));
 		ui.tool.top.menu = UIObj ("BtnMenu", ui.tool.top.obj.transform);
 		ui.tool.top.event_menu = UIObj ("EventMenu", ui.tool.top.obj.transform);
 		ui.tool.top.hint = UIObj ("BtnHint", ui.tool.top.obj.transform);
 		ui.tool.top.location_frame = UIObj ("LocationFrame", ui.tool.top.obj.transform);
 		ui.tool.top.location_label = UI<UILabel> ("LocationLabel", ui.tool.top.location_frame.transform);
-		ui.tool.bottom.obj = UIObj ("BottomToolbar", root, typeof (UI2DSprite), typeof (UI_Fade), typeof (TweenAlpha));
+		ui.tool.bottom.obj = UIObj ("BottomToolbar", ui.tool.transform, typeof (UI2DSprite), typeof (UI_Fade), typeof (TweenAlpha));
 		Transform bottom = ui.tool.bottom.obj.transform;
 		ui.tool.bottom.text_frame = UIObj ("TextFrame", bottom, typeof (TweenPosition), typeof (ShakeScreen));
 		ui.tool.bottom.chara_frame = UIObj ("CharaFrame", ui.tool.bottom.text_frame.transform);
@@ -293,6 +305,7 @@ public static class SceneBuilder
 	// "st07_bottle" is named "St07_Bottle".
 	public static string ObjectName (string field)
 	{
+		if (Names.ContainsKey (field)) return Names [field];
 		return string.Join ("_", field.Split ('_').Select (s => s.Length == 0 ? s : char.ToUpper (s [0]) + s.Substring (1)));
 	}
 
@@ -314,6 +327,19 @@ public static class SceneBuilder
 			}
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
+		if (scene == "Epilogue") {
+			// The credits wait hidden until the end.
+			((Epilogue)manager).result_base.SetActive (false);
+			((Epilogue)manager).result_frame.SetActive (false);
+		}
+		if (scene == "Stage11") {
+			// The key hangs out of reach until the magnet pulls it; dragging it off picks it up.
+			GameObject key = ((Manager11)manager).st11_key;
+			key.GetComponent<Collider> ().enabled = false;
+			DragMoveObject drag = key.AddComponent<DragMoveObject> ();
+			Set (drag, "press", new UnityEvent ());
+			Wire (drag, "release", manager, "GetKey");
+		}
 	}
 
 	static object FieldValue (Type type, string name, Transform parent, GameManager manager)
@@ -370,7 +396,7 @@ public static class SceneBuilder
 		} else {
 			return;
 		}
-		Set (puzzle, "autocheck", true);
+		Set (puzzle, "autocheck", !CheckButton.Contains (name));
 		string number = new string (name.Reverse ().TakeWhile (char.IsDigit).Reverse ().ToArray ());
 		foreach (string ev in new[] {"clear", "clear2", "faild"}) {
 			string handler;
