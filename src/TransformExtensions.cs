@@ -3,12 +3,12 @@ using System.Collections.Generic;
 
 public static class TransformExtensions
 {
-	//z軸だけ回してupをtargetへ向ける
+	//z軸だけ回してupをtargetへ向ける（ワールドの向き）
 	public static void LookAt2D (this Transform self, Transform target, Vector2 up)
 	{
 		Vector3 dir = target.position - self.position;
 		float angle = Mathf.Atan2 (dir.y, dir.x) * Mathf.Rad2Deg - Mathf.Atan2 (up.y, up.x) * Mathf.Rad2Deg;
-		self.localEulerAngles = new Vector3 (0f, 0f, angle);
+		self.eulerAngles = new Vector3 (0f, 0f, angle);
 	}
 
 	//子だけ（孫は含まない）のコンポーネント
