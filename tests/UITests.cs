@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
+using static Parts;
 
 public class Runner : MonoBehaviour
 {
@@ -15,7 +16,7 @@ public class UITests
 {
 	public UITests ()
 	{
-		Parts.Begin ();
+		Begin ();
 	}
 
 	static string Shown (params GameObject[] objs)
@@ -23,17 +24,16 @@ public class UITests
 		return string.Concat (objs.Select (o => o.activeSelf ? "1" : "0"));
 	}
 
-	// ---- toolbar ----
 
 	static UI_Toolbar Toolbar ()
 	{
-		UI_Toolbar tool = Parts.Obj ("Toolbar", 0, 0, typeof (UI_Toolbar)).GetComponent<UI_Toolbar> ();
-		tool.top.obj = Parts.Obj ("Top", 0, 0, typeof (UI2DSprite), typeof (UI_Fade));
-		tool.top.location_label = Parts.Obj ("Label", 0, 0, typeof (UILabel)).GetComponent<UILabel> ();
-		tool.bottom.obj = Parts.Obj ("Bottom", 0, 0, typeof (UI2DSprite), typeof (UI_Fade));
-		tool.bottom.text_frame = Parts.Obj ("TextFrame", 0, 0);
-		tool.move = new UI_Toolbar.BtnMove {obj = Parts.Obj ("Move", 0, 0, typeof (UI2DSprite)), btn_left = Parts.Obj ("Left", 0, 0), btn_right = Parts.Obj ("Right", 0, 0), btn_center = Parts.Obj ("Center", 0, 0)};
-		tool.action = new UI_Toolbar.BtnAction {obj = Parts.Obj ("Action", 0, 0, typeof (UI2DSprite)), btn_tap = Parts.Obj ("Tap", 0, 0), btn_back = Parts.Obj ("Back", 0, 0), btn_close = Parts.Obj ("Close", 0, 0)};
+		Func<string, Type[], GameObject> ui = (name, types) => Obj (name, 0, 0, types);
+		UI_Toolbar tool = ui ("Toolbar", new[] {typeof (UI_Toolbar)}).GetComponent<UI_Toolbar> ();
+		Type[] bar = {typeof (UI2DSprite), typeof (UI_Fade)}, sprite = {typeof (UI2DSprite)}, none = {};
+		tool.top = new UI_Toolbar.TopToolbar {obj = ui ("Top", bar), location_label = ui ("Label", new[] {typeof (UILabel)}).GetComponent<UILabel> ()};
+		tool.bottom = new UI_Toolbar.BottomToolbar {obj = ui ("Bottom", bar), text_frame = ui ("TextFrame", none)};
+		tool.move = new UI_Toolbar.BtnMove {obj = ui ("Move", sprite), btn_left = ui ("Left", none), btn_right = ui ("Right", none), btn_center = ui ("Center", none)};
+		tool.action = new UI_Toolbar.BtnAction {obj = ui ("Action", sprite), btn_tap = ui ("Tap", none), btn_back = ui ("Back", none), btn_close = ui ("Close", none)};
 		return tool;
 	}
 
@@ -59,9 +59,7 @@ public class UITests
 		bottom.topAnchor.absolute = 33;
 		bottom.bottomAnchor.absolute = 44;
 		if (terminal != null) PlayerPrefs.SetString ("use_terminal", terminal);
-		PlayerPrefs.SetInt ("tool_top", 100);
-		PlayerPrefs.SetInt ("tool_bottom", 50);
-		PlayerPrefs.SetInt ("tool_bottom_ipad", 70);
+		foreach (string key in new[] {"tool_top 100", "tool_bottom 50", "tool_bottom_ipad 70"}) PlayerPrefs.SetInt (key.Split (' ') [0], int.Parse (key.Split (' ') [1]));
 		IAPExtention.SetItemFlugForTest ("remove_ads", no_ads);
 		GameEngine.stage_num = stage;
 		tool.Init ();
@@ -82,9 +80,9 @@ public class UITests
 		tool.ChangeBtnMode ("move");
 		tool.ChangeBtnMode ("other");
 		Assert.Equal ("10", Shown (tool.move.obj, tool.action.obj));
-		foreach (string button in new[] {"tap", "back", "close", "none"}) {
-			tool.ChangeBtnAction (button);
-			Assert.Equal (button == "none" ? "000" : button == "tap" ? "100" : button == "back" ? "010" : "001", Shown (tool.action.btn_tap, tool.action.btn_back, tool.action.btn_close));
+		foreach (string button in new[] {"tap 100", "back 010", "close 001", "none 000"}) {
+			tool.ChangeBtnAction (button.Split (' ') [0]);
+			Assert.Equal (button.Split (' ') [1], Shown (tool.action.btn_tap, tool.action.btn_back, tool.action.btn_close));
 		}
 		tool.ChangeLocationLabel ("Hall");
 		Assert.Equal ("Hall", tool.top.location_label.text);
@@ -105,28 +103,25 @@ public class UITests
 		}
 	}
 
-	// ---- menu and joint windows ----
 
 	[Theory]
 	[InlineData (typeof (UI_Menu), "")]
 	[InlineData (typeof (UI_Joint), "Episode : ")]
 	public void MenuAndJoint_LabelTheEpisodeAndShowTheIAPByTheBillingStandIn (Type type, string prefix)
 	{
-		Component window = Parts.Obj (type.Name, 0, 0, type).GetComponent (type);
-		GameObject obj = Parts.Obj ("Window", 0, 0);
-		UILabel st_num = Parts.Obj ("StNum", 0, 0, typeof (UILabel)).GetComponent<UILabel> ();
-		Parts.Set (window, "obj", obj);
-		Parts.Set (window, "st_num", st_num);
-		GameObject[] iap = new[] {"before_rect", "after_rect", "iap_banner", "and_btns", "ios_btns"}.Select (n => Parts.Obj (n, 0, 0)).ToArray ();
-		foreach (GameObject part in iap) Parts.Set (window, part.name, part);
+		Component window = Obj (type.Name, 0, 0, type).GetComponent (type);
+		GameObject obj = Obj ("Window", 0, 0);
+		UILabel st_num = Obj ("StNum", 0, 0, typeof (UILabel)).GetComponent<UILabel> ();
+		GameObject[] iap = new[] {"before_rect", "after_rect", "iap_banner", "and_btns", "ios_btns"}.Select (n => Obj (n, 0, 0)).ToArray ();
+		Set (window, new object[] {"obj", obj, "st_num", st_num}.Concat (iap.SelectMany (o => new object[] {o.name, o})).ToArray ());
 		foreach (string row in new[] {"7 07", "112 12", "15 EX-01", "16 EX-02", "17 EX-03", "18 EX-04"}) {
 			GameEngine.stage_num = int.Parse (row.Split (' ') [0]);
-			Parts.Call (window, "Init");
+			Call (window, "Init");
 			Assert.Equal (prefix + row.Split (' ') [1], st_num.text);
 		}
 		Assert.Equal ("10110", Shown (iap));
 		IAPExtention.SetItemFlugForTest ("remove_ads", true);
-		Parts.Call (window, "Init");
+		Call (window, "Init");
 		IAPExtention.SetItemFlugForTest ("remove_ads", false);
 		Assert.Equal ("01000", Shown (iap));
 		if (window is UI_Menu) {
@@ -137,15 +132,14 @@ public class UITests
 		}
 	}
 
-	// ---- trophies ----
 
 	static UI_Trophy Trophies ()
 	{
-		UI_Trophy ui = Parts.Obj ("Trophy", 0, 0, typeof (UI_Trophy)).GetComponent<UI_Trophy> ();
-		ui.trophy = Enumerable.Range (0, 3).Select (i => Parts.Obj ("Trophy_" + i, 0, 0)).ToArray ();
+		UI_Trophy ui = Obj ("Trophy", 0, 0, typeof (UI_Trophy)).GetComponent<UI_Trophy> ();
+		ui.trophy = Enumerable.Range (0, 3).Select (i => Obj ("Trophy_" + i, 0, 0)).ToArray ();
 		foreach (GameObject t in ui.trophy) {
-			Parts.Child (t, "Trophy_Mark", typeof (UISprite)).GetComponent<UISprite> ().color = Color.black;
-			Parts.Child (t, "Trophy_Title", typeof (UILabel)).GetComponent<UILabel> ().text = "?";
+			Child (t, "Trophy_Mark", typeof (UISprite)).GetComponent<UISprite> ().color = Color.black;
+			Child (t, "Trophy_Title", typeof (UILabel)).GetComponent<UILabel> ().text = "?";
 		}
 		ui.param = Enumerable.Range (0, 3).Select (i => new UI_Trophy.Parameter {title = "Title " + i}).ToArray ();
 		EngineHost.Frame ();
@@ -169,7 +163,6 @@ public class UITests
 		Assert.Equal ("? Title 1+ ? ", Marked (Trophies ()));
 	}
 
-	// ---- text export, ad list, ad page, stage select's editor menu ----
 
 	[Fact]
 	public void TextEvent_TextExportWritesTheLinesToTheDataFolder ()
@@ -202,7 +195,7 @@ public class UITests
 		string old = Environment.GetEnvironmentVariable ("GAME_SERVER_URL");
 		Environment.SetEnvironmentVariable ("GAME_SERVER_URL", server.Url);
 		try {
-			Runner runner = Parts.Obj ("Runner", 0, 0, typeof (Runner)).GetComponent<Runner> ();
+			Runner runner = Obj ("Runner", 0, 0, typeof (Runner)).GetComponent<Runner> ();
 			Func<string, bool> fetch = body => {
 				if (body == null) File.Delete (file);
 				else File.WriteAllText (file, body);
@@ -229,11 +222,10 @@ public class UITests
 		GameObject obj = new GameObject ("ActPackage");
 		obj.SetActive (false);
 		NGUIActPackage act = obj.AddComponent<NGUIActPackage> ();
-		frame = Parts.Obj ("Frame", 0, 0);
-		GameObject banner = Parts.Obj ("Banner", 1, 2, typeof (UI2DSprite), typeof (BoxCollider2D));
+		frame = Obj ("Frame", 0, 0);
+		GameObject banner = Obj ("Banner", 1, 2, typeof (UI2DSprite), typeof (BoxCollider2D));
 		banner.GetComponent<BoxCollider2D> ().size = new Vector2 (2, 1);
-		Parts.Set (act, "frame", frame);
-		Parts.Set (act, "sprite", banner.GetComponent<UI2DSprite> ());
+		Set (act, "frame", frame, "sprite", banner.GetComponent<UI2DSprite> ());
 		obj.SetActive (true);
 		return act;
 	}
@@ -259,7 +251,7 @@ public class UITests
 	public void ActPackage_IsNotShownWithAdsOffThePackageInstalledOrTheRateFailing ()
 	{
 		foreach (string why in new[] {"ads off", "installed", "rate"}) {
-			Parts.Begin ();
+			Begin ();
 			AdUtility.IsAd = why != "ads off";
 			PlayerPrefs.SetString ("actadpackage", "com.example.app");
 			if (why == "installed") InstallCheckPlugin.Installed.Add ("com.example.app");
@@ -285,12 +277,12 @@ public class UITests
 		GameObject obj = new GameObject ("Manager");
 		obj.SetActive (false);
 		SelectManager select = obj.AddComponent<SelectManager> ();
-		select.btn_select = Enumerable.Range (1, 14).Select (i => Parts.Obj ("BtnSelect_" + i.ToString ("00"), 0, 0)).ToArray ();
+		select.btn_select = Enumerable.Range (1, 14).Select (i => Obj ("BtnSelect_" + i.ToString ("00"), 0, 0)).ToArray ();
 		foreach (GameObject btn in select.btn_select) {
-			foreach (string child in new[] {"NumLabel", "TitleLabel", "SubTitleLabel_01", "BtnExtra_01", "Frame"}) Parts.Child (btn, child);
-			Parts.Child (btn.transform.Find ("BtnExtra_01").gameObject, "NumLabel");
+			foreach (string child in new[] {"NumLabel", "TitleLabel", "SubTitleLabel_01", "BtnExtra_01", "Frame"}) Child (btn, child);
+			Child (btn.transform.Find ("BtnExtra_01").gameObject, "NumLabel");
 		}
-		Parts.Call (select, "SetBtnSelect");
+		Call (select, "SetBtnSelect");
 		Assert.Equal (select.btn_select.Select (b => b.transform.Find ("NumLabel").gameObject), select.text_num);
 		foreach (var list in new[] {select.text_title, select.text_subtitle, select.btn_extra}) {
 			Assert.Equal (select.btn_select, list.Select (o => o.transform.parent.gameObject));
