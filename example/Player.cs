@@ -116,9 +116,14 @@ public class Player
 		};
 	}
 
+	// Shown: active, and no widget above it faded out (NGUI's alpha passes down to the children).
 	static bool Visible (GameObject obj)
 	{
-		return obj.activeInHierarchy && obj.GetComponent<UIWidget> ().alpha > 0f;
+		for (Transform t = obj.transform; t != null; t = t.parent) {
+			UIWidget widget = t.GetComponent<UIWidget> ();
+			if (widget != null && widget.alpha <= 0f) return false;
+		}
+		return obj.activeInHierarchy;
 	}
 
 	// A pointer press and release on the object, through the engine.
