@@ -90,6 +90,7 @@ public class Player
 		add ("items", string.Join (", ", m.item.item_state) + (m.item.select_num >= 0 ? " (selected " + m.item.select_num + ")" : ""));
 		add ("map", m.ui.map.is_open ? "open" : "closed");
 		add ("windows", string.Join (" ", new[] {"menu", "hint", "joint", "clear"}.Where (w => Window (w).activeInHierarchy)));
+		if (m.ui.hint.obj.activeInHierarchy) add ("hint", m.ui.hint.hint_label.text + " | " + m.ui.hint.answer_label.text + " | " + m.ui.hint.hint2_label.text);
 		add ("ads", string.Join (", ", AdManager.Instance == null ? new string[0] : AdManager.Instance.Shown.ToArray ()) + (AdInterstitial.Instance.Shown > 0 ? " interstitials " + AdInterstitial.Instance.Shown : ""));
 		add ("music", AudioController.Music ?? "none");
 		foreach (string key in PlayerPrefs.Keys.OrderBy (k => k)) add ("saved " + key, PlayerPrefs.GetString (key, PlayerPrefs.GetInt (key).ToString ()));
