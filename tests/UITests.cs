@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-public class Runner : MonoBehaviour
+public class CoroutineHost : MonoBehaviour
 {
 }
 
@@ -195,7 +195,7 @@ public class UITests
 		string old = Environment.GetEnvironmentVariable ("GAME_SERVER_URL");
 		Environment.SetEnvironmentVariable ("GAME_SERVER_URL", server.Url);
 		try {
-			Runner runner = Obj ("Runner", 0, 0, typeof (Runner)).GetComponent<Runner> ();
+			CoroutineHost runner = Obj ("CoroutineHost", 0, 0, typeof (CoroutineHost)).GetComponent<CoroutineHost> ();
 			Func<string, bool> fetch = body => {
 				if (body == null) File.Delete (file);
 				else File.WriteAllText (file, body);
