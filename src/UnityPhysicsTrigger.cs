@@ -12,9 +12,8 @@ public class UnityPhysicsTrigger : MonoBehaviour
 		object_name = other.name;
 	}
 
-	//当たりを切られた置き場所（置かれたまま）は名前を残す
 	void OnTriggerExit (Collider other)
 	{
-		if (other.name == object_name && GetComponent<Collider> ().enabled) object_name = string.Empty;
+		if (other.name == object_name) object_name = string.Empty;
 	}
 }

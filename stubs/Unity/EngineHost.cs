@@ -392,8 +392,9 @@ namespace UnityEngine
 			touching = now;
 			foreach (var p in now)
 				if (!before.Contains(p)) TriggerMessage(p, "Enter");
+			// As in PhysX, a 3D collider that is disabled or deactivated leaves its pairs without an exit.
 			foreach (var p in before)
-				if (!now.Contains(p)) TriggerMessage(p, "Exit");
+				if (!now.Contains(p) && (p.Item1 is Collider2D || (((Collider)p.Item1).Live && ((Collider)p.Item2).Live))) TriggerMessage(p, "Exit");
 		}
 
 		static bool Overlap(Bounds a, Bounds b, bool useZ)
