@@ -16,15 +16,15 @@ public class UI_Fade : MonoBehaviour
 
 	public IEnumerator FadeIn (float duration, float delay = 0f, float alpha = 1f)
 	{
-		yield return StartCoroutine (Fade (duration, delay, alpha));
+		return Fade (duration, delay, alpha);
 	}
 
 	public IEnumerator FadeOut (float duration, float delay = 0f, float alpha = 0f)
 	{
-		yield return StartCoroutine (Fade (duration, delay, alpha));
+		return Fade (duration, delay, alpha);
 	}
 
-	//delay秒待ってからduration秒でalphaへ
+	//delay秒待ってからduration秒でalphaへ（呼んだ側のコルーチンで動くので、隠されても止まらない）
 	IEnumerator Fade (float duration, float delay, float alpha)
 	{
 		UIWidget widget = GetComponent<UIWidget> ();
