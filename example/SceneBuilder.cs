@@ -44,6 +44,19 @@ public static class SceneBuilder
 		{"st10_input_02.clear", "InputClear_03"},
 	};
 
+	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
+	static readonly Dictionary<string, string> Names = new Dictionary<string, string> {
+		{"st06_roomkey", "St06_RoomKey"}, {"st07_roomkey", "St07_RoomKey"}, {"st07_get_coin", "Sc02_Get_Coin"},
+		{"st07_set_coin_01", "St07_SetCoin_01"},
+		{"st07_pull_00", "St07_Pull_01"}, {"st07_pull_01", "St07_Pull_02"}, {"st07_pull_02", "St07_Pull_03"},
+	};
+
+	// A scene's own close-ups and the objects in them that no field holds: "close-up/object".
+	static readonly Dictionary<string, string[]> Closeups = new Dictionary<string, string[]> {
+		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
+		{"Stage07", new[] {"St07_Door_01/Up_DoorBase"}},
+	};
+
 	public const string ToggleAnswer = "2101";
 	public const string TenkeyAnswer = "2580";
 	public const string KeyboardAnswer = "KEY";
@@ -293,6 +306,7 @@ public static class SceneBuilder
 	// "st07_bottle" is named "St07_Bottle".
 	public static string ObjectName (string field)
 	{
+		if (Names.ContainsKey (field)) return Names [field];
 		return string.Join ("_", field.Split ('_').Select (s => s.Length == 0 ? s : char.ToUpper (s [0]) + s.Substring (1)));
 	}
 
@@ -314,6 +328,17 @@ public static class SceneBuilder
 			}
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
+		// Each close-up opens from an object of its name on the stage (GameManager.Gimmic).
+		foreach (string entry in Closeups.ContainsKey (scene) ? Closeups [scene] : new string[0]) {
+			string closeup = entry.Split ('/') [0];
+			GameObject view = manager.up_screen.objects.Find (o => o.name == closeup);
+			if (view == null) {
+				view = Make (closeup, manager.up_screen.obj.transform, new Vector3 (0, 0, -2));
+				manager.up_screen.objects.Add (view);
+				Prop (closeup, parent);
+			}
+			Prop (entry.Split ('/') [1], view.transform, -3f);
+		}
 	}
 
 	static object FieldValue (Type type, string name, Transform parent, GameManager manager)
