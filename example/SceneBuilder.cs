@@ -51,10 +51,10 @@ public static class SceneBuilder
 		{"st07_pull_00", "St07_Pull_01"}, {"st07_pull_01", "St07_Pull_02"}, {"st07_pull_02", "St07_Pull_03"},
 	};
 
-	// A scene's own close-ups and the objects in them that no field holds: "close-up/object".
+	// A scene's own close-ups and the objects in them: "close-up/object" (a field's object is moved there).
 	static readonly Dictionary<string, string[]> Closeups = new Dictionary<string, string[]> {
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
-		{"Stage07", new[] {"St07_Door_01/Up_DoorBase"}},
+		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
 	};
 
 	public const string ToggleAnswer = "2101";
@@ -337,7 +337,12 @@ public static class SceneBuilder
 				manager.up_screen.objects.Add (view);
 				Prop (closeup, parent);
 			}
-			Prop (entry.Split ('/') [1], view.transform, -3f);
+			Transform held = parent.Find (entry.Split ('/') [1]);
+			if (held == null) Prop (entry.Split ('/') [1], view.transform, -3f);
+			else {
+				held.SetParent (view.transform);
+				held.position = new Vector3 (held.position.x, held.position.y, -3f);
+			}
 		}
 	}
 
