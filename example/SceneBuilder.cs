@@ -45,7 +45,7 @@ public static class SceneBuilder
 	};
 
 	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
-	static readonly Dictionary<string, string> Names = new Dictionary<string, string> {
+	static readonly Dictionary<string, string> ObjectNames = new Dictionary<string, string> {
 		{"st06_roomkey", "St06_RoomKey"}, {"st07_roomkey", "St07_RoomKey"}, {"st07_get_coin", "Sc02_Get_Coin"},
 		{"st07_set_coin_01", "St07_SetCoin_01"},
 		{"st07_pull_00", "St07_Pull_01"}, {"st07_pull_01", "St07_Pull_02"}, {"st07_pull_02", "St07_Pull_03"},
@@ -306,7 +306,7 @@ public static class SceneBuilder
 	// "st07_bottle" is named "St07_Bottle".
 	public static string ObjectName (string field)
 	{
-		if (Names.ContainsKey (field)) return Names [field];
+		if (ObjectNames.ContainsKey (field)) return ObjectNames [field];
 		return string.Join ("_", field.Split ('_').Select (s => s.Length == 0 ? s : char.ToUpper (s [0]) + s.Substring (1)));
 	}
 
