@@ -18,7 +18,7 @@ public class Stage11Tests
 		Assert.True (p.Saw ("items: item_screw_01, item_key_07"));
 		p.Do ("press back", "press close", "tap St11_Use_Key");
 		Assert.True (p.Saw ("close-up: Sc11_WineShelf"));
-		p.Do ("press back", "press close", "tap Sc11_Get_Wine_Open", "press back", "press close", "call UseScrew", "press back", "press close");
+		p.Do ("press back", "tap Sc11_WineShelf_Close", "tap Sc11_Get_Wine_Open", "press back", "press close", "call UseScrew", "press back", "press close");
 		Assert.True (p.Saw ("items: item_winebottle_02"));
 		p.Do ("tap St11_Scroll", "press back", "press close", "call GetScroll02", "press back", "press close");
 		Assert.True (p.Saw ("items: item_winebottle_03, item_scroll_02"));
@@ -44,7 +44,7 @@ public class Stage11Tests
 		Assert.Equal (0, m.st11_input_03.input_cnt);
 		p.Do ("press back", "call InputAction03 2", "call InputAction03 5", "call InputAction03 8", "call InputAction03 0", "call InputCheckAction03");
 		Assert.True (p.Saw ("close-up: St11_Panel"));
-		p.Do ("press back", "call GetKey02", "press back", "press close", "tap Up_DoorBase");
+		p.Do ("press back", "call GetKey02", "press back", "press close", "tap St11_Door_03", "tap Up_DoorBase");
 		Assert.True (p.Saw ("screen: 14 Hall"));
 		p.Do ("press back");
 		Assert.Equal (0, PlayerPrefs.GetInt ("ClearStage11"));

@@ -25,12 +25,13 @@ public class Stage14Tests
 		p.Do ("press back");
 		Assert.True (p.Saw ("screen: 19 Sakura"));
 		// The old entrance: the logo shows over the black (about 16 s in), then the screen opens.
+		Assert.Contains ("下段バナー", AdManager.Instance.Shown);
 		m.btn.BackBtn ();
 		EngineHost.Run (16f);
 		Assert.Equal (1f, m.telmerex_logo.tweenFactor);
 		p.Do ("wait 1");
 		Assert.True (p.Saw ("screen: 20 Old Entrance"));
-		Assert.True (p.Saw ("ads: "));
+		Assert.Empty (AdManager.Instance.Shown);
 		Assert.True (m.ads_limiter);
 		Assert.Equal (0, PlayerPrefs.GetInt ("ClearStage14"));
 		p.Do ("press back", "press back");
