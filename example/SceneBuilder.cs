@@ -44,6 +44,26 @@ public static class SceneBuilder
 		{"st10_input_02.clear", "InputClear_03"},
 	};
 
+	// Array fields whose objects the scene names otherwise ([0] open, [1] closed…; the open ones start hidden).
+	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]> {
+		{"st08_drawer_open", new[] {"St08_Drawer_Open_01", "St08_Drawer_Close_01", "St08_Drawer_Open_02", "St08_Drawer_Close_02"}},
+		{"st08_shelf_03_open", new[] {"St08_Shelf_Open_03", "St08_Shelf_Close_03"}},
+		{"st08_case_opem", new[] {"St08_Case_Open", "St08_Case_Close"}},
+	};
+
+	// Fields whose objects (all of an array's) the scene holds hidden, or "locked" (not yet tappable), at the start.
+	static readonly Dictionary<string, string> Initial = new Dictionary<string, string> {
+		{"st08_all", "hidden"}, {"st08_towel", "hidden"},
+		{"st09_input_03_obj", "hidden"}, {"st09_keyboard", "hidden"}, {"st09_paper_text", "hidden"},
+		{"st10_set_piano_01", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
+		{"st10_piano_02", "locked"},
+	};
+
+	// Tappable objects a scene holds in the item close-up without a field in the manager.
+	static readonly Dictionary<string, string[]> ItemViewObjects = new Dictionary<string, string[]> {
+		{"Stage09", new[] {"Up_Soap_01", "Up_Sponge_01", "St09_PageSelect"}},
+	};
+
 	public const string ToggleAnswer = "2101";
 	public const string TenkeyAnswer = "2580";
 	public const string KeyboardAnswer = "KEY";
@@ -304,6 +324,13 @@ public static class SceneBuilder
 				if (!field.IsPublic && field.GetCustomAttribute<SerializeField> () == null) continue;
 				object value = FieldValue (field.FieldType, field.Name, parent, manager);
 				if (value != null) field.SetValue (manager, value);
+				string initial;
+				if (Initial.TryGetValue (field.Name, out initial)) {
+					foreach (GameObject obj in value is GameObject[] ? (GameObject[])value : new[] {(GameObject)value}) {
+						if (initial == "hidden") obj.SetActive (false);
+						else obj.GetComponent<Collider> ().enabled = false;
+					}
+				}
 			}
 		}
 		if (scene == "StageSelect") {
@@ -314,6 +341,10 @@ public static class SceneBuilder
 			}
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
+		string[] extras;
+		if (ItemViewObjects.TryGetValue (scene, out extras)) {
+			foreach (string extra in extras) Prop (extra, manager.up_screen.item_view.transform, -3f);
+		}
 	}
 
 	static object FieldValue (Type type, string name, Transform parent, GameManager manager)
@@ -322,9 +353,13 @@ public static class SceneBuilder
 		if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>))) {
 			Type element = type.IsArray ? type.GetElementType () : type.GetGenericArguments () [0];
 			if (!typeof (UnityEngine.Object).IsAssignableFrom (element)) return null;
-			IList list = type.IsArray ? (IList)Array.CreateInstance (element, 16) : (IList)Activator.CreateInstance (type);
-			for (int i = 0; i < 16; i++) {
-				object item = FieldValue (element, name + "_" + i.ToString ("00"), parent, manager);
+			string[] names;
+			Names.TryGetValue (name, out names);
+			int count = names != null ? names.Length : 16;
+			IList list = type.IsArray ? (IList)Array.CreateInstance (element, count) : (IList)Activator.CreateInstance (type);
+			for (int i = 0; i < count; i++) {
+				object item = FieldValue (element, names != null ? names [i] : name + "_" + i.ToString ("00"), parent, manager);
+				if (names != null && names [i].Contains ("_Open")) ((GameObject)item).SetActive (false);
 				if (type.IsArray) list [i] = item;
 				else list.Add (item);
 			}
