@@ -903,7 +903,7 @@ public class Manager10 : GameManager
 		UpscreenClose();
 		UpscreenShow("TextShow", "upscreen");
 		ui.tool.bottom.obj.SetActive(true);
-		ScreenActive(active: false);
+		ScreenActive(active: true);
 		TextShow("Clear", 0);
 		// Setting 1 hands over to BackBtnAction, whose next press starts ClearEvent.
 		event_flg = 1;
