@@ -44,24 +44,26 @@ public static class SceneBuilder
 		{"st10_input_02.clear", "InputClear_03"},
 	};
 
-	// Array fields whose objects the scene names otherwise ([0] open, [1] closed…; the open ones start hidden).
-	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]> {
-		{"st08_drawer_open", new[] {"St08_Drawer_Open_01", "St08_Drawer_Close_01", "St08_Drawer_Open_02", "St08_Drawer_Close_02"}},
-		{"st08_shelf_03_open", new[] {"St08_Shelf_Open_03", "St08_Shelf_Close_03"}},
-		{"st08_case_opem", new[] {"St08_Case_Open", "St08_Case_Close"}},
+	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
+	static readonly Dictionary<string, string> ObjectNames = new Dictionary<string, string> {
+		{"st08_drawer_open_00", "St08_Drawer_Open_01"}, {"st08_drawer_open_01", "St08_Drawer_Close_01"},
+		{"st08_drawer_open_02", "St08_Drawer_Open_02"}, {"st08_drawer_open_03", "St08_Drawer_Close_02"},
+		{"st08_shelf_03_open_00", "St08_Shelf_Open_03"}, {"st08_shelf_03_open_01", "St08_Shelf_Close_03"},
+		{"st08_case_opem_00", "St08_Case_Open"}, {"st08_case_opem_01", "St08_Case_Close"},
 	};
 
-	// Fields whose objects (all of an array's) the scene holds hidden, or "locked" (not yet tappable), at the start.
+	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
 	static readonly Dictionary<string, string> Initial = new Dictionary<string, string> {
 		{"st08_all", "hidden"}, {"st08_towel", "hidden"},
+		{"st08_drawer_open_00", "hidden"}, {"st08_drawer_open_02", "hidden"}, {"st08_shelf_03_open_00", "hidden"}, {"st08_case_opem_00", "hidden"},
 		{"st09_input_03_obj", "hidden"}, {"st09_keyboard", "hidden"}, {"st09_paper_text", "hidden"},
 		{"st10_set_piano_01", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
 		{"st10_piano_02", "locked"},
 	};
 
-	// Tappable objects a scene holds in the item close-up without a field in the manager.
-	static readonly Dictionary<string, string[]> ItemViewObjects = new Dictionary<string, string[]> {
-		{"Stage09", new[] {"Up_Soap_01", "Up_Sponge_01", "St09_PageSelect"}},
+	// A scene's own close-ups and the objects in them: "close-up/object" (a field's object is moved there).
+	static readonly Dictionary<string, string[]> Closeups = new Dictionary<string, string[]> {
+		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 	};
 
 	public const string ToggleAnswer = "2101";
@@ -313,6 +315,7 @@ public static class SceneBuilder
 	// "st07_bottle" is named "St07_Bottle".
 	public static string ObjectName (string field)
 	{
+		if (ObjectNames.ContainsKey (field)) return ObjectNames [field];
 		return string.Join ("_", field.Split ('_').Select (s => s.Length == 0 ? s : char.ToUpper (s [0]) + s.Substring (1)));
 	}
 
@@ -324,12 +327,12 @@ public static class SceneBuilder
 				if (!field.IsPublic && field.GetCustomAttribute<SerializeField> () == null) continue;
 				object value = FieldValue (field.FieldType, field.Name, parent, manager);
 				if (value != null) field.SetValue (manager, value);
-				string initial;
-				if (Initial.TryGetValue (field.Name, out initial)) {
-					foreach (GameObject obj in value is GameObject[] ? (GameObject[])value : new[] {(GameObject)value}) {
-						if (initial == "hidden") obj.SetActive (false);
-						else obj.GetComponent<Collider> ().enabled = false;
-					}
+				GameObject[] objs = value as GameObject[] ?? (value is GameObject ? new[] {(GameObject)value} : new GameObject[0]);
+				for (int i = 0; i < objs.Length; i++) {
+					string initial;
+					if (!Initial.TryGetValue (field.Name, out initial) && !Initial.TryGetValue (field.Name + "_" + i.ToString ("00"), out initial)) continue;
+					if (initial == "hidden") objs [i].SetActive (false);
+					else objs [i].GetComponent<Collider> ().enabled = false;
 				}
 			}
 		}
@@ -341,9 +344,21 @@ public static class SceneBuilder
 			}
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
-		string[] extras;
-		if (ItemViewObjects.TryGetValue (scene, out extras)) {
-			foreach (string extra in extras) Prop (extra, manager.up_screen.item_view.transform, -3f);
+		// Each close-up opens from an object of its name on the stage (GameManager.Gimmic).
+		foreach (string entry in Closeups.ContainsKey (scene) ? Closeups [scene] : new string[0]) {
+			string closeup = entry.Split ('/') [0];
+			GameObject view = manager.up_screen.objects.Find (o => o.name == closeup);
+			if (view == null) {
+				view = Make (closeup, manager.up_screen.obj.transform, new Vector3 (0, 0, -2));
+				manager.up_screen.objects.Add (view);
+				Prop (closeup, parent);
+			}
+			Transform held = parent.Find (entry.Split ('/') [1]);
+			if (held == null) Prop (entry.Split ('/') [1], view.transform, -3f);
+			else {
+				held.SetParent (view.transform);
+				held.position = new Vector3 (held.position.x, held.position.y, -3f);
+			}
 		}
 	}
 
@@ -353,13 +368,9 @@ public static class SceneBuilder
 		if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>))) {
 			Type element = type.IsArray ? type.GetElementType () : type.GetGenericArguments () [0];
 			if (!typeof (UnityEngine.Object).IsAssignableFrom (element)) return null;
-			string[] names;
-			Names.TryGetValue (name, out names);
-			int count = names != null ? names.Length : 16;
-			IList list = type.IsArray ? (IList)Array.CreateInstance (element, count) : (IList)Activator.CreateInstance (type);
-			for (int i = 0; i < count; i++) {
-				object item = FieldValue (element, names != null ? names [i] : name + "_" + i.ToString ("00"), parent, manager);
-				if (names != null && names [i].Contains ("_Open")) ((GameObject)item).SetActive (false);
+			IList list = type.IsArray ? (IList)Array.CreateInstance (element, 16) : (IList)Activator.CreateInstance (type);
+			for (int i = 0; i < 16; i++) {
+				object item = FieldValue (element, name + "_" + i.ToString ("00"), parent, manager);
 				if (type.IsArray) list [i] = item;
 				else list.Add (item);
 			}
