@@ -49,12 +49,26 @@ public static class SceneBuilder
 		{"st06_roomkey", "St06_RoomKey"}, {"st07_roomkey", "St07_RoomKey"}, {"st07_get_coin", "Sc02_Get_Coin"},
 		{"st07_set_coin_01", "St07_SetCoin_01"},
 		{"st07_pull_00", "St07_Pull_01"}, {"st07_pull_01", "St07_Pull_02"}, {"st07_pull_02", "St07_Pull_03"},
+		{"st08_drawer_open_00", "St08_Drawer_Open_01"}, {"st08_drawer_open_01", "St08_Drawer_Close_01"},
+		{"st08_drawer_open_02", "St08_Drawer_Open_02"}, {"st08_drawer_open_03", "St08_Drawer_Close_02"},
+		{"st08_shelf_03_open_00", "St08_Shelf_Open_03"}, {"st08_shelf_03_open_01", "St08_Shelf_Close_03"},
+		{"st08_case_opem_00", "St08_Case_Open"}, {"st08_case_opem_01", "St08_Case_Close"},
+	};
+
+	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
+	static readonly Dictionary<string, string> Initial = new Dictionary<string, string> {
+		{"st08_all", "hidden"}, {"st08_towel", "hidden"},
+		{"st08_drawer_open_00", "hidden"}, {"st08_drawer_open_02", "hidden"}, {"st08_shelf_03_open_00", "hidden"}, {"st08_case_opem_00", "hidden"},
+		{"st09_input_03_obj", "hidden"}, {"st09_keyboard", "hidden"}, {"st09_paper_text", "hidden"},
+		{"st10_set_piano_01", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
+		{"st10_piano_02", "locked"},
 	};
 
 	// A scene's own close-ups and the objects in them: "close-up/object" (a field's object is moved there).
 	static readonly Dictionary<string, string[]> Closeups = new Dictionary<string, string[]> {
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
 		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
+		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 	};
 
 	public const string ToggleAnswer = "2101";
@@ -318,6 +332,13 @@ public static class SceneBuilder
 				if (!field.IsPublic && field.GetCustomAttribute<SerializeField> () == null) continue;
 				object value = FieldValue (field.FieldType, field.Name, parent, manager);
 				if (value != null) field.SetValue (manager, value);
+				GameObject[] objs = value as GameObject[] ?? (value is GameObject ? new[] {(GameObject)value} : new GameObject[0]);
+				for (int i = 0; i < objs.Length; i++) {
+					string initial;
+					if (!Initial.TryGetValue (field.Name, out initial) && !Initial.TryGetValue (field.Name + "_" + i.ToString ("00"), out initial)) continue;
+					if (initial == "hidden") objs [i].SetActive (false);
+					else objs [i].GetComponent<Collider> ().enabled = false;
+				}
 			}
 		}
 		if (scene == "StageSelect") {
