@@ -49,16 +49,31 @@ public static class SceneBuilder
 		{"st06_roomkey", "St06_RoomKey"}, {"st07_roomkey", "St07_RoomKey"}, {"st07_get_coin", "Sc02_Get_Coin"},
 		{"st07_set_coin_01", "St07_SetCoin_01"},
 		{"st07_pull_00", "St07_Pull_01"}, {"st07_pull_01", "St07_Pull_02"}, {"st07_pull_02", "St07_Pull_03"},
+		{"st08_drawer_open_00", "St08_Drawer_Open_01"}, {"st08_drawer_open_01", "St08_Drawer_Close_01"},
+		{"st08_drawer_open_02", "St08_Drawer_Open_02"}, {"st08_drawer_open_03", "St08_Drawer_Close_02"},
+		{"st08_shelf_03_open_00", "St08_Shelf_Open_03"}, {"st08_shelf_03_open_01", "St08_Shelf_Close_03"},
+		{"st08_case_opem_00", "St08_Case_Open"}, {"st08_case_opem_01", "St08_Case_Close"},
 		{"st11_screw_01", "Sc12_Get_Screw"}, {"st11_magnet_01", "Sc13_Get_Magnet"}, {"st11_bottle_02", "Sc11_Get_Wine_Open"},
 		{"st11_get_box", "Sc11_Get_Box"}, {"st11_door_base", "Up_DoorBase"},
 		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
 		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
 	};
 
+	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
+	static readonly Dictionary<string, string> Initial = new Dictionary<string, string> {
+		{"st08_all", "hidden"}, {"st08_towel", "hidden"},
+		{"st08_drawer_open_00", "hidden"}, {"st08_drawer_open_02", "hidden"}, {"st08_shelf_03_open_00", "hidden"}, {"st08_case_opem_00", "hidden"},
+		{"st09_input_03_obj", "hidden"}, {"st09_keyboard", "hidden"}, {"st09_paper_text", "hidden"},
+		{"st10_set_piano_01", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
+		{"st10_piano_02", "locked"},
+		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
+	};
+
 	// A scene's own close-ups and the objects in them: "close-up/object" (a field's object is moved there).
 	static readonly Dictionary<string, string[]> Closeups = new Dictionary<string, string[]> {
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
 		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
+		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
 	};
 
@@ -327,6 +342,13 @@ public static class SceneBuilder
 				if (!field.IsPublic && field.GetCustomAttribute<SerializeField> () == null) continue;
 				object value = FieldValue (field.FieldType, field.Name, parent, manager);
 				if (value != null) field.SetValue (manager, value);
+				GameObject[] objs = value as GameObject[] ?? (value is GameObject ? new[] {(GameObject)value} : new GameObject[0]);
+				for (int i = 0; i < objs.Length; i++) {
+					string initial;
+					if (!Initial.TryGetValue (field.Name, out initial) && !Initial.TryGetValue (field.Name + "_" + i.ToString ("00"), out initial)) continue;
+					if (initial == "hidden") objs [i].SetActive (false);
+					else objs [i].GetComponent<Collider> ().enabled = false;
+				}
 			}
 		}
 		if (scene == "StageSelect") {
@@ -353,16 +375,9 @@ public static class SceneBuilder
 				held.position = new Vector3 (held.position.x, held.position.y, -3f);
 			}
 		}
-		if (scene == "Epilogue") {
-			// The credits wait hidden until the end.
-			((Epilogue)manager).result_base.SetActive (false);
-			((Epilogue)manager).result_frame.SetActive (false);
-		}
 		if (scene == "Stage11") {
-			// The key hangs out of reach until the magnet pulls it; dragging it off picks it up.
-			GameObject key = ((Manager11)manager).st11_key;
-			key.GetComponent<Collider> ().enabled = false;
-			DragMoveObject drag = key.AddComponent<DragMoveObject> ();
+			// The key, freed by the magnet, is picked up by dragging it off.
+			DragMoveObject drag = ((Manager11)manager).st11_key.AddComponent<DragMoveObject> ();
 			Set (drag, "press", new UnityEvent ());
 			Wire (drag, "release", manager, "GetKey");
 		}

@@ -10,7 +10,7 @@ public class BtnManager : MonoBehaviour
 	public bool top_limiter;
 	//アイテム欄
 	public bool item_limiter;
-	//タップ・戻る・閉じる・矢印・移動先・次へ
+	//矢印・移動先・次へ（タップ・戻る・閉じるは下のツールバーが出ている間はいつでも押せる）
 	public bool system_limiter;
 
 	static readonly string[] places = {"entrance", "stairs", "kitchen", "dining", "hall", "control", "master", "mezzanine", "guest", "basement"};
@@ -24,7 +24,6 @@ public class BtnManager : MonoBehaviour
 
 	public void TapBtn ()
 	{
-		if (system_limiter) return;
 		AudioController.Play ("btn_tap");
 		manager.TextTap ();
 		manager.TapBtnAction ();
@@ -32,14 +31,12 @@ public class BtnManager : MonoBehaviour
 
 	public void BackBtn ()
 	{
-		if (system_limiter) return;
 		AudioController.Play ("btn_close");
 		manager.BackBtnAction ();
 	}
 
 	public void CloseBtn ()
 	{
-		if (system_limiter) return;
 		AudioController.Play ("btn_close");
 		manager.UpscreenClose ();
 	}
