@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityWebRequest and WWWForm: real HTTP through System.Net.Http, for running the scripts
+// Stand-in for Unity's UnityWebRequest: real HTTP through System.Net.Http, for running the scripts
 // outside the engine. Requests for the maker's host (any host ending in ".example") go to the game server stand-in
 // named by the environment variable GAME_SERVER_URL (e.g. "http://127.0.0.1:8765/"), keeping path and query;
 // without it they fail as a network error ("no game server set") and nothing is sent.
@@ -7,27 +7,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-
-namespace UnityEngine
-{
-	public class WWWForm
-	{
-		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-
-		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-		public byte[] data
-		{
-			get
-			{
-				var parts = new List<string>();
-				foreach (var f in fields) parts.Add(Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value));
-				return Encoding.UTF8.GetBytes(string.Join("&", parts));
-			}
-		}
-	}
-}
 
 namespace UnityEngine.Networking
 {
@@ -46,8 +25,6 @@ namespace UnityEngine.Networking
 	{
 		static readonly HttpClient client = new HttpClient();
 
-		byte[] body;
-		string contentType;
 		UnityWebRequestAsyncOperation operation;
 
 		public string url { get; set; }
@@ -57,26 +34,13 @@ namespace UnityEngine.Networking
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
 		public bool isNetworkError { get; private set; }
-		public bool isHttpError { get { return responseCode >= 400; } }
 		public bool isError { get { return isNetworkError; } }
-		public bool isDone { get { return operation != null && operation.isDone; } }
 
 		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
 		public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET"); }
 
-		public static UnityWebRequest Post(string uri, WWWForm form)
-		{
-			return new UnityWebRequest(uri, "POST") { body = form.data, contentType = "application/x-www-form-urlencoded" };
-		}
-
-		// The string is sent as it is, as a form body (build it with escaped fields, or use WWWForm).
-		public static UnityWebRequest Post(string uri, string postData)
-		{
-			return new UnityWebRequest(uri, "POST") { body = Encoding.UTF8.GetBytes(postData ?? ""), contentType = "application/x-www-form-urlencoded" };
-		}
-
-		public UnityWebRequestAsyncOperation SendWebRequest()
+		public UnityWebRequestAsyncOperation Send()
 		{
 			if (operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent");
 			operation = new UnityWebRequestAsyncOperation { webRequest = this };
@@ -97,17 +61,10 @@ namespace UnityEngine.Networking
 			return operation;
 		}
 
-		public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
-
 		async Task Exchange(string target)
 		{
 			using (var msg = new HttpRequestMessage(new HttpMethod(method), target))
 			{
-				if (body != null)
-				{
-					msg.Content = new ByteArrayContent(body);
-					msg.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
-				}
 				using (var cts = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : 30)))
 				using (var reply = await client.SendAsync(msg, cts.Token))
 				{
