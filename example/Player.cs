@@ -37,7 +37,7 @@ public class Player
 		bool has_arg = words.Length > 1 && int.TryParse (words [words.Length - 1], out arg);
 		string error = null;
 		switch (words [0]) {
-		case "tap": error = Tap (words.Length > 1 ? words [1] : ""); break;
+		case "tap": error = Tap (string.Join (" ", words.Skip (1))); break; // a name may hold a space ("Up_Case_01 _Close")
 		case "drag": error = words.Length > 2 ? Drag (words [1], words [2]) : "drag <object> <onto object>"; break;
 		case "press": error = Press (words.Length > 1 ? words [1] : "", arg); break;
 		case "call": error = Call (words.Length > 1 ? words [1] : "", has_arg ? (object)arg : null); break;
@@ -60,6 +60,8 @@ public class Player
 			string scene = pending;
 			pending = null;
 			output.Add ("scene: " + scene);
+			// The title screen is not in the script folder: nothing to build.
+			if (Array.IndexOf (SceneBuilder.SceneNames, scene) < 0) continue;
 			Load (scene);
 			shown.Clear ();
 			EngineHost.RunUntilIdle ();

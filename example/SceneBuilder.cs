@@ -314,6 +314,23 @@ public static class SceneBuilder
 			}
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
+		if (scene == "Stage03") BuildCase ((Manager03)manager);
+	}
+
+	// Stage03's case close-up: the closed case (opens once the screw is out), screw and lock; the key lies in the open case.
+	static void BuildCase (Manager03 m)
+	{
+		GameObject view = Make ("item_case_01", m.up_screen.obj.transform, new Vector3 (0, 0, -2));
+		m.up_screen.objects.Add (view);
+		m.st03_case_open [0].name = "Up_Case_01 _Open";
+		m.st03_case_open [1].name = "Up_Case_01 _Close";
+		m.st03_case_open [1].GetComponent<Collider> ().enabled = false;
+		foreach (GameObject part in new[] {m.st03_case_open [0], m.st03_case_open [1], m.st03_screw, m.st03_case_lock}) part.transform.SetParent (view.transform);
+		m.st03_key.transform.SetParent (m.st03_case_open [0].transform);
+		foreach (GameObject part in new[] {m.st03_case_open [0], m.st03_case_open [1], m.st03_screw, m.st03_case_lock, m.st03_key}) {
+			part.transform.position = new Vector3 (part.transform.position.x, part.transform.position.y, -3f);
+		}
+		m.st03_case_open [0].SetActive (false);
 	}
 
 	static object FieldValue (Type type, string name, Transform parent, GameManager manager)
