@@ -48,6 +48,7 @@ public class Play
 	{
 		TextEvent ev = ScriptableObject.CreateInstance<TextEvent> ();
 		ev.event_name = name;
+		ev.name = name;
 		foreach (string entry in entries) {
 			TextParameter p = new TextParameter ();
 			if (entry != "-") {
