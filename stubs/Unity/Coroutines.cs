@@ -92,6 +92,9 @@ namespace UnityEngine
 					}
 					wait = y;
 					waitFrame = EngineHost.frame;
+					// Resumed in the order they began to wait, as Unity does (not the order they started).
+					live.Remove(this);
+					live.Add(this);
 					if (y is WaitForSeconds ws) waitUntil = Time.now + ws.seconds;
 					return;
 				}
