@@ -18,6 +18,8 @@ public class Play
 		Resources.Clear ();
 		if (texts != null) texts ();
 		IAPExtention.SetItemFlugForTest ("remove_ads", false);
+		AdInterstitial.Instance.Shown = 0;
+		AdInterstitial.Instance.Last = null;
 		Random.InitState (seed);
 		Player = new Player (scene);
 		Do ("look");

@@ -3,24 +3,20 @@ using Xunit;
 
 public class StageSelectTests
 {
-	static Play Open (ref int ads)
+	static Play Open ()
 	{
-		int before = AdInterstitial.Instance.Shown;
-		Play p = new Play ("StageSelect", texts: () => {
+		return new Play ("StageSelect", texts: () => {
 			for (int i = 1; i <= 3; i++) PlayerPrefs.SetInt ("ClearStage" + i, 1);
 		});
-		ads = AdInterstitial.Instance.Shown - before;
-		return p;
 	}
 
 	[Fact]
 	public void StageSelect_OpensClearedStagesAndLoadsOne ()
 	{
-		int ads = 0;
-		Play p = Open (ref ads);
+		Play p = Open ();
 		SelectManager m = (SelectManager)p.M;
 		for (int i = 0; i < 14; i++) Assert.Equal (i < 4, m.btn_select [i].GetComponent<Collider2D> ().enabled);
-		Assert.Equal (1, ads);
+		Assert.Equal (1, AdInterstitial.Instance.Shown);
 		Assert.Equal ("stage select", AdInterstitial.Instance.Last);
 		m.BtnSelect (m.btn_select [2]);
 		m.BtnSelect (m.btn_select [3]);
@@ -33,8 +29,7 @@ public class StageSelectTests
 	[Fact]
 	public void StageSelect_HomeLoadsTitle ()
 	{
-		int ads = 0;
-		Play p = Open (ref ads);
+		Play p = Open ();
 		p.Do ("call BtnHome");
 		Assert.True (p.Saw ("scene: Title"));
 	}
