@@ -44,6 +44,36 @@ public static class SceneBuilder
 		{"st10_input_02.clear", "InputClear_03"},
 	};
 
+	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
+	static readonly Dictionary<string, string> ObjectNames = new Dictionary<string, string> {
+		{"st06_roomkey", "St06_RoomKey"}, {"st07_roomkey", "St07_RoomKey"}, {"st07_get_coin", "Sc02_Get_Coin"},
+		{"st07_set_coin_01", "St07_SetCoin_01"},
+		{"st07_pull_00", "St07_Pull_01"}, {"st07_pull_01", "St07_Pull_02"}, {"st07_pull_02", "St07_Pull_03"},
+		{"st08_drawer_open_00", "St08_Drawer_Open_01"}, {"st08_drawer_open_01", "St08_Drawer_Close_01"},
+		{"st08_drawer_open_02", "St08_Drawer_Open_02"}, {"st08_drawer_open_03", "St08_Drawer_Close_02"},
+		{"st08_shelf_03_open_00", "St08_Shelf_Open_03"}, {"st08_shelf_03_open_01", "St08_Shelf_Close_03"},
+		{"st08_case_opem_00", "St08_Case_Open"}, {"st08_case_opem_01", "St08_Case_Close"},
+		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
+	};
+
+	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
+	static readonly Dictionary<string, string> Initial = new Dictionary<string, string> {
+		{"st08_all", "hidden"}, {"st08_towel", "hidden"},
+		{"st08_drawer_open_00", "hidden"}, {"st08_drawer_open_02", "hidden"}, {"st08_shelf_03_open_00", "hidden"}, {"st08_case_opem_00", "hidden"},
+		{"st09_input_03_obj", "hidden"}, {"st09_keyboard", "hidden"}, {"st09_paper_text", "hidden"},
+		{"st10_set_piano_01", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
+		{"st10_piano_02", "locked"},
+		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
+	};
+
+	// A scene's own close-ups and the objects in them: "close-up/object" (a field's object is moved there).
+	static readonly Dictionary<string, string[]> Closeups = new Dictionary<string, string[]> {
+		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
+		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
+		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
+		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
+	};
+
 	public const string ToggleAnswer = "2101";
 	public const string TenkeyAnswer = "2580";
 	public const string KeyboardAnswer = "KEY";
@@ -293,6 +323,7 @@ public static class SceneBuilder
 	// "st07_bottle" is named "St07_Bottle".
 	public static string ObjectName (string field)
 	{
+		if (ObjectNames.ContainsKey (field)) return ObjectNames [field];
 		return string.Join ("_", field.Split ('_').Select (s => s.Length == 0 ? s : char.ToUpper (s [0]) + s.Substring (1)));
 	}
 
@@ -304,6 +335,13 @@ public static class SceneBuilder
 				if (!field.IsPublic && field.GetCustomAttribute<SerializeField> () == null) continue;
 				object value = FieldValue (field.FieldType, field.Name, parent, manager);
 				if (value != null) field.SetValue (manager, value);
+				GameObject[] objs = value as GameObject[] ?? (value is GameObject ? new[] {(GameObject)value} : new GameObject[0]);
+				for (int i = 0; i < objs.Length; i++) {
+					string initial;
+					if (!Initial.TryGetValue (field.Name, out initial) && !Initial.TryGetValue (field.Name + "_" + i.ToString ("00"), out initial)) continue;
+					if (initial == "hidden") objs [i].SetActive (false);
+					else objs [i].GetComponent<Collider> ().enabled = false;
+				}
 			}
 		}
 		if (scene == "StageSelect") {
@@ -314,23 +352,24 @@ public static class SceneBuilder
 			}
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
-		if (scene == "Stage03") BuildCase ((Manager03)manager);
-	}
-
-	// Stage03's case close-up: the closed case (opens once the screw is out), screw and lock; the key lies in the open case.
-	static void BuildCase (Manager03 m)
-	{
-		GameObject view = Make ("item_case_01", m.up_screen.obj.transform, new Vector3 (0, 0, -2));
-		m.up_screen.objects.Add (view);
-		m.st03_case_open [0].name = "Up_Case_01 _Open";
-		m.st03_case_open [1].name = "Up_Case_01 _Close";
-		m.st03_case_open [1].GetComponent<Collider> ().enabled = false;
-		foreach (GameObject part in new[] {m.st03_case_open [0], m.st03_case_open [1], m.st03_screw, m.st03_case_lock}) part.transform.SetParent (view.transform);
-		m.st03_key.transform.SetParent (m.st03_case_open [0].transform);
-		foreach (GameObject part in new[] {m.st03_case_open [0], m.st03_case_open [1], m.st03_screw, m.st03_case_lock, m.st03_key}) {
-			part.transform.position = new Vector3 (part.transform.position.x, part.transform.position.y, -3f);
+		// Each close-up opens from an object of its name on the stage (GameManager.Gimmic).
+		foreach (string entry in Closeups.ContainsKey (scene) ? Closeups [scene] : new string[0]) {
+			string closeup = entry.Split ('/') [0];
+			GameObject view = manager.up_screen.objects.Find (o => o.name == closeup);
+			if (view == null) {
+				view = Make (closeup, manager.up_screen.obj.transform, new Vector3 (0, 0, -2));
+				manager.up_screen.objects.Add (view);
+				Prop (closeup, parent);
+			}
+			Transform held = parent.Find (entry.Split ('/') [1]);
+			if (held == null) Prop (entry.Split ('/') [1], view.transform, -3f);
+			else {
+				held.SetParent (view.transform);
+				held.position = new Vector3 (held.position.x, held.position.y, -3f);
+			}
 		}
-		m.st03_case_open [0].SetActive (false);
+		// Stage03's key lies in the open case.
+		if (scene == "Stage03") ((Manager03)manager).st03_key.transform.SetParent (((Manager03)manager).st03_case_open [0].transform);
 	}
 
 	static object FieldValue (Type type, string name, Transform parent, GameManager manager)
