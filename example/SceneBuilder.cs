@@ -57,6 +57,7 @@ public static class SceneBuilder
 		{"st11_get_box", "Sc11_Get_Box"}, {"st11_door_base", "Up_DoorBase"},
 		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
 		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
+		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
@@ -67,6 +68,7 @@ public static class SceneBuilder
 		{"st10_set_piano_01", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
 		{"st10_piano_02", "locked"},
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
+		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
 	};
 
 	// A scene's own close-ups and the objects in them: "close-up/object" (a field's object is moved there).
@@ -75,6 +77,7 @@ public static class SceneBuilder
 		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
 		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
+		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
@@ -381,6 +384,8 @@ public static class SceneBuilder
 			Set (drag, "press", new UnityEvent ());
 			Wire (drag, "release", manager, "GetKey");
 		}
+		// Stage03's key lies in the open case.
+		if (scene == "Stage03") ((Manager03)manager).st03_key.transform.SetParent (((Manager03)manager).st03_case_open [0].transform);
 	}
 
 	static object FieldValue (Type type, string name, Transform parent, GameManager manager)

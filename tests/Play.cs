@@ -18,6 +18,8 @@ public class Play
 		Resources.Clear ();
 		if (texts != null) texts ();
 		IAPExtention.SetItemFlugForTest ("remove_ads", false);
+		AdInterstitial.Instance.Shown = 0;
+		AdInterstitial.Instance.Last = null;
 		Random.InitState (seed);
 		Player = new Player (scene);
 		Do ("look");
@@ -48,6 +50,7 @@ public class Play
 	{
 		TextEvent ev = ScriptableObject.CreateInstance<TextEvent> ();
 		ev.event_name = name;
+		ev.name = name;
 		foreach (string entry in entries) {
 			TextParameter p = new TextParameter ();
 			if (entry != "-") {
