@@ -93,7 +93,9 @@ public class Player
 		add ("map", m.ui.map.is_open ? "open" : "closed");
 		add ("windows", string.Join (" ", new[] {"menu", "hint", "joint", "clear"}.Where (w => Window (w).activeInHierarchy)));
 		if (m.ui.hint.obj.activeInHierarchy) add ("hint", m.ui.hint.hint_label.text + " | " + m.ui.hint.answer_label.text + " | " + m.ui.hint.hint2_label.text);
-		add ("ads", string.Join (", ", AdManager.Instance == null ? new string[0] : AdManager.Instance.Shown.ToArray ()) + (AdInterstitial.Instance.Shown > 0 ? " interstitials " + AdInterstitial.Instance.Shown : ""));
+		List<string> ads = AdManager.Instance == null ? new List<string> () : AdManager.Instance.Shown.ToList ();
+		if (AdInterstitial.Instance.Shown > 0) ads.Add ("interstitials " + AdInterstitial.Instance.Shown);
+		add ("ads", string.Join (", ", ads));
 		add ("music", AudioController.Music ?? "none");
 		foreach (string key in PlayerPrefs.Keys.OrderBy (k => k)) add ("saved " + key, PlayerPrefs.GetString (key, PlayerPrefs.GetInt (key).ToString ()));
 		return list;
