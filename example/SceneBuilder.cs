@@ -19,23 +19,23 @@ public static class SceneBuilder
 		"Bathroom", "Master Room", "Shower Room", "Control Room", "Passage", "Basement", "Service Corridor", "Hall", "Front Stairs",
 		"Hospital", "Stage", "Mansion", "Sakura", "Old Entrance"};
 
-	// The common open/close pairs: array, name of its objects, first number (0: none), close-up, screen.
+	// The common open/close pairs: array, name of its objects, first number (0: none), objects, close-up, screen.
 	static readonly object[][] Pairs = {
-		new object[] {"sc00_drawer_open", "Sc00_Drawer", 0, "Sc00_Drawer", 0},
-		new object[] {"sc01_drawer_open", "Sc01_Drawer", 1, "Sc01_Cabinet", 1},
-		new object[] {"sc02_drawer_open", "Sc02_Drawer", 1, "Sc02_Cabinet", 2},
-		new object[] {"sc06_bed_open", "Sc06_Bed", 0, "Sc06_Bed", 6},
-		new object[] {"sc06_cabinet_open", "Sc06_Drawer", 1, "Sc06_Cabinet", 6},
-		new object[] {"sc06_pillow_open", "Sc06_Pillow", 1, "Sc06_Pillow", 6},
-		new object[] {"sc07_shelf_01_open", "Sc07_ShelfDoor", 1, "Sc07_Shelf_01", 7},
-		new object[] {"sc07_shelf_02_open", "Sc07_ShelfDoor", 3, "Sc07_Shelf_02", 7},
-		new object[] {"sc07_shower_open", "Sc07_Handle", 1, "Sc07_Shower", 7},
-		new object[] {"sc08_pillow_open", "Sc08_Pillow", 0, "Sc08_Pillow", 8},
-		new object[] {"sc08_bed_open", "Sc08_Bed", 0, "Sc08_Bed", 8},
-		new object[] {"sc09_piano_open", "Sc09_Piano", 0, "Sc09_Piano", 9},
-		new object[] {"sc09_cabinet_open", "Sc09_Drawer", 1, "Sc09_Cabinet", 9},
-		new object[] {"sc11_wineshelf_open", "Sc11_WineShelf", 0, "Sc11_WineShelf", 11},
-		new object[] {"sc11_cabinet_open", "Sc11_Drawer", 1, "Sc11_Cabinet", 11},
+		new object[] {"sc00_drawer_open", "Sc00_Drawer", 0, 2, "Sc00_Drawer", 0},
+		new object[] {"sc01_drawer_open", "Sc01_Drawer", 1, 6, "Sc01_Cabinet", 1},
+		new object[] {"sc02_drawer_open", "Sc02_Drawer", 1, 6, "Sc02_Cabinet", 2},
+		new object[] {"sc06_bed_open", "Sc06_Bed", 0, 2, "Sc06_Bed", 6},
+		new object[] {"sc06_cabinet_open", "Sc06_Drawer", 1, 6, "Sc06_Cabinet", 6},
+		new object[] {"sc06_pillow_open", "Sc06_Pillow", 1, 4, "Sc06_Pillow", 6},
+		new object[] {"sc07_shelf_01_open", "Sc07_ShelfDoor", 1, 4, "Sc07_Shelf_01", 7},
+		new object[] {"sc07_shelf_02_open", "Sc07_ShelfDoor", 3, 2, "Sc07_Shelf_02", 7},
+		new object[] {"sc07_shower_open", "Sc07_Handle", 1, 4, "Sc07_Shower", 7},
+		new object[] {"sc08_pillow_open", "Sc08_Pillow", 0, 2, "Sc08_Pillow", 8},
+		new object[] {"sc08_bed_open", "Sc08_Bed", 0, 2, "Sc08_Bed", 8},
+		new object[] {"sc09_piano_open", "Sc09_Piano", 0, 2, "Sc09_Piano", 9},
+		new object[] {"sc09_cabinet_open", "Sc09_Drawer", 1, 6, "Sc09_Cabinet", 9},
+		new object[] {"sc11_wineshelf_open", "Sc11_WineShelf", 0, 2, "Sc11_WineShelf", 11},
+		new object[] {"sc11_cabinet_open", "Sc11_Drawer", 1, 6, "Sc11_Cabinet", 11},
 	};
 
 	// Puzzle events whose handler is not Input{Clear,Faild}{_}NN of the field's number.
@@ -296,29 +296,32 @@ public static class SceneBuilder
 		up.objects.Add (Make ("TextUp", up.obj.transform, new Vector3 (0, 0, -2)));
 		up.objects.Add (Make ("MapView", up.obj.transform, new Vector3 (0, 0, -2)));
 		foreach (object[] pair in Pairs) {
-			string closeup = (string)pair [3];
-			GameObject view = up.objects.Find (o => o.name == closeup);
-			if (view == null) {
-				view = Make (closeup, up.obj.transform, new Vector3 (0, 0, -2));
-				up.objects.Add (view);
-				Prop (closeup, screens.screens [(int)pair [4]].transform);
-			}
-			FieldInfo field = typeof (UpscreenManager).GetField ((string)pair [0]);
+			GameObject view = Closeup (up, (string)pair [4], screens.screens [(int)pair [5]].transform);
 			int first = (int)pair [2];
-			int count = (string)pair [0] == "sc00_drawer_open" || first == 0 || (string)pair [0] == "sc07_shelf_02_open" ? 2 : (field.Name.Contains ("drawer") || field.Name.Contains ("cabinet") ? 6 : 4);
-			GameObject[] objs = new GameObject[count];
-			for (int i = 0; i < count; i++) {
+			GameObject[] objs = new GameObject[(int)pair [3]];
+			for (int i = 0; i < objs.Length; i++) {
 				string number = first == 0 ? "" : "_" + (first + i / 2).ToString ("00");
 				objs [i] = Prop ((string)pair [1] + (i % 2 == 0 ? "_Open" : "_Close") + number, view.transform, -3f);
 				objs [i].SetActive (i % 2 == 1);
 			}
-			field.SetValue (up, objs);
+			typeof (UpscreenManager).GetField ((string)pair [0]).SetValue (up, objs);
 		}
 		GameObject shower = up.objects.Find (o => o.name == "Sc07_Shower");
 		up.sc07_handle_dummy = new[] {Prop ("Sc07_Handle_Dummy_01", shower.transform, -3f), Prop ("Sc07_Handle_Dummy_02", shower.transform, -3f)};
 		up.sc07_water = Make ("Up_Sc07_Water", shower.transform, Vector3.zero);
 		up.sc07_steam = Make ("Up_Sc07_Steam", shower.transform, Vector3.zero);
 		return up;
+	}
+
+	// The close-up of that name, made with the object that opens it (GameManager.Gimmic) where it is not there yet.
+	static GameObject Closeup (UpscreenManager up, string name, Transform opener_parent)
+	{
+		GameObject view = up.objects.Find (o => o.name == name);
+		if (view != null) return view;
+		view = Make (name, up.obj.transform, new Vector3 (0, 0, -2));
+		up.objects.Add (view);
+		Prop (name, opener_parent);
+		return view;
 	}
 
 	static ItemManager BuildItems (UIManager ui)
@@ -364,13 +367,7 @@ public static class SceneBuilder
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
 		// Each close-up opens from an object of its name on the stage (GameManager.Gimmic).
 		foreach (string entry in Closeups.ContainsKey (scene) ? Closeups [scene] : new string[0]) {
-			string closeup = entry.Split ('/') [0];
-			GameObject view = manager.up_screen.objects.Find (o => o.name == closeup);
-			if (view == null) {
-				view = Make (closeup, manager.up_screen.obj.transform, new Vector3 (0, 0, -2));
-				manager.up_screen.objects.Add (view);
-				Prop (closeup, parent);
-			}
+			GameObject view = Closeup (manager.up_screen, entry.Split ('/') [0], parent);
 			Transform held = parent.Find (entry.Split ('/') [1]);
 			if (held == null) Prop (entry.Split ('/') [1], view.transform, -3f);
 			else {
