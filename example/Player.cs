@@ -2,6 +2,7 @@
 // waits for the player, and tells what changed on screen.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -40,12 +41,13 @@ public class Player
 		case "tap": error = Tap (string.Join (" ", words.Skip (1))); break; // a name may hold a space ("Up_Case_01 _Close")
 		case "drag": error = words.Length > 2 ? Drag (words [1], words [2]) : "drag <object> <onto object>"; break;
 		case "press": error = Press (words.Length > 1 ? words [1] : "", arg); break;
-		case "call": error = Call (words.Length > 1 ? words [1] : "", has_arg ? (object)arg : null); break;
+		case "call": error = Call (words.Length > 1 ? words [1] : "", words.Length > 2 ? words [2] : null); break;
+		case "menu": error = words.Length > 2 ? Menu (words [1], string.Join (" ", words.Skip (2)), output) : "menu <object or text asset> <item>"; break;
 		case "wait": EngineHost.Run (has_arg ? arg : 1); break;
 		case "pause": EngineHost.Pause (true); break;
 		case "resume": EngineHost.Pause (false); break;
 		case "look": shown.Clear (); break;
-		default: error = "commands: tap <object>, drag <object> <onto>, press <tap|back|close|left|right|map|place N|item N|hint|menu|next>, call <Method|field.Method> [N], wait N, pause, resume, look, quit"; break;
+		default: error = "commands: tap <object>, drag <object> <onto>, press <tap|back|close|left|right|map|place N|item N|hint|menu|next>, call <Method|field.Method|object.Method> [N|word], menu <object|asset> <item>, wait N, pause, resume, look, quit"; break;
 		}
 		if (error != null) output.Add (error);
 		Settle (output);
@@ -88,9 +90,11 @@ public class Player
 		add ("close-up", m.up_screen.now_up == "" ? "none" : m.up_screen.now_up);
 		add ("text", tool.bottom.text_frame.activeInHierarchy ? "(" + (m.ui.text.now_event != null ? m.ui.text.now_event.name : "") + " #" + text_num.GetValue (m) + ") "
 			+ (tool.bottom.chara_frame.activeSelf ? m.ui.chara.name_label.text + ": " : "") + m.ui.text.text_labels.text : "none");
+		add ("characters", string.Join (", ", new[] {m.ui.chara.left, m.ui.chara.right}.Where (c => c.gameObject.activeInHierarchy && c.sprite2D != null).Select (c => c.sprite2D.name + (c == m.ui.chara.left ? " left" : " right"))));
 		add ("buttons", string.Join (" ", Buttons ().Where (b => Visible (b.Value)).Select (b => b.Key)));
 		add ("items", string.Join (", ", m.item.item_state) + (m.item.select_num >= 0 ? " (selected " + m.item.select_num + ")" : ""));
 		add ("map", m.ui.map.is_open ? "open" : "closed");
+		if (m is SelectManager) add ("stages open", string.Join (" ", ((SelectManager)m).btn_select.Take (14).Select ((b, i) => b.GetComponent<Collider2D> ().enabled ? (i + 1).ToString () : null).Where (n => n != null)));
 		add ("windows", string.Join (" ", new[] {"menu", "hint", "joint", "clear"}.Where (w => Window (w).activeInHierarchy)));
 		if (m.ui.hint.obj.activeInHierarchy) add ("hint", m.ui.hint.hint_label.text + " | " + m.ui.hint.answer_label.text + " | " + m.ui.hint.hint2_label.text);
 		List<string> ads = AdManager.Instance == null ? new List<string> () : AdManager.Instance.Shown.ToList ();
@@ -193,23 +197,64 @@ public class Player
 		return null;
 	}
 
-	// A public method of the manager, or of the component in one of its fields, as a scene's button or event calls it.
-	string Call (string target, object arg)
+	// A public method of the manager, of the component in one of its fields, or of a component on a named object of
+	// the scene, as a scene's button or event calls it; the argument is a number or a word.
+	string Call (string target, string arg)
 	{
 		object obj = Manager;
 		string method = target;
 		if (target.Contains (".")) {
-			FieldInfo field = Manager.GetType ().GetField (target.Split ('.') [0]);
-			if (field == null) return "no field " + target.Split ('.') [0];
-			obj = field.GetValue (Manager);
+			string name = target.Split ('.') [0];
 			method = target.Split ('.') [1];
+			FieldInfo field = Manager.GetType ().GetField (name);
+			obj = field != null ? field.GetValue (Manager) : EngineHost.Objects.Where (o => o.name == name)
+				.SelectMany (o => o.GetComponents<MonoBehaviour> ()).FirstOrDefault (c => Method (c, method, arg) != null);
+			if (obj == null) return "no " + name + " with " + method;
 		}
-		object[] args = arg == null ? new object[0] : new[] {arg};
-		MethodInfo info = obj.GetType ().GetMethods ().FirstOrDefault (m => m.Name == method && m.GetParameters ().Length == args.Length
-			&& (args.Length == 0 || m.GetParameters () [0].ParameterType == typeof (int)));
-		if (info == null) return "no public method " + target + (arg == null ? "()" : "(int)");
+		MethodInfo info = Method (obj, method, arg);
+		if (info == null) return "no public method " + target + (arg == null ? "()" : "(" + arg + ")");
+		int num;
+		object[] args = arg == null ? new object[0] : new[] {int.TryParse (arg, out num) ? (object)num : arg};
 		object result = info.Invoke (obj, args);
 		if (result is System.Collections.IEnumerator) ((MonoBehaviour)(obj is MonoBehaviour ? obj : Manager)).StartCoroutine ((System.Collections.IEnumerator)result);
 		return null;
+	}
+
+	static MethodInfo Method (object obj, string name, string arg)
+	{
+		int num;
+		Type type = arg == null ? null : int.TryParse (arg, out num) ? typeof (int) : typeof (string);
+		return obj.GetType ().GetMethods ().FirstOrDefault (m => m.Name == name && m.GetParameters ().Length == (arg == null ? 0 : 1)
+			&& (arg == null || m.GetParameters () [0].ParameterType == type));
+	}
+
+	// The editor's context menu: the method marked [ContextMenu(item)] on a component of the named scene object, or on
+	// the asset of that path; tells the files it wrote under Application.dataPath and the lists it changed.
+	string Menu (string target, string item, List<string> output)
+	{
+		Func<MethodInfo, bool> marked = m => m.GetCustomAttributes<ContextMenu> ().Any (a => a.menuItem == item);
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		GameObject obj = EngineHost.Find (target);
+		UnityEngine.Object owner = obj == null ? null : obj.GetComponents<MonoBehaviour> ().FirstOrDefault (c => c.GetType ().GetMethods (flags).Any (marked));
+		if (owner == null) {
+			Type asset = typeof (GameManager).Assembly.GetTypes ().FirstOrDefault (t => typeof (ScriptableObject).IsAssignableFrom (t) && t.GetMethods (flags).Any (marked));
+			owner = asset == null || obj != null ? null : Resources.Load (target, asset);
+		}
+		if (owner == null) return "no " + target + " with " + item;
+		Dictionary<string, DateTime> files = Directory.GetFiles (Application.dataPath).ToDictionary (f => f, File.GetLastWriteTimeUtc);
+		Dictionary<FieldInfo, int> lists = Lists (owner).ToDictionary (f => f, f => ((System.Collections.IList)f.GetValue (owner)).Count);
+		owner.GetType ().GetMethods (flags).First (marked).Invoke (owner, null);
+		foreach (string file in Directory.GetFiles (Application.dataPath))
+			if (!files.ContainsKey (file) || files [file] != File.GetLastWriteTimeUtc (file)) output.Add ("wrote " + file);
+		foreach (FieldInfo field in Lists (owner)) {
+			int count = ((System.Collections.IList)field.GetValue (owner)).Count;
+			if (count != lists [field]) output.Add (field.Name + ": " + lists [field] + " -> " + count);
+		}
+		return null;
+	}
+
+	static IEnumerable<FieldInfo> Lists (object owner)
+	{
+		return owner.GetType ().GetFields ().Where (f => typeof (System.Collections.IList).IsAssignableFrom (f.FieldType) && f.GetValue (owner) != null);
 	}
 }

@@ -21,6 +21,7 @@ public static class Program
 			Console.WriteLine ("> " + line.Trim ());
 			Print (player.Do (line));
 		}
+		PlayerPrefs.Save ();
 		return 0;
 	}
 

@@ -69,6 +69,7 @@ public static class SceneBuilder
 		{"st10_piano_02", "locked"},
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
+		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
 	};
 
 	// A scene's own close-ups and the objects in them: "close-up/object" (a field's object is moved there).
@@ -146,7 +147,9 @@ public static class SceneBuilder
 		cell++;
 		GameObject obj = Make (name, parent, pos, typeof (SpriteRenderer), typeof (SpriteController));
 		obj.AddComponent<BoxCollider> ().size = new Vector3 (0.4f, 0.4f, 0.1f);
-		obj.AddComponent<BoxCollider2D> ().enabled = false;
+		BoxCollider2D col2d = obj.AddComponent<BoxCollider2D> ();
+		col2d.size = new Vector2 (0.4f, 0.4f);
+		col2d.enabled = false;
 		obj.GetComponent<SpriteController> ().sprites = Sprites (name, 6);
 		foreach (Type type in new[] {typeof (TweenAlpha), typeof (TweenPosition), typeof (TweenRotation), typeof (TweenScale)}) {
 			((Behaviour)obj.AddComponent (type)).enabled = false;
@@ -348,8 +351,8 @@ public static class SceneBuilder
 				if (!field.IsPublic && field.GetCustomAttribute<SerializeField> () == null) continue;
 				object value = FieldValue (field.FieldType, field.Name, parent, manager);
 				if (value != null) field.SetValue (manager, value);
-				GameObject[] objs = value as GameObject[] ?? (value is GameObject ? new[] {(GameObject)value} : new GameObject[0]);
-				for (int i = 0; i < objs.Length; i++) {
+				IList<GameObject> objs = value as IList<GameObject> ?? (value is GameObject ? new[] {(GameObject)value} : new GameObject[0]);
+				for (int i = 0; i < objs.Count; i++) {
 					string initial;
 					if (!Initial.TryGetValue (field.Name, out initial) && !Initial.TryGetValue (field.Name + "_" + i.ToString ("00"), out initial)) continue;
 					if (initial == "hidden") objs [i].SetActive (false);
@@ -358,11 +361,21 @@ public static class SceneBuilder
 			}
 		}
 		if (scene == "StageSelect") {
+			// NGUI buttons: a click on one selects its stage; its labels lie on it (SelectManager.SetBtnSelect).
 			SelectManager select = (SelectManager)manager;
 			for (int i = 0; i < select.btn_select.Length; i++) {
-				select.btn_select [i].name = "BtnSelect_" + (i + 1).ToString ("00");
-				select.btn_select [i].GetComponent<BoxCollider2D> ().enabled = false;
+				GameObject button = select.btn_select [i];
+				button.name = "BtnSelect_" + (i + 1).ToString ("00");
+				button.GetComponent<BoxCollider> ().enabled = button.GetComponent<BoxCollider2D> ().enabled = false;
+				button.AddComponent<UIButton> ().onClick.AddListener (() => select.BtnSelect (button));
+				select.text_num [i].name = "NumLabel";
+				select.text_title [i].name = "TitleLabel";
+				select.text_subtitle [i].name = "SubTitleLabel";
+				foreach (List<GameObject> labels in new[] {select.text_num, select.text_title, select.text_subtitle}) labels [i].transform.SetParent (button.transform);
 			}
+			select.btn_home.GetComponent<BoxCollider> ().enabled = false;
+			select.btn_home.GetComponent<BoxCollider2D> ().enabled = true;
+			Wire (select.btn_home.AddComponent<UIButton> (), "onClick", manager, "BtnHome");
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
 		// Each close-up opens from an object of its name on the stage (GameManager.Gimmic).

@@ -35,10 +35,12 @@ public class BtnManager : MonoBehaviour
 		manager.BackBtnAction ();
 	}
 
+	//マップが開いていればマップボタンと同じくスライドで閉じる
 	public void CloseBtn ()
 	{
 		AudioController.Play ("btn_close");
-		manager.UpscreenClose ();
+		if (manager.ui.map.is_open) manager.StartCoroutine (manager.MapShow (false));
+		else manager.UpscreenClose ();
 	}
 
 	//"left" / "right"

@@ -18,8 +18,9 @@ public class StageSelectTests
 		for (int i = 0; i < 14; i++) Assert.Equal (i < 4, m.btn_select [i].GetComponent<Collider2D> ().enabled);
 		Assert.Equal (1, AdInterstitial.Instance.Shown);
 		Assert.Equal ("stage select", AdInterstitial.Instance.Last);
-		m.BtnSelect (m.btn_select [2]);
-		m.BtnSelect (m.btn_select [3]);
+		Assert.True (p.Saw ("stages open: 1 2 3 4"));
+		p.Do ("tap BtnSelect_03");
+		Assert.Contains ("no BtnSelect_04 to tap here", p.Player.Do ("tap BtnSelect_04"));
 		p.Do ("wait 3");
 		Assert.True (p.Saw ("scene: Stage03"));
 		Assert.False (p.Saw ("scene: Stage04"));
@@ -30,7 +31,7 @@ public class StageSelectTests
 	public void StageSelect_HomeLoadsTitle ()
 	{
 		Play p = Open ();
-		p.Do ("call BtnHome");
+		p.Do ("tap Btn_Home");
 		Assert.True (p.Saw ("scene: Title"));
 	}
 }

@@ -95,6 +95,8 @@ namespace UnityEngine
 			return c;
 		}
 
+		public void SendMessage(string methodName) { EngineHost.SendToObject(this, methodName, null); }
+
 		public static GameObject Find(string name) { return EngineHost.FindObject(name, false); }
 	}
 }

@@ -1,5 +1,7 @@
 // Stand-in for Unity's Time, Screen, Application, PlayerPrefs, Debug and Input: plain, for running the
-// scripts outside the engine. Time is simulated (advanced by EngineHost.Frame); PlayerPrefs live in memory.
+// scripts outside the engine. Time is simulated (advanced by EngineHost.Frame); PlayerPrefs live in memory, and
+// last in the file that UNITY_PREFS names where it is set (read at the start, written on Save), as on a device.
+// UNITY_DATA_PATH sets Application.dataPath.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +24,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string _dataPath = Path.Combine(Path.GetTempPath(), "unity-data");
+		static string _dataPath = Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? Path.Combine(Path.GetTempPath(), "unity-data");
 
 		public static string dataPath
 		{
@@ -36,6 +38,20 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> store = new Dictionary<string, object>();
+		static readonly string file = Environment.GetEnvironmentVariable("UNITY_PREFS");
+
+		// One key a line: name, type letter (s, i, f) and value, tab-separated.
+		static PlayerPrefs()
+		{
+			if (file == null || !File.Exists(file)) return;
+			foreach (string line in File.ReadAllLines(file))
+			{
+				string[] part = line.Split('\t');
+				if (part.Length < 3) continue;
+				string value = Uri.UnescapeDataString(part[2]);
+				store[part[0]] = part[1] == "i" ? int.Parse(value) : part[1] == "f" ? float.Parse(value, System.Globalization.CultureInfo.InvariantCulture) : (object)value;
+			}
+		}
 
 		public static IEnumerable<string> Keys { get { return new List<string>(store.Keys); } }
 
@@ -57,7 +73,15 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return store.ContainsKey(key); }
 		public static void DeleteKey(string key) { store.Remove(key); }
 		public static void DeleteAll() { store.Clear(); }
-		public static void Save() { }
+		public static void Save()
+		{
+			if (file == null) return;
+			var lines = new List<string>();
+			foreach (var kv in store)
+				lines.Add(kv.Key + "\t" + (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t"
+					+ Uri.EscapeDataString(Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture)));
+			File.WriteAllLines(file, lines);
+		}
 	}
 
 	public static class Debug
