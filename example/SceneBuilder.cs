@@ -72,13 +72,19 @@ public static class SceneBuilder
 		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
 	};
 
-	// A scene's own close-ups and the objects in them: "close-up/object" (a field's object is moved there).
-	static readonly Dictionary<string, string[]> Closeups = new Dictionary<string, string[]> {
+	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
+	// object that opens it) or a screen ("Screen01"); a plain "object" lies on the stage. "" holds the common ones.
+	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
+		{"", new[] {"Screen01/Sc01_Picture"}},
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
 		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
 		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
 		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
+	};
+
+	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
+	static readonly Dictionary<string, Type> Components = new Dictionary<string, Type> {
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
@@ -353,10 +359,7 @@ public static class SceneBuilder
 				if (value != null) field.SetValue (manager, value);
 				IList<GameObject> objs = value as IList<GameObject> ?? (value is GameObject ? new[] {(GameObject)value} : new GameObject[0]);
 				for (int i = 0; i < objs.Count; i++) {
-					string initial;
-					if (!Initial.TryGetValue (field.Name, out initial) && !Initial.TryGetValue (field.Name + "_" + i.ToString ("00"), out initial)) continue;
-					if (initial == "hidden") objs [i].SetActive (false);
-					else objs [i].GetComponent<Collider> ().enabled = false;
+					if (!Start (objs [i], field.Name)) Start (objs [i], field.Name + "_" + i.ToString ("00"));
 				}
 			}
 		}
@@ -378,15 +381,17 @@ public static class SceneBuilder
 			Wire (select.btn_home.AddComponent<UIButton> (), "onClick", manager, "BtnHome");
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
-		// Each close-up opens from an object of its name on the stage (GameManager.Gimmic).
-		foreach (string entry in Closeups.ContainsKey (scene) ? Closeups [scene] : new string[0]) {
-			GameObject view = Closeup (manager.up_screen, entry.Split ('/') [0], parent);
-			Transform held = parent.Find (entry.Split ('/') [1]);
-			if (held == null) Prop (entry.Split ('/') [1], view.transform, -3f);
-			else {
-				held.SetParent (view.transform);
-				held.position = new Vector3 (held.position.x, held.position.y, -3f);
-			}
+		foreach (string entry in Places [""].Concat (Places.ContainsKey (scene) ? Places [scene] : new string[0])) {
+			string name = entry.Split ('/').Last (), where = entry.Contains ("/") ? entry.Split ('/') [0] : "";
+			Transform place = where == "" ? parent : where.StartsWith ("Screen") ? manager.screen.screens [int.Parse (where.Substring (6))].transform
+				: Closeup (manager.up_screen, where, parent).transform;
+			float z = where == "" || where.StartsWith ("Screen") ? 0f : -3f;
+			Transform held = parent.Find (name) ?? Prop (name, place).transform;
+			held.SetParent (place);
+			held.position = new Vector3 (held.position.x, held.position.y, z);
+			Start (held.gameObject, name);
+			Type type;
+			if (Components.TryGetValue (name, out type)) Puzzle (held.gameObject.AddComponent (type), name, parent, manager);
 		}
 		if (scene == "Stage11") {
 			// The key, freed by the magnet, is picked up by dragging it off.
@@ -398,8 +403,20 @@ public static class SceneBuilder
 		if (scene == "Stage03") ((Manager03)manager).st03_key.transform.SetParent (((Manager03)manager).st03_case_open [0].transform);
 	}
 
+	// Puts the object in its start state from the Initial table; false where it has none.
+	static bool Start (GameObject obj, string key)
+	{
+		string initial;
+		if (!Initial.TryGetValue (key, out initial)) return false;
+		if (initial == "hidden") obj.SetActive (false);
+		else obj.GetComponent<Collider> ().enabled = false;
+		return true;
+	}
+
 	static object FieldValue (Type type, string name, Transform parent, GameManager manager)
 	{
+		Type puzzle;
+		if (type == typeof (GameObject) && Components.TryGetValue (name, out puzzle)) return ((Component)FieldValue (puzzle, name, parent, manager)).gameObject;
 		if (type == typeof (GameObject)) return Prop (ObjectName (name), parent);
 		if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>))) {
 			Type element = type.IsArray ? type.GetElementType () : type.GetGenericArguments () [0];
