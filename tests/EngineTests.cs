@@ -48,8 +48,9 @@ public class EngineTests
 		Assert.Equal (0.4f, AudioController.GetCategoryVolume ("BGM"));
 		Assert.True (p.M.ui.map.move_btns [0].GetComponent<Collider2D> ().enabled);
 		Assert.False (p.M.ui.map.move_btns [9].GetComponent<Collider2D> ().enabled);
-		p.Do ("press map", "press map");
+		p.Do ("press map", "press close");
 		Assert.False (p.M.ui.map.obj.activeSelf);
+		Assert.Equal ("", p.M.up_screen.now_up);
 		p.Do ("press map", "press place 8");
 		Assert.Equal (1f, AudioController.GetCategoryVolume ("BGM"));
 		Assert.Contains (p.Output, l => l.Contains ("stop comm_shower"));
