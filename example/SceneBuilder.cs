@@ -60,7 +60,8 @@ public static class SceneBuilder
 		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
 	};
 
-	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
+	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, "locked" (not yet tappable),
+	// or "clear" (faded out until its tween plays) at the start.
 	static readonly Dictionary<string, string> Initial = new Dictionary<string, string> {
 		{"st08_all", "hidden"}, {"st08_towel", "hidden"},
 		{"st08_drawer_open_00", "hidden"}, {"st08_drawer_open_02", "hidden"}, {"st08_shelf_03_open_00", "hidden"}, {"st08_case_opem_00", "hidden"},
@@ -70,6 +71,9 @@ public static class SceneBuilder
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
 		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
+		{"FireEffect", "hidden"}, {"title_obj", "hidden"}, {"title_logo", "clear"}, {"btn_start", "clear"},
+		{"letter", "hidden"}, {"btn_letter_tap", "hidden"}, {"btn_letter_close", "hidden"},
+		{"tutorial_obj", "hidden"}, {"marker", "hidden"}, {"yuuyake", "hidden"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
@@ -357,7 +361,8 @@ public static class SceneBuilder
 				if (!field.IsPublic && field.GetCustomAttribute<SerializeField> () == null) continue;
 				object value = FieldValue (field.FieldType, field.Name, parent, manager);
 				if (value != null) field.SetValue (manager, value);
-				IList<GameObject> objs = value as IList<GameObject> ?? (value is GameObject ? new[] {(GameObject)value} : new GameObject[0]);
+				IList<GameObject> objs = value as IList<GameObject> ?? (value is GameObject ? new[] {(GameObject)value}
+					: value is Component ? new[] {((Component)value).gameObject} : new GameObject[0]);
 				for (int i = 0; i < objs.Count; i++) {
 					if (!Start (objs [i], field.Name)) Start (objs [i], field.Name + "_" + i.ToString ("00"));
 				}
@@ -409,6 +414,7 @@ public static class SceneBuilder
 		string initial;
 		if (!Initial.TryGetValue (key, out initial)) return false;
 		if (initial == "hidden") obj.SetActive (false);
+		else if (initial == "clear") obj.GetComponent<TweenAlpha> ().tweenFactor = 0f;
 		else obj.GetComponent<Collider> ().enabled = false;
 		return true;
 	}
