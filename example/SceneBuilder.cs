@@ -58,6 +58,10 @@ public static class SceneBuilder
 		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
 		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
 		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
+		{"st08_book_open_00", "St08_Book_Open"}, {"st08_book_open_01", "St08_Book_Close"}, {"st08_book_01", "St08_Get_Book"},
+		{"st08_battery_01", "St08_Get_Battery"}, {"st08_key_01", "St08_Get_Key_01"}, {"st08_box_01", "St08_Get_Case"}, {"st08_remocon", "St08_Get_Remocon"},
+		{"st08_keyhole_01_00", "St08_UseKey_02"}, {"st08_keyhole_02_00", "St08_UseKey_01"}, {"st08_aircon_open_00", "St08_Up_Aircon"},
+		{"st08_move_00", "St08_Move_01"}, {"st08_move_01", "St08_Move_02"}, {"st08_move_02", "St08_Move_03"}, {"st08_back_00", "St08_Back_01"}, {"st08_back_01", "St08_Back_02"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
@@ -70,10 +74,14 @@ public static class SceneBuilder
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
 		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
+		{"st08_drawer_open_01", "locked"}, {"st08_drawer_open_03", "locked"}, {"st08_shelf_03_open_01", "locked"}, {"st08_case_opem_01", "locked"},
+		{"st08_book_open_00", "hidden"}, {"st08_back_01", "locked"}, {"st08_back_02", "hidden"}, {"st08_move_01", "locked"}, {"st08_move_02", "locked"},
+		{"st08_move_03", "hidden"}, {"st08_moved", "hidden"}, {"st08_kira", "hidden"}, {"item_case_02", "hidden"}, {"item_book_01", "hidden"}, {"item_remocon_01", "hidden"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
 	// object that opens it) or a screen ("Screen01"); a plain "object" lies on the stage. "" holds the common ones.
+	// "where/holder/object": the object lies on another object of that place and shows with it ("/holder/object" on the stage).
 	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
 		{"", new[] {"Screen01/Sc01_Picture"}},
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
@@ -81,6 +89,12 @@ public static class SceneBuilder
 		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
 		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
+		{"Stage08", new[] {"St08_Shelf_03/St08_Shelf_Open_03", "St08_Shelf_03/St08_Shelf_Close_03", "St08_Shelf_03/St08_UseKey_02", "St08_Shelf_03/St08_Shelf_Open_03/St08_Get_Case",
+			"St08_Shelf_01/St08_Drawer_Open_01", "St08_Shelf_01/St08_Drawer_Close_01", "St08_Shelf_01/St08_Drawer_Open_02", "St08_Shelf_01/St08_Drawer_Close_02",
+			"St08_Shelf_01/St08_UseKey_01", "St08_Shelf_01/St08_Input_02", "item_case_02/St08_Input_01", "item_case_02/St08_Case_Open", "item_case_02/St08_Case_Close",
+			"item_case_02/St08_Case_Open/St08_Paper", "item_book_01/St08_Book_Open", "item_book_01/St08_Book_Close", "item_remocon_01/St08_Back_01",
+			"item_remocon_01/St08_Back_02", "item_remocon_01/St08_Remocon_Back", "/St08_All/St08_Get_Key_01", "St08_Up_Dummy", "St08_Hint",
+			"item_case_02", "item_book_01", "item_remocon_01"}},
 	};
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
@@ -389,6 +403,7 @@ public static class SceneBuilder
 			Transform held = parent.Find (name) ?? Prop (name, place).transform;
 			held.SetParent (place);
 			held.position = new Vector3 (held.position.x, held.position.y, z);
+			if (entry.Split ('/').Length > 2) held.SetParent (EngineHost.Find (entry.Split ('/') [1]).transform);
 			Start (held.gameObject, name);
 			Type type;
 			if (Components.TryGetValue (name, out type)) Puzzle (held.gameObject.AddComponent (type), name, parent, manager);
