@@ -80,7 +80,7 @@ public static class SceneBuilder
 		{"tutorial_obj", "hidden"}, {"marker", "hidden"}, {"yuuyake", "hidden"},
 		{"st08_drawer_open_01", "locked"}, {"st08_drawer_open_03", "locked"}, {"st08_shelf_03_open_01", "locked"}, {"st08_case_opem_01", "locked"},
 		{"st08_book_open_00", "hidden"}, {"st08_back_01", "locked"}, {"st08_back_02", "hidden"}, {"st08_move_01", "locked"}, {"st08_move_02", "locked"},
-		{"st08_move_03", "hidden"}, {"st08_moved", "hidden"}, {"st08_kira", "hidden"}, {"item_case_02", "hidden"}, {"item_book_01", "hidden"}, {"item_remocon_01", "hidden"},
+		{"st08_move_03", "hidden"}, {"st08_moved", "hidden"}, {"st08_kira", "hidden"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
@@ -97,8 +97,7 @@ public static class SceneBuilder
 			"St08_Shelf_01/St08_Drawer_Open_01", "St08_Shelf_01/St08_Drawer_Close_01", "St08_Shelf_01/St08_Drawer_Open_02", "St08_Shelf_01/St08_Drawer_Close_02",
 			"St08_Shelf_01/St08_UseKey_01", "St08_Shelf_01/St08_Input_02", "item_case_02/St08_Input_01", "item_case_02/St08_Case_Open", "item_case_02/St08_Case_Close",
 			"item_case_02/St08_Case_Open/St08_Paper", "item_book_01/St08_Book_Open", "item_book_01/St08_Book_Close", "item_remocon_01/St08_Back_01",
-			"item_remocon_01/St08_Back_02", "item_remocon_01/St08_Remocon_Back", "/St08_All/St08_Get_Key_01", "St08_Up_Dummy", "St08_Hint",
-			"item_case_02", "item_book_01", "item_remocon_01"}},
+			"item_remocon_01/St08_Back_02", "item_remocon_01/St08_Remocon_Back", "/St08_All/St08_Get_Key_01", "St08_Up_Dummy", "St08_Hint"}},
 	};
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
@@ -340,14 +339,15 @@ public static class SceneBuilder
 		return up;
 	}
 
-	// The close-up of that name, made with the object that opens it (GameManager.Gimmic) where it is not there yet.
+	// The close-up of that name, made with the object that opens it (GameManager.Gimmic) where it is not there yet;
+	// an item's close-up opens from the item bar.
 	static GameObject Closeup (UpscreenManager up, string name, Transform opener_parent)
 	{
 		GameObject view = up.objects.Find (o => o.name == name);
 		if (view != null) return view;
 		view = Make (name, up.obj.transform, new Vector3 (0, 0, -2));
 		up.objects.Add (view);
-		Prop (name, opener_parent);
+		if (!name.StartsWith ("item_")) Prop (name, opener_parent);
 		return view;
 	}
 
