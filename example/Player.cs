@@ -70,6 +70,8 @@ public class Player
 		}
 		foreach (Exception e in EngineHost.Errors) output.Add ("error: " + e.GetBaseException ().Message);
 		EngineHost.Errors.Clear ();
+		output.AddRange (SceneBuilder.PartEvents);
+		SceneBuilder.PartEvents.Clear ();
 		foreach (KeyValuePair<string, string> item in Snapshot ()) {
 			string before;
 			if (!shown.TryGetValue (item.Key, out before) || before != item.Value) output.Add (item.Key + ": " + item.Value);
@@ -101,6 +103,7 @@ public class Player
 		if (AdInterstitial.Instance.Shown > 0) ads.Add ("interstitials " + AdInterstitial.Instance.Shown);
 		add ("ads", string.Join (", ", ads));
 		add ("music", AudioController.Music ?? "none");
+		foreach (KeyValuePair<string, Func<string>> part in SceneBuilder.PartLines) add (part.Key, part.Value ());
 		foreach (string key in PlayerPrefs.Keys.OrderBy (k => k)) add ("saved " + key, PlayerPrefs.GetString (key, PlayerPrefs.GetInt (key).ToString ()));
 		return list;
 	}

@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 public static class SceneBuilder
 {
 	public static readonly string[] SceneNames = {"Prologue", "Stage00", "Stage01", "Stage02", "Stage03", "Stage04", "Stage05",
-		"Stage06", "Stage07", "Stage08", "Stage09", "Stage10", "Stage11", "Stage12", "Stage13", "Stage14", "Epilogue", "StageSelect"};
+		"Stage06", "Stage07", "Stage08", "Stage09", "Stage10", "Stage11", "Stage12", "Stage13", "Stage14", "Epilogue", "StageSelect", "Parts"};
 
 	public static readonly string[] ScreenNames = {"1F Entrance", "Top", "Stairs", "Dining", "Kitchen", "Mezzanine", "Guest Room",
 		"Bathroom", "Master Room", "Shower Room", "Control Room", "Passage", "Basement", "Service Corridor", "Hall", "Front Stairs",
@@ -105,6 +105,7 @@ public static class SceneBuilder
 		case "Prologue": return typeof (Prologue);
 		case "Epilogue": return typeof (Epilogue);
 		case "StageSelect": return typeof (SelectManager);
+		case "Parts": return typeof (GameManager);
 		case "Stage08": return typeof (Manager08);
 		}
 		return typeof (GameManager).Assembly.GetType ("Manager" + scene.Substring (5));
@@ -134,6 +135,7 @@ public static class SceneBuilder
 		manager.ui.clear.btn = manager.btn;
 		manager.clear = Make ("Clear", null, Vector3.zero).AddComponent<ClearManager> ();
 		BuildFields (manager, scene);
+		BuildParts (manager, scene);
 		return manager;
 	}
 
@@ -508,5 +510,168 @@ public static class SceneBuilder
 		UnityEvent ev = new UnityEvent ();
 		if (handler != null) ev.AddListener (() => handler.Invoke (manager, null));
 		Set (target, field, ev);
+	}
+
+	// ---- Parts: the library parts no scene of this folder holds, in one short example scene ----
+
+	// What each part shows, a line each (printed when it changes), and what its events fired and the parts logged since.
+	public static readonly List<KeyValuePair<string, Func<string>>> PartLines = new List<KeyValuePair<string, Func<string>>> ();
+	public static readonly List<string> PartEvents = new List<string> ();
+
+	// The parts' objects: name, x, y, box size. x near 100 lies in the UI camera's view (NGUI), below the screen's middle;
+	// the others above it, at z -9.5, in front of the screen's blocker, which the plain manager leaves on (no stage
+	// opens); the swipe markers a little behind the pad.
+	static readonly object[][] PartPlaces = {
+		new object[] {"Item_A", -3f, 6.5f, 0.8f}, new object[] {"Item_B", -1f, 6.5f, 0.8f},
+		new object[] {"Slot_0", -3f, 8.8f, 0.8f}, new object[] {"Slot_1", 0f, 8.8f, 0.8f}, new object[] {"Slot_2", 3f, 8.8f, 0.8f},
+		new object[] {"Dial", -3.5f, 3f, 3f},
+		new object[] {"SwipePad", 2.2f, 3f, 5f},
+		new object[] {"Swipe_Up", 2.2f, 5.3f, 0.4f}, new object[] {"Swipe_Down", 2.2f, 0.7f, 0.4f},
+		new object[] {"Swipe_Left", -0.1f, 3f, 0.4f}, new object[] {"Swipe_Right", 4.5f, 3f, 0.4f},
+		new object[] {"Knob", 97f, -2f, 0.6f},
+		new object[] {"Keypad", 101f, -1f, 0f}, new object[] {"Trophy", 97f, -4f, 0f}, new object[] {"ActPackage", 98f, -7f, 0f},
+	};
+
+	// The parts' warnings and errors printed (the log lines holding one of these).
+	static readonly string[] PartLogs = {"jsoncheck.php", "ActPackage", "ActAd"};
+
+	// The parts' events printed when fired.
+	static readonly Dictionary<string, string[]> PartEventNames = new Dictionary<string, string[]> {
+		{"DragPuzzle", new[] {"clear", "faild"}}, {"Keypad", new[] {"clear", "faild"}},
+		{"SwipePad", new[] {"swipe_up", "swipe_down", "swipe_left", "swipe_right"}},
+	};
+
+	public const string DragAnswer = "02";
+	static readonly Vector3[] KnobAngles = {Vector3.zero, new Vector3 (0, 0, 90), new Vector3 (0, 0, 180), new Vector3 (0, 0, 270)};
+	static readonly string[] TrophyTitles = {"First step", "Half way", "All cleared"};
+
+	static void BuildParts (GameManager manager, string scene)
+	{
+		PartLines.Clear ();
+		PartEvents.Clear ();
+		if (scene != "Parts") return;
+		Debug.Sink = line => {
+			if ((line.StartsWith ("Warning: ") || line.StartsWith ("Error: ")) && PartLogs.Any (line.Contains)) PartEvents.Add ("log: " + line.Replace ("\n", " "));
+		};
+		Transform root = Make ("Parts", null, Vector3.zero).transform;
+		Func<string, GameObject> part = name => PartObj (name, root);
+		Action<string, Func<string>> show = (key, value) => PartLines.Add (new KeyValuePair<string, Func<string>> (key, value));
+
+		// Items dragged onto slots: each slot's trigger tells what lies in it, its magnet pulls it on.
+		Gimmic_DragObject drag = Make ("DragPuzzle", root, Vector3.zero).AddComponent<Gimmic_DragObject> ();
+		drag.set_space = new[] {"Slot_0", "Slot_1", "Slot_2"}.Select (part).ToArray ();
+		foreach (GameObject slot in drag.set_space) {
+			slot.GetComponent<Collider> ().isTrigger = true;
+			slot.AddComponent<UnityPhysicsTrigger> ();
+			slot.AddComponent<DragMagnet> ();
+		}
+		drag.drag_obj = new[] {"Item_A", "Item_B"}.Select (part).ToArray ();
+		foreach (GameObject item in drag.drag_obj) {
+			DragMoveObject move = item.AddComponent<DragMoveObject> ();
+			UnityEvent press = new UnityEvent (), release = new UnityEvent ();
+			press.AddListener (() => drag.Event_ObjectPress (item));
+			release.AddListener (drag.Event_ObjectRelease);
+			Set (move, "press", press);
+			Set (move, "release", release);
+		}
+		drag.answer_text = DragAnswer;
+		drag.autocheck = true;
+		Puzzles.Add ("DragPuzzle: answer " + DragAnswer + ", the filled slots (drag Item_A Slot_0, drag Item_B Slot_2)");
+		show ("DragPuzzle", () => string.Join (" ", drag.set_space.Select (s => s.name + " " + (s.GetComponent<UnityPhysicsTrigger> ().object_name == "" ? "-" : s.GetComponent<UnityPhysicsTrigger> ().object_name))));
+
+		// A dial turned round its axis by a drag from it.
+		GameObject dial = part ("Dial");
+		GameObject axis = Make ("Dial_Axis", dial.transform, dial.transform.position);
+		axis.SetActive (false);
+		Set (dial.AddComponent<DragRotationObject> (), "axis", axis);
+		show ("Dial", () => Math.Round (dial.transform.localEulerAngles.z) % 360 + "°");
+
+		// A swipe pad with a marker inside it for each direction.
+		Swipe swipe = part ("SwipePad").AddComponent<Swipe> ();
+		foreach (string marker in new[] {"Swipe_Up", "Swipe_Down", "Swipe_Left", "Swipe_Right"}) part (marker).transform.position += new Vector3 (0, 0, 0.2f);
+
+		// An NGUI button that turns to its next angle on each click.
+		GameObject knob = part ("Knob");
+		knob.AddComponent<BoxCollider> ();
+		TweenRotation tween = knob.AddComponent<TweenRotation> ();
+		tween.duration = 0.5f; // left on: it plays once from 0° to 0° at the start
+		ToggleRotation_Anime anime = knob.AddComponent<ToggleRotation_Anime> ();
+		anime.target_object = knob;
+		Set (anime, "change_rotation", KnobAngles);
+		knob.AddComponent<UIButton> ().onClick.AddListener (anime.Change_Rotation);
+		show ("Knob", () => Math.Round (knob.transform.localEulerAngles.z) % 360 + "°");
+
+		// Stage 08's keypad: NGUI keys 0-9, check (100) and reset (101), a dot lit for each digit.
+		St08_Input_01 keypad = part ("Keypad").AddComponent<St08_Input_01> ();
+		keypad.tenkey_obj = new GameObject[12];
+		for (int i = 0; i < 12; i++) {
+			int num = i < 10 ? i : 90 + i;
+			GameObject key = UIObj (i < 10 ? "Key_" + i : i == 10 ? "Key_Check" : "Key_Reset", keypad.transform, typeof (BoxCollider2D), typeof (UIButton));
+			key.transform.position = keypad.transform.position + new Vector3 (i % 3 * 0.7f, -1f - i / 3 * 0.7f, 0f);
+			key.GetComponent<BoxCollider2D> ().size = new Vector2 (0.6f, 0.6f);
+			key.GetComponent<UIButton> ().onClick.AddListener (() => keypad.TenkeyInput (num));
+			keypad.tenkey_obj [i] = key;
+		}
+		keypad.display_num = Enumerable.Range (0, TenkeyAnswer.Length).Select (i => Make ("Keypad_Display_" + i, keypad.transform, keypad.transform.position, typeof (SpriteRenderer))).ToArray ();
+		foreach (GameObject dot in keypad.display_num) dot.GetComponent<SpriteRenderer> ().enabled = false;
+		keypad.input_max = TenkeyAnswer.Length;
+		keypad.answer_text = TenkeyAnswer;
+		keypad.autocheck = true;
+		Puzzles.Add ("Keypad: answer " + TenkeyAnswer + " (tap Key_2, Key_5, Key_8, Key_0; Key_Check checks, Key_Reset resets)");
+		show ("Keypad", () => string.Concat (keypad.display_num.Select (d => d.GetComponent<SpriteRenderer> ().enabled ? "*" : "-")));
+
+		// The trophies: a mark and a title each, marked from the saved keys at the start.
+		UI_Trophy trophy = part ("Trophy").AddComponent<UI_Trophy> ();
+		trophy.obj = trophy.gameObject;
+		trophy.trophy = new GameObject[TrophyTitles.Length];
+		for (int i = 0; i < TrophyTitles.Length; i++) {
+			trophy.trophy [i] = UIObj ("Trophy_" + i, trophy.transform);
+			UI<UISprite> ("Trophy_Mark", trophy.trophy [i].transform).color = Color.black;
+			UI<UILabel> ("Trophy_Title", trophy.trophy [i].transform).text = "?";
+		}
+		trophy.param = TrophyTitles.Select (t => new UI_Trophy.Parameter {title = t}).ToArray ();
+		show ("Trophy", () => string.Join (", ", trophy.trophy.Select (t => t.transform.Find ("Trophy_Title").GetComponent<UILabel> ().text
+			+ (t.transform.Find ("Trophy_Mark").GetComponent<UISprite> ().color == Color.white ? " (marked)" : ""))));
+
+		// The maker's page in a web view over a banner (built inactive: Awake reads its frame and sprite).
+		GameObject act_obj = part ("ActPackage");
+		act_obj.SetActive (false);
+		NGUIActPackage act = act_obj.AddComponent<NGUIActPackage> ();
+		GameObject banner = UIObj ("ActBanner", act_obj.transform, typeof (BoxCollider2D));
+		banner.transform.position = act_obj.transform.position;
+		banner.GetComponent<BoxCollider2D> ().size = new Vector2 (2f, 1f);
+		Set (act, "frame", UIObj ("ActFrame", act_obj.transform));
+		Set (act, "sprite", banner.GetComponent<UI2DSprite> ());
+		act_obj.SetActive (true);
+		WebViewObject web = act_obj.GetComponent<WebViewObject> ();
+		show ("ActPackage", () => act.ViewStat ? "page shown" : "page hidden");
+		show ("ActPackage web view", () => "margins " + string.Join (" ", web.Margins) + ", url " + (string.IsNullOrEmpty (web.Url) ? "none" : web.Url));
+
+		// The ad list, fetched at the scene's start as its caller would (no scene of this folder does).
+		manager.StartCoroutine (JsonCheck.IRequestWWW ());
+		show ("JsonCheck", () => "ads " + (JsonCheck.Data.Count == 0 ? "none" : string.Join (", ", JsonCheck.Data)) + ", IsError " + JsonCheck.IsError);
+
+		foreach (Component owner in new Component[] {drag, swipe, keypad}) {
+			foreach (string ev in PartEventNames [owner.name]) {
+				UnityEvent unity_event = new UnityEvent ();
+				string line = "event " + owner.name + "." + ev;
+				unity_event.AddListener (() => PartEvents.Add (line));
+				Set (owner, ev, unity_event);
+			}
+		}
+	}
+
+	// A part's object from the PartPlaces table, with a box collider of its size (2D in the UI camera's view).
+	static GameObject PartObj (string name, Transform root)
+	{
+		object[] place = PartPlaces.First (p => (string)p [0] == name);
+		float x = (float)place [1], y = (float)place [2], size = (float)place [3];
+		bool ui = x > 50f;
+		GameObject obj = ui ? UIObj (name, root) : Make (name, root, Vector3.zero, typeof (SpriteRenderer));
+		obj.transform.position = new Vector3 (x, y, ui ? 0f : -9.5f);
+		if (size <= 0f) return obj;
+		if (ui) obj.AddComponent<BoxCollider2D> ().size = new Vector2 (size, size);
+		else obj.AddComponent<BoxCollider> ().size = new Vector3 (size, size, 0.1f);
+		return obj;
 	}
 }
