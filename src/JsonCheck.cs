@@ -43,6 +43,7 @@ public class JsonCheck
 
             if (request.isError)
             {
+                IsError = true;
                 string error = AdExtensions.StringBuild(adcheck_url, "\n", request.responseCode, " :", request.error);
                 AdDebug.LogWarning(error);
             }

@@ -209,6 +209,9 @@ public class UITests
 			Assert.True (fetch (null));
 			Assert.Equal (new[] {"ad_a", "ad_b"}, JsonCheck.Data);
 			Assert.Equal ("GET /phantom/json/jsoncheck.php?version=103&os=android", server.Requests [0]);
+			Environment.SetEnvironmentVariable ("GAME_SERVER_URL", null);
+			Assert.True (fetch ("ad_c"));
+			Assert.Equal (new[] {"ad_a", "ad_b"}, JsonCheck.Data);
 		} finally {
 			Environment.SetEnvironmentVariable ("GAME_SERVER_URL", old);
 			server.Stop ();
