@@ -207,7 +207,9 @@ public class Player
 			string name = target.Split ('.') [0];
 			method = target.Split ('.') [1];
 			FieldInfo field = Manager.GetType ().GetField (name);
-			obj = field != null ? field.GetValue (Manager) : EngineHost.Objects.Where (o => o.name == name)
+			obj = field != null ? field.GetValue (Manager) : null;
+			// An object (a field's, or one of that name): the component on it with that method.
+			if (obj == null || obj is GameObject) obj = (obj is GameObject ? new[] {(GameObject)obj} : EngineHost.Objects.Where (o => o.name == name))
 				.SelectMany (o => o.GetComponents<MonoBehaviour> ()).FirstOrDefault (c => Method (c, method, arg) != null);
 			if (obj == null) return "no " + name + " with " + method;
 		}
