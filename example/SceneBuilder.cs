@@ -42,6 +42,7 @@ public static class SceneBuilder
 	static readonly Dictionary<string, string> Handlers = new Dictionary<string, string> {
 		{"st10_input_01.clear2", "InputClear_02"},
 		{"st10_input_02.clear", "InputClear_03"},
+		{"st09_input_02_obj.clear", "InputClear_02"}, {"st09_input_04_obj.clear", "InputClear_04"}, {"st09_keyboard.clear", "KeyboardClear"}, {"st09_keyboard.faild", "KeyboardFaild"},
 	};
 
 	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
@@ -58,6 +59,8 @@ public static class SceneBuilder
 		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
 		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
 		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
+		{"st09_cable_00", "St09_Cable"}, {"st09_cable_01", "St09_Cable"}, {"st09_set_cable_00", "St09_Set_Cable"}, {"st09_set_cable_01", "St09_Set_Cable"},
+		{"st09_compo_open_00", "St09_Compo_Open"}, {"st09_compo_open_01", "St09_Compo_Close"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
@@ -70,21 +73,30 @@ public static class SceneBuilder
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
 		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
+		{"st09_compo_open_00", "hidden"}, {"st09_compo_open_01", "locked"}, {"st09_compo_screen", "hidden"}, {"st09_suitcase_open", "hidden"},
+		{"Sc06_Drawer_Close_01", "locked"}, {"Sc06_Drawer_Close_03", "locked"}, {"Sc07_ShelfDoor_Close_01", "locked"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
-	// object that opens it) or a screen ("Screen01"); a plain "object" lies on the stage. "" holds the common ones.
+	// object that opens it), a screen ("Screen01") or an object of the scene; a plain "object" lies on the stage. "" holds the common ones.
 	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
 		{"", new[] {"Screen01/Sc01_Picture"}},
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
 		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
-		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
+		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect",
+			"Sc06_Compo/St09_Set_Cable", "Sc06_Compo/St09_Set_Cable", "Sc06_Compo/St09_Input_03_Obj", "St09_Input_03_Obj/St09_Input_03",
+			"Sc06_Compo/St09_Compo_Open", "Sc06_Compo/St09_Compo_Close", "Sc06_Compo/St09_Compo_Screen",
+			"Sc07_Shelf_01/Sc07_ShelfDoor_Close_01", "Sc07_Shelf_01/St09_Input_01_Obj", "St09_Input_01_Obj/St09_Input_01",
+			"St09_Suitcase/St09_Input_02_Obj", "St09_Suitcase/St09_Suitcase_Open_00", "St09_Suitcase_Open_00/St09_Key",
+			"Sc06_Cabinet/Sc06_Drawer_Close_01", "Sc06_Cabinet/Sc06_Drawer_Close_03", "Sc06_Cabinet/St09_Keyhole", "St09_Keyhole/St09_Use_Key",
+			"Sc06_Cabinet/St09_Input_04_Obj", "Sc06_Drawer_Open_01/St09_Paper", "Sc06_Drawer_Open_02/St09_Up_Dummy"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
 		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
 	};
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
 	static readonly Dictionary<string, Type> Components = new Dictionary<string, Type> {
+		{"st09_input_02_obj", typeof (Gimmic_ToggleObject)}, {"st09_input_04_obj", typeof (St09_Input_04)}, {"st09_keyboard", typeof (Gimmic_Keyboard)},
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
@@ -383,10 +395,13 @@ public static class SceneBuilder
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
 		foreach (string entry in Places [""].Concat (Places.ContainsKey (scene) ? Places [scene] : new string[0])) {
 			string name = entry.Split ('/').Last (), where = entry.Contains ("/") ? entry.Split ('/') [0] : "";
-			Transform place = where == "" ? parent : where.StartsWith ("Screen") ? manager.screen.screens [int.Parse (where.Substring (6))].transform
+			// where may also be an object of the scene (no close-up): the entry lies on it, shown and hidden with it.
+			GameObject holder = where == "" || where.StartsWith ("Screen") || manager.up_screen.objects.Exists (o => o.name == where) ? null : EngineHost.Find (where);
+			Transform place = holder != null ? holder.transform : where == "" ? parent : where.StartsWith ("Screen") ? manager.screen.screens [int.Parse (where.Substring (6))].transform
 				: Closeup (manager.up_screen, where, parent).transform;
-			float z = where == "" || where.StartsWith ("Screen") ? 0f : -3f;
-			Transform held = parent.Find (name) ?? Prop (name, place).transform;
+			float z = holder != null ? holder.transform.position.z : where == "" || where.StartsWith ("Screen") ? 0f : -3f;
+			// An object already in its place (a common close-up's drawer) is taken as it is, for this scene's start state.
+			Transform held = parent.Find (name) ?? place.Find (name) ?? Prop (name, place).transform;
 			held.SetParent (place);
 			held.position = new Vector3 (held.position.x, held.position.y, z);
 			Start (held.gameObject, name);
