@@ -42,6 +42,7 @@ public static class SceneBuilder
 	static readonly Dictionary<string, string> Handlers = new Dictionary<string, string> {
 		{"st10_input_01.clear2", "InputClear_02"},
 		{"st10_input_02.clear", "InputClear_03"},
+		{"st09_input_02_obj.clear", "InputClear_02"}, {"st09_input_04_obj.clear", "InputClear_04"}, {"st09_keyboard.clear", "KeyboardClear"}, {"st09_keyboard.faild", "KeyboardFaild"},
 	};
 
 	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
@@ -62,6 +63,8 @@ public static class SceneBuilder
 		{"st08_battery_01", "St08_Get_Battery"}, {"st08_key_01", "St08_Get_Key_01"}, {"st08_box_01", "St08_Get_Case"}, {"st08_remocon", "St08_Get_Remocon"},
 		{"st08_keyhole_01_00", "St08_UseKey_02"}, {"st08_keyhole_02_00", "St08_UseKey_01"}, {"st08_aircon_open_00", "St08_Up_Aircon"},
 		{"st08_move_00", "St08_Move_01"}, {"st08_move_01", "St08_Move_02"}, {"st08_move_02", "St08_Move_03"}, {"st08_back_00", "St08_Back_01"}, {"st08_back_01", "St08_Back_02"},
+		{"st09_cable_00", "St09_Cable"}, {"st09_cable_01", "St09_Cable"}, {"st09_set_cable_00", "St09_Set_Cable"}, {"st09_set_cable_01", "St09_Set_Cable"},
+		{"st09_compo_open_00", "St09_Compo_Open"}, {"st09_compo_open_01", "St09_Compo_Close"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, "locked" (not yet tappable),
@@ -81,27 +84,37 @@ public static class SceneBuilder
 		{"st08_drawer_open_01", "locked"}, {"st08_drawer_open_03", "locked"}, {"st08_shelf_03_open_01", "locked"}, {"st08_case_opem_01", "locked"},
 		{"st08_book_open_00", "hidden"}, {"st08_back_01", "locked"}, {"st08_back_02", "hidden"}, {"st08_move_01", "locked"}, {"st08_move_02", "locked"},
 		{"st08_move_03", "hidden"}, {"st08_moved", "hidden"}, {"st08_kira", "hidden"},
+		{"st09_compo_open_00", "hidden"}, {"st09_compo_open_01", "locked"}, {"st09_compo_screen", "hidden"}, {"st09_suitcase_open", "hidden"},
+		{"Sc06_Drawer_Close_01", "locked"}, {"Sc06_Drawer_Close_03", "locked"}, {"Sc07_ShelfDoor_Close_01", "locked"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
-	// object that opens it) or a screen ("Screen01"); a plain "object" lies on the stage. "" holds the common ones.
-	// "where/holder/object": the object lies on another object of that place and shows with it ("/holder/object" on the stage).
+	// object that opens it), a screen ("Screen01"), or the path of an object that it lies on, shown and hidden with it
+	// ("Sc06_Cabinet/Sc06_Drawer_Open_01": in an open drawer; "Stage/St08_All" on the stage); a plain "object" lies
+	// on the stage. An object already there (a common drawer) takes its start state. "" holds the common ones.
 	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
 		{"", new[] {"Screen01/Sc01_Picture"}},
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
 		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
-		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
+		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect",
+			"Sc06_Compo/St09_Set_Cable", "Sc06_Compo/St09_Set_Cable", "Sc06_Compo/St09_Input_03_Obj", "Sc06_Compo/St09_Input_03_Obj/St09_Input_03",
+			"Sc06_Compo/St09_Compo_Open", "Sc06_Compo/St09_Compo_Close", "Sc06_Compo/St09_Compo_Screen",
+			"Sc07_Shelf_01/Sc07_ShelfDoor_Close_01", "Sc07_Shelf_01/St09_Input_01_Obj", "Sc07_Shelf_01/St09_Input_01_Obj/St09_Input_01",
+			"St09_Suitcase/St09_Input_02_Obj", "St09_Suitcase/St09_Suitcase_Open_00", "St09_Suitcase/St09_Suitcase_Open_00/St09_Key",
+			"Sc06_Cabinet/Sc06_Drawer_Close_01", "Sc06_Cabinet/Sc06_Drawer_Close_03", "Sc06_Cabinet/St09_Keyhole", "Sc06_Cabinet/St09_Keyhole/St09_Use_Key",
+			"Sc06_Cabinet/St09_Input_04_Obj", "Sc06_Cabinet/Sc06_Drawer_Open_01/St09_Paper", "Sc06_Cabinet/Sc06_Drawer_Open_02/St09_Up_Dummy"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
 		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
 		{"Stage08", new[] {"St08_Shelf_03/St08_Shelf_Open_03", "St08_Shelf_03/St08_Shelf_Close_03", "St08_Shelf_03/St08_UseKey_02", "St08_Shelf_03/St08_Shelf_Open_03/St08_Get_Case",
 			"St08_Shelf_01/St08_Drawer_Open_01", "St08_Shelf_01/St08_Drawer_Close_01", "St08_Shelf_01/St08_Drawer_Open_02", "St08_Shelf_01/St08_Drawer_Close_02",
 			"St08_Shelf_01/St08_UseKey_01", "St08_Shelf_01/St08_Input_02", "item_case_02/St08_Input_01", "item_case_02/St08_Case_Open", "item_case_02/St08_Case_Close",
 			"item_case_02/St08_Case_Open/St08_Paper", "item_book_01/St08_Book_Open", "item_book_01/St08_Book_Close", "item_remocon_01/St08_Back_01",
-			"item_remocon_01/St08_Back_02", "item_remocon_01/St08_Remocon_Back", "/St08_All/St08_Get_Key_01", "St08_Up_Dummy", "St08_Hint"}},
+			"item_remocon_01/St08_Back_02", "item_remocon_01/St08_Remocon_Back", "Stage/St08_All/St08_Get_Key_01", "St08_Up_Dummy", "St08_Hint"}},
 	};
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
 	static readonly Dictionary<string, Type> Components = new Dictionary<string, Type> {
+		{"st09_input_02_obj", typeof (Gimmic_ToggleObject)}, {"st09_input_04_obj", typeof (St09_Input_04)}, {"st09_keyboard", typeof (Gimmic_Keyboard)},
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
@@ -403,14 +416,14 @@ public static class SceneBuilder
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
 		foreach (string entry in Places [""].Concat (Places.ContainsKey (scene) ? Places [scene] : new string[0])) {
-			string name = entry.Split ('/').Last (), where = entry.Contains ("/") ? entry.Split ('/') [0] : "";
+			string name = entry.Split ('/').Last (), where = entry.Contains ("/") ? entry.Substring (0, entry.LastIndexOf ('/')) : "";
 			Transform place = where == "" ? parent : where.StartsWith ("Screen") ? manager.screen.screens [int.Parse (where.Substring (6))].transform
-				: Closeup (manager.up_screen, where, parent).transform;
-			float z = where == "" || where.StartsWith ("Screen") ? 0f : -3f;
-			Transform held = parent.Find (name) ?? Prop (name, place).transform;
+				: where.Contains ("/") ? EngineHost.Find (where).transform : Closeup (manager.up_screen, where, parent).transform;
+			float z = where == "" || where.StartsWith ("Screen") ? 0f : where.Contains ("/") ? place.position.z : -3f;
+			// An object already in its place (a common close-up's drawer) is taken as it is, for this scene's start state.
+			Transform held = parent.Find (name) ?? place.Find (name) ?? Prop (name, place).transform;
 			held.SetParent (place);
 			held.position = new Vector3 (held.position.x, held.position.y, z);
-			if (entry.Split ('/').Length > 2) held.SetParent (EngineHost.Find (entry.Split ('/') [1]).transform);
 			Start (held.gameObject, name);
 			Type type;
 			if (Components.TryGetValue (name, out type)) Puzzle (held.gameObject.AddComponent (type), name, parent, manager);
