@@ -73,7 +73,8 @@ public static class SceneBuilder
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
-	// object that opens it) or a screen ("Screen01"); a plain "object" lies on the stage. "" holds the common ones.
+	// object that opens it) or a screen ("Screen01"); a plain "object" lies on the stage; "close-up/object/child" lies in an object
+	// of the close-up (in an open drawer); an object already there (a drawer) takes its start state. "" holds the common ones.
 	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
 		{"", new[] {"Screen01/Sc01_Picture"}},
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
@@ -382,11 +383,11 @@ public static class SceneBuilder
 		}
 		if (scene == "Stage06") ((Manager06)manager).black_fade.start_alpha = 1f;
 		foreach (string entry in Places [""].Concat (Places.ContainsKey (scene) ? Places [scene] : new string[0])) {
-			string name = entry.Split ('/').Last (), where = entry.Contains ("/") ? entry.Split ('/') [0] : "";
+			string name = entry.Split ('/').Last (), where = entry.Contains ("/") ? entry.Substring (0, entry.LastIndexOf ('/')) : "";
 			Transform place = where == "" ? parent : where.StartsWith ("Screen") ? manager.screen.screens [int.Parse (where.Substring (6))].transform
-				: Closeup (manager.up_screen, where, parent).transform;
+				: where.Contains ("/") ? EngineHost.Find (where).transform : Closeup (manager.up_screen, where, parent).transform;
 			float z = where == "" || where.StartsWith ("Screen") ? 0f : -3f;
-			Transform held = parent.Find (name) ?? Prop (name, place).transform;
+			Transform held = parent.Find (name) ?? place.Find (name) ?? Prop (name, place).transform;
 			held.SetParent (place);
 			held.position = new Vector3 (held.position.x, held.position.y, z);
 			Start (held.gameObject, name);
@@ -444,6 +445,9 @@ public static class SceneBuilder
 	{
 		Type type = puzzle.GetType ();
 		if (type.GetField ("answer_text") == null) return;
+		// A GameObject field is called by its object's name (the start's call finds the component on it).
+		FieldInfo held = manager.GetType ().GetField (name);
+		string target = held != null && held.FieldType == typeof (GameObject) ? puzzle.name : name;
 		if (Has (puzzle, "input_objs")) {
 			GameObject[] objs = new GameObject[ToggleAnswer.Length];
 			for (int i = 0; i < objs.Length; i++) objs [i] = Prop (ObjectName (name) + "_Obj_" + i, parent);
@@ -454,13 +458,13 @@ public static class SceneBuilder
 			Set (puzzle, "input_max", 3);
 			Set (puzzle, "answer_text", ToggleAnswer);
 			Set (puzzle, "answer_text_02", "1020");
-			Puzzles.Add (name + ": answer " + ToggleAnswer + " (call " + name + ".ToggleInput i to turn part i; 100 checks)");
+			Puzzles.Add (name + ": answer " + ToggleAnswer + " (call " + target + ".ToggleInput i to turn part i; 100 checks)");
 		} else if (Has (puzzle, "tenkey_obj")) {
 			Set (puzzle, "tenkey_obj", Enumerable.Range (0, 12).Select (i => Prop (ObjectName (name) + "_Key_" + i, parent)).ToArray ());
 			Set (puzzle, "display_num", Enumerable.Range (0, 6).Select (i => Prop (ObjectName (name) + "_Display_" + i, parent)).ToArray ());
 			Set (puzzle, "input_max", TenkeyAnswer.Length);
 			Set (puzzle, "answer_text", type.GetField ("answer_text").FieldType == typeof (string[]) ? (object)new[] {TenkeyAnswer} : TenkeyAnswer);
-			Puzzles.Add (name + ": answer " + TenkeyAnswer + " (call " + name + ".TenkeyInput d for each digit; 100 checks, 101 resets)");
+			Puzzles.Add (name + ": answer " + TenkeyAnswer + " (call " + target + ".TenkeyInput d for each digit; 100 checks, 101 resets)");
 		} else if (Has (puzzle, "input")) {
 			Set (puzzle, "input_label", puzzle.gameObject.AddComponent<UILabel> ());
 			Set (puzzle, "input", puzzle.gameObject.AddComponent<UIInput> ());
