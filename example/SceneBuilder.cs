@@ -42,6 +42,7 @@ public static class SceneBuilder
 	static readonly Dictionary<string, string> Handlers = new Dictionary<string, string> {
 		{"st10_input_01.clear2", "InputClear_02"},
 		{"st10_input_02.clear", "InputClear_03"},
+		{"st06_input_02_obj.clear", "InputClear02"},
 	};
 
 	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
@@ -58,6 +59,7 @@ public static class SceneBuilder
 		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
 		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
 		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
+		{"st06_door_base", "Up_DoorBase"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
@@ -70,6 +72,7 @@ public static class SceneBuilder
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
 		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
+		{"Sc01_Drawer_Close_01", "locked"}, {"Sc00_Drawer_Close", "locked"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
@@ -77,7 +80,10 @@ public static class SceneBuilder
 	// of the close-up (in an open drawer); an object already there (a drawer) takes its start state. "" holds the common ones.
 	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
 		{"", new[] {"Screen01/Sc01_Picture"}},
-		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
+		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase",
+			"St06_Door_02/Up_DoorBase_02", "St06_Door_03/Up_DoorBase_03", "Sc00_BottleShip/St06_Use_Pinset", "Sc00_BottleShip/St06_Doll",
+			"Sc00_BottleShip/St06_Up_Dummy", "Sc01_Cabinet/St06_Up_SetCoin", "Sc01_Cabinet/St06_Input_01_Obj", "Sc01_Cabinet/Sc01_Drawer_Close_01",
+			"Sc01_Cabinet/Sc01_Drawer_Open_01/St06_Pinset", "Sc00_Drawer/St06_Input_02_Obj", "Sc00_Drawer/Sc00_Drawer_Close", "Sc00_Drawer/Sc00_Drawer_Open/St06_RoomKey"}},
 		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
 		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
@@ -86,6 +92,7 @@ public static class SceneBuilder
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
 	static readonly Dictionary<string, Type> Components = new Dictionary<string, Type> {
+		{"st06_input_02_obj", typeof (St06_Input_02)},
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
