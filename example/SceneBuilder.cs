@@ -42,7 +42,7 @@ public static class SceneBuilder
 	static readonly Dictionary<string, string> Handlers = new Dictionary<string, string> {
 		{"st10_input_01.clear2", "InputClear_02"},
 		{"st10_input_02.clear", "InputClear_03"},
-		{"st06_input_02_obj.clear", "InputClear02"},
+		{"st06_input_02_obj.clear", "InputClear02"}, {"st07_input_01_obj.clear", "InputClear01"}, {"st07_input_03_obj.clear", "InputClear03"},
 	};
 
 	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
@@ -59,7 +59,7 @@ public static class SceneBuilder
 		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
 		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
 		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
-		{"st06_door_base", "Up_DoorBase"},
+		{"st06_door_base", "Up_DoorBase"}, {"st07_door_base", "Up_DoorBase"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
@@ -73,6 +73,9 @@ public static class SceneBuilder
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
 		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
 		{"Sc01_Drawer_Close_01", "locked"}, {"Sc00_Drawer_Close", "locked"},
+		{"Sc01_Drawer_Close_03", "locked"}, {"Sc02_Drawer_Close_03", "locked"}, {"st07_get_coin", "hidden"}, {"st07_open_clock_dummy", "hidden"},
+		{"st07_pull_01", "hidden"}, {"st07_pull_02", "hidden"}, {"st07_set_coin_00", "hidden"}, {"st07_set_coin_02", "hidden"}, {"st07_set_coin_03", "hidden"},
+		{"st07_btn_input_03", "hidden"}, {"item_bottole_01", "hidden"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
@@ -84,7 +87,11 @@ public static class SceneBuilder
 			"St06_Door_02/Up_DoorBase_02", "St06_Door_03/Up_DoorBase_03", "Sc00_BottleShip/St06_Use_Pinset", "Sc00_BottleShip/St06_Doll",
 			"Sc00_BottleShip/St06_Up_Dummy", "Sc01_Cabinet/St06_Up_SetCoin", "Sc01_Cabinet/St06_Input_01_Obj", "Sc01_Cabinet/Sc01_Drawer_Close_01",
 			"Sc01_Cabinet/Sc01_Drawer_Open_01/St06_Pinset", "Sc00_Drawer/St06_Input_02_Obj", "Sc00_Drawer/Sc00_Drawer_Close", "Sc00_Drawer/Sc00_Drawer_Open/St06_RoomKey"}},
-		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
+		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin", "St07_Door_03/Up_DoorBase_03", "Sc07_Shelf_01/St07_Up_Dummy",
+			"item_bottole_01/St07_Up_Bottle", "item_bottole_01/St07_BottleTop", "item_bottole_01/St07_Pull_01", "item_bottole_01/St07_Pull_02",
+			"item_bottole_01/St07_Pull_03", "item_bottole_01", "Sc02_Clock/St07_Input_02_Obj", "Sc02_Cabinet/St07_Input_01_Obj", "Sc02_Cabinet/Sc02_Drawer_Close_03",
+			"Sc01_Cabinet/St07_Set_Coin_00", "Sc01_Cabinet/St07_SetCoin_01", "Sc01_Cabinet/St07_Set_Coin_02", "Sc01_Cabinet/St07_Set_Coin_03",
+			"Sc01_Cabinet/St07_Input_03_Obj", "Sc01_Cabinet/Sc01_Drawer_Close_03", "Sc01_Cabinet/Sc01_Drawer_Open_03/St07_RoomKey"}},
 		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
 		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
@@ -92,7 +99,7 @@ public static class SceneBuilder
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
 	static readonly Dictionary<string, Type> Components = new Dictionary<string, Type> {
-		{"st06_input_02_obj", typeof (St06_Input_02)},
+		{"st06_input_02_obj", typeof (St06_Input_02)}, {"st07_input_01_obj", typeof (Gimmic_ToggleObject)}, {"st07_input_03_obj", typeof (Gimmic_Tenkey)},
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
