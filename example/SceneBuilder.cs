@@ -43,6 +43,7 @@ public static class SceneBuilder
 		{"st10_input_01.clear2", "InputClear_02"},
 		{"st10_input_02.clear", "InputClear_03"},
 		{"st09_input_02_obj.clear", "InputClear_02"}, {"st09_input_04_obj.clear", "InputClear_04"}, {"st09_keyboard.clear", "KeyboardClear"}, {"st09_keyboard.faild", "KeyboardFaild"},
+		{"st06_input_02_obj.clear", "InputClear02"}, {"st07_input_01_obj.clear", "InputClear01"}, {"st07_input_03_obj.clear", "InputClear03"},
 	};
 
 	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
@@ -65,6 +66,7 @@ public static class SceneBuilder
 		{"st08_move_00", "St08_Move_01"}, {"st08_move_01", "St08_Move_02"}, {"st08_move_02", "St08_Move_03"}, {"st08_back_00", "St08_Back_01"}, {"st08_back_01", "St08_Back_02"},
 		{"st09_cable_00", "St09_Cable"}, {"st09_cable_01", "St09_Cable"}, {"st09_set_cable_00", "St09_Set_Cable"}, {"st09_set_cable_01", "St09_Set_Cable"},
 		{"st09_compo_open_00", "St09_Compo_Open"}, {"st09_compo_open_01", "St09_Compo_Close"},
+		{"st06_door_base", "Up_DoorBase"}, {"st07_door_base", "Up_DoorBase"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, "locked" (not yet tappable),
@@ -86,6 +88,10 @@ public static class SceneBuilder
 		{"st08_move_03", "hidden"}, {"st08_moved", "hidden"}, {"st08_kira", "hidden"},
 		{"st09_compo_open_00", "hidden"}, {"st09_compo_open_01", "locked"}, {"st09_compo_screen", "hidden"}, {"st09_suitcase_open", "hidden"},
 		{"Sc06_Drawer_Close_01", "locked"}, {"Sc06_Drawer_Close_03", "locked"}, {"Sc07_ShelfDoor_Close_01", "locked"},
+		{"Sc01_Drawer_Close_01", "locked"}, {"Sc00_Drawer_Close", "locked"},
+		{"Sc01_Drawer_Close_03", "locked"}, {"Sc02_Drawer_Close_03", "locked"}, {"st07_get_coin", "hidden"}, {"st07_open_clock_dummy", "hidden"},
+		{"st07_pull_01", "hidden"}, {"st07_pull_02", "hidden"}, {"st07_set_coin_00", "hidden"}, {"st07_set_coin_02", "hidden"}, {"st07_set_coin_03", "hidden"},
+		{"st07_btn_input_03", "hidden"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
@@ -94,8 +100,15 @@ public static class SceneBuilder
 	// on the stage. An object already there (a common drawer) takes its start state. "" holds the common ones.
 	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
 		{"", new[] {"Screen01/Sc01_Picture"}},
-		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
-		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
+		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase",
+			"St06_Door_02/Up_DoorBase_02", "St06_Door_03/Up_DoorBase_03", "Sc00_BottleShip/St06_Use_Pinset", "Sc00_BottleShip/St06_Doll",
+			"Sc00_BottleShip/St06_Up_Dummy", "Sc01_Cabinet/St06_Up_SetCoin", "Sc01_Cabinet/St06_Input_01_Obj", "Sc01_Cabinet/Sc01_Drawer_Close_01",
+			"Sc01_Cabinet/Sc01_Drawer_Open_01/St06_Pinset", "Sc00_Drawer/St06_Input_02_Obj", "Sc00_Drawer/Sc00_Drawer_Close", "Sc00_Drawer/Sc00_Drawer_Open/St06_RoomKey"}},
+		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin", "St07_Door_03/Up_DoorBase_03", "Sc07_Shelf_01/St07_Up_Dummy",
+			"item_bottole_01/St07_Up_Bottle", "item_bottole_01/St07_BottleTop", "item_bottole_01/St07_Pull_01", "item_bottole_01/St07_Pull_02",
+			"item_bottole_01/St07_Pull_03", "Sc02_Clock/St07_Input_02_Obj", "Sc02_Cabinet/St07_Input_01_Obj", "Sc02_Cabinet/Sc02_Drawer_Close_03",
+			"Sc01_Cabinet/St07_Set_Coin_00", "Sc01_Cabinet/St07_SetCoin_01", "Sc01_Cabinet/St07_Set_Coin_02", "Sc01_Cabinet/St07_Set_Coin_03",
+			"Sc01_Cabinet/St07_Input_03_Obj", "Sc01_Cabinet/Sc01_Drawer_Close_03", "Sc01_Cabinet/Sc01_Drawer_Open_03/St07_RoomKey"}},
 		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect",
 			"Sc06_Compo/St09_Set_Cable", "Sc06_Compo/St09_Set_Cable", "Sc06_Compo/St09_Input_03_Obj", "Sc06_Compo/St09_Input_03_Obj/St09_Input_03",
 			"Sc06_Compo/St09_Compo_Open", "Sc06_Compo/St09_Compo_Close", "Sc06_Compo/St09_Compo_Screen",
@@ -115,6 +128,7 @@ public static class SceneBuilder
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
 	static readonly Dictionary<string, Type> Components = new Dictionary<string, Type> {
 		{"st09_input_02_obj", typeof (Gimmic_ToggleObject)}, {"st09_input_04_obj", typeof (St09_Input_04)}, {"st09_keyboard", typeof (Gimmic_Keyboard)},
+		{"st06_input_02_obj", typeof (St06_Input_02)}, {"st07_input_01_obj", typeof (Gimmic_ToggleObject)}, {"st07_input_03_obj", typeof (Gimmic_Tenkey)},
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
