@@ -58,6 +58,11 @@ public static class SceneBuilder
 		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
 		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
 		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
+		{"st10_book_00", "St10_Book"}, {"st10_book_01", "St10_Book"}, {"st10_book_open_00", "St10_Book_Open"}, {"st10_book_open_01", "St10_Book_Close"},
+		{"st10_piano_01_open_00", "St10_Piano_01_Open"}, {"st10_piano_01_open_01", "St10_Piano_01_Close"}, {"st10_piano_02_open_00", "St10_Piano_02_Open"},
+		{"st10_piano_02_open_01", "St10_Piano_02_Close"}, {"st10_set_piano_01_03", "St10_SetPiano"}, {"st10_keyhole", "St10_KeyHole"}, {"st10_keyhole_02", "St10_KeyHole_02"},
+		{"st10_removescore", "St10_ScoreRemove"}, {"st10_up_hintscore_00", "St10_Up_HintScore_01"}, {"st10_up_hintscore_01", "St10_Up_HintScore_02"},
+		{"st10_teaset_moved_01", "St10_Teaset_Moved"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
@@ -65,15 +70,19 @@ public static class SceneBuilder
 		{"st08_all", "hidden"}, {"st08_towel", "hidden"},
 		{"st08_drawer_open_00", "hidden"}, {"st08_drawer_open_02", "hidden"}, {"st08_shelf_03_open_00", "hidden"}, {"st08_case_opem_00", "hidden"},
 		{"st09_input_03_obj", "hidden"}, {"st09_keyboard", "hidden"}, {"st09_paper_text", "hidden"},
-		{"st10_set_piano_01", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
+		{"st10_set_piano_01_03", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
 		{"st10_piano_02", "locked"},
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
 		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
+		{"st10_book_open_00", "hidden"}, {"st10_piano_01_open_00", "hidden"}, {"st10_piano_02_open_00", "hidden"}, {"st10_teaset_moved", "hidden"}, {"st10_mat_revers", "hidden"},
+		{"Sc09_Drawer_Close_01", "locked"}, {"Sc09_Drawer_Close_03", "locked"}, {"Sc09_Piano_Close", "locked"}, {"Sc09_Stage", "hidden"}, {"St10_HintScore_01", "hidden"},
+		{"St10_HintScore_02", "hidden"}, {"item_book_01", "hidden"}, {"item_natural_01", "hidden"}, {"item_natural_02", "hidden"}, {"item_score_01", "hidden"}, {"item_score_02", "hidden"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
 	// object that opens it) or a screen ("Screen01"); a plain "object" lies on the stage. "" holds the common ones.
+	// An object the close-up already holds (a common drawer) stays as it is and takes its start state from Initial.
 	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
 		{"", new[] {"Screen01/Sc01_Picture"}},
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
@@ -81,6 +90,21 @@ public static class SceneBuilder
 		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
 		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
 		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
+		// Stage10: the theater room is screen 9; the dial 1 and the piano part slot in the theater's close-up; the close-ups only the code opens have their openers hidden (Initial).
+		{"Stage10", new[] {"Screen09/Sc09_Floor", "Screen09/St10_Natural_01", "Screen09/St10_Piano_02", "St10_Dummy",
+			"Sc09_Cabinet/Sc09_Drawer_Close_01", "Sc09_Cabinet/Sc09_Drawer_Close_03", "Sc09_Cabinet/St10_KeyHole", "Sc09_Cabinet/St10_Input_02", "Sc09_Cabinet/St10_Input_02_Obj",
+			"Sc09_Piano/Sc09_Piano_Close", "Sc09_Piano/St10_KeyHole_02", "Sc09_Theater/St10_SetPiano", "Sc09_Theater/St10_Input_01", "Sc09_Theater/St10_Input_Ok", "Screen09/Sc09_Theater",
+			"Sc09_Stage/St10_Open_Piano_01", "Sc09_Stage/St10_Open_Piano_02", "Sc09_Stage/St10_Up_Dummy", "item_book_01/St10_Book_Open", "item_book_01/St10_Book_Close",
+			"item_natural_01/Up_Natural_01", "item_natural_02/Up_Natural_02", "item_score_01/Up_Score_01", "item_score_02/St10_ScoreRemove", "item_score_02/St10_Line",
+			"item_score_02/St10_Hint_02", "St10_HintScore_01/St10_Up_HintScore_01", "St10_HintScore_02/St10_Up_HintScore_02", "St10_HintNatural_01/St10_HintNatural_01",
+			"Sc09_Stage", "St10_HintScore_01", "St10_HintScore_02", "item_book_01", "item_natural_01", "item_natural_02", "item_score_01", "item_score_02"}},
+	};
+
+	// Objects that lie in another object (a drawer, a case), shown and hidden with it: scene -> "holder/object" (every object of that name).
+	static readonly Dictionary<string, string[]> Inside = new Dictionary<string, string[]> {
+		{"Stage10", new[] {"St10_Open_Piano_01/St10_Piano_01_Open", "St10_Open_Piano_01/St10_Piano_01_Close", "St10_Piano_01_Open/St10_Key_01",
+			"St10_Open_Piano_02/St10_Piano_02_Open", "St10_Open_Piano_02/St10_Piano_02_Close", "St10_Piano_02_Open/St10_Score_01",
+			"Sc09_Drawer_Open_01/St10_Eraser", "Sc09_Drawer_Open_02/St10_Book", "Sc09_Drawer_Open_03/St10_Natural_02"}},
 	};
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
@@ -88,7 +112,8 @@ public static class SceneBuilder
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
-	static readonly HashSet<string> CheckButton = new HashSet<string> {"st11_input_03"};
+	static readonly HashSet<string> CheckButton = new HashSet<string> {"st11_input_03",
+		"st10_input_01"};
 
 	public const string ToggleAnswer = "2101";
 	public const string TenkeyAnswer = "2580";
@@ -386,12 +411,19 @@ public static class SceneBuilder
 			Transform place = where == "" ? parent : where.StartsWith ("Screen") ? manager.screen.screens [int.Parse (where.Substring (6))].transform
 				: Closeup (manager.up_screen, where, parent).transform;
 			float z = where == "" || where.StartsWith ("Screen") ? 0f : -3f;
-			Transform held = parent.Find (name) ?? Prop (name, place).transform;
+			Transform held = parent.Find (name) ?? place.Find (name) ?? Prop (name, place).transform;
 			held.SetParent (place);
 			held.position = new Vector3 (held.position.x, held.position.y, z);
 			Start (held.gameObject, name);
 			Type type;
 			if (Components.TryGetValue (name, out type)) Puzzle (held.gameObject.AddComponent (type), name, parent, manager);
+		}
+		foreach (string entry in Inside.ContainsKey (scene) ? Inside [scene] : new string[0]) {
+			Transform holder = EngineHost.Find (entry.Split ('/') [0]).transform;
+			foreach (GameObject obj in EngineHost.Objects.Where (o => o.name == entry.Split ('/') [1])) {
+				obj.transform.SetParent (holder);
+				obj.transform.position = new Vector3 (obj.transform.position.x, obj.transform.position.y, holder.position.z);
+			}
 		}
 		if (scene == "Stage11") {
 			// The key, freed by the magnet, is picked up by dragging it off.
@@ -454,7 +486,7 @@ public static class SceneBuilder
 			Set (puzzle, "input_max", 3);
 			Set (puzzle, "answer_text", ToggleAnswer);
 			Set (puzzle, "answer_text_02", "1020");
-			Puzzles.Add (name + ": answer " + ToggleAnswer + " (call " + name + ".ToggleInput i to turn part i; 100 checks)");
+			Puzzles.Add (name + ": answer " + ToggleAnswer + (Has (puzzle, "clear2") ? ", then 1020" : "") + " (call " + name + ".ToggleInput i to turn part i; 100 checks)");
 		} else if (Has (puzzle, "tenkey_obj")) {
 			Set (puzzle, "tenkey_obj", Enumerable.Range (0, 12).Select (i => Prop (ObjectName (name) + "_Key_" + i, parent)).ToArray ());
 			Set (puzzle, "display_num", Enumerable.Range (0, 6).Select (i => Prop (ObjectName (name) + "_Display_" + i, parent)).ToArray ());
