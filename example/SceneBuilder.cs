@@ -67,6 +67,11 @@ public static class SceneBuilder
 		{"st09_cable_00", "St09_Cable"}, {"st09_cable_01", "St09_Cable"}, {"st09_set_cable_00", "St09_Set_Cable"}, {"st09_set_cable_01", "St09_Set_Cable"},
 		{"st09_compo_open_00", "St09_Compo_Open"}, {"st09_compo_open_01", "St09_Compo_Close"},
 		{"st06_door_base", "Up_DoorBase"}, {"st07_door_base", "Up_DoorBase"},
+		{"st10_book_00", "St10_Book"}, {"st10_book_01", "St10_Book"}, {"st10_book_open_00", "St10_Book_Open"}, {"st10_book_open_01", "St10_Book_Close"},
+		{"st10_piano_01_open_00", "St10_Piano_01_Open"}, {"st10_piano_01_open_01", "St10_Piano_01_Close"}, {"st10_piano_02_open_00", "St10_Piano_02_Open"},
+		{"st10_piano_02_open_01", "St10_Piano_02_Close"}, {"st10_set_piano_01_03", "St10_SetPiano"}, {"st10_keyhole", "St10_KeyHole"}, {"st10_keyhole_02", "St10_KeyHole_02"},
+		{"st10_removescore", "St10_ScoreRemove"}, {"st10_up_hintscore_00", "St10_Up_HintScore_01"}, {"st10_up_hintscore_01", "St10_Up_HintScore_02"},
+		{"st10_teaset_moved_01", "St10_Teaset_Moved"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, "locked" (not yet tappable),
@@ -75,7 +80,7 @@ public static class SceneBuilder
 		{"st08_all", "hidden"}, {"st08_towel", "hidden"},
 		{"st08_drawer_open_00", "hidden"}, {"st08_drawer_open_02", "hidden"}, {"st08_shelf_03_open_00", "hidden"}, {"st08_case_opem_00", "hidden"},
 		{"st09_input_03_obj", "hidden"}, {"st09_keyboard", "hidden"}, {"st09_paper_text", "hidden"},
-		{"st10_set_piano_01", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
+		{"st10_set_piano_01_03", "hidden"}, {"st10_set_piano_02", "hidden"}, {"st10_open_piano_01", "hidden"}, {"st10_open_piano_02", "hidden"},
 		{"st10_piano_02", "locked"},
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
@@ -92,6 +97,9 @@ public static class SceneBuilder
 		{"Sc01_Drawer_Close_03", "locked"}, {"Sc02_Drawer_Close_03", "locked"}, {"st07_get_coin", "hidden"}, {"st07_open_clock_dummy", "hidden"},
 		{"st07_pull_01", "hidden"}, {"st07_pull_02", "hidden"}, {"st07_set_coin_00", "hidden"}, {"st07_set_coin_02", "hidden"}, {"st07_set_coin_03", "hidden"},
 		{"st07_btn_input_03", "hidden"},
+		{"st10_book_open_00", "hidden"}, {"st10_piano_01_open_00", "hidden"}, {"st10_piano_02_open_00", "hidden"}, {"st10_teaset_moved", "hidden"}, {"st10_mat_revers", "hidden"},
+		{"Sc09_Drawer_Close_01", "locked"}, {"Sc09_Drawer_Close_03", "locked"}, {"Sc09_Piano_Close", "locked"}, {"Sc09_Stage", "hidden"}, {"St10_HintScore_01", "hidden"},
+		{"St10_HintScore_02", "hidden"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
@@ -123,6 +131,17 @@ public static class SceneBuilder
 			"St08_Shelf_01/St08_UseKey_01", "St08_Shelf_01/St08_Input_02", "item_case_02/St08_Input_01", "item_case_02/St08_Case_Open", "item_case_02/St08_Case_Close",
 			"item_case_02/St08_Case_Open/St08_Paper", "item_book_01/St08_Book_Open", "item_book_01/St08_Book_Close", "item_remocon_01/St08_Back_01",
 			"item_remocon_01/St08_Back_02", "item_remocon_01/St08_Remocon_Back", "Stage/St08_All/St08_Get_Key_01", "St08_Up_Dummy", "St08_Hint"}},
+		// Stage10: the theater room is screen 9; the dial 1 and the piano part slot in the theater's close-up; the close-ups only the code opens have their openers hidden (Initial).
+		{"Stage10", new[] {"Screen09/Sc09_Floor", "Screen09/St10_Natural_01", "Screen09/St10_Piano_02", "St10_Dummy",
+			"Sc09_Cabinet/Sc09_Drawer_Close_01", "Sc09_Cabinet/Sc09_Drawer_Close_03", "Sc09_Cabinet/St10_KeyHole", "Sc09_Cabinet/St10_Input_02", "Sc09_Cabinet/St10_Input_02_Obj",
+			"Sc09_Piano/Sc09_Piano_Close", "Sc09_Piano/St10_KeyHole_02", "Sc09_Theater/St10_SetPiano", "Sc09_Theater/St10_Input_01", "Sc09_Theater/St10_Input_Ok", "Screen09/Sc09_Theater",
+			"Sc09_Stage/St10_Open_Piano_01", "Sc09_Stage/St10_Open_Piano_02", "Sc09_Stage/St10_Up_Dummy", "item_book_01/St10_Book_Open", "item_book_01/St10_Book_Close",
+			"item_natural_01/Up_Natural_01", "item_natural_02/Up_Natural_02", "item_score_01/Up_Score_01", "item_score_02/St10_ScoreRemove", "item_score_02/St10_Line",
+			"item_score_02/St10_Hint_02", "St10_HintScore_01/St10_Up_HintScore_01", "St10_HintScore_02/St10_Up_HintScore_02", "St10_HintNatural_01/St10_HintNatural_01",
+			"Sc09_Stage", "St10_HintScore_01", "St10_HintScore_02",
+			"Sc09_Stage/St10_Open_Piano_01/St10_Piano_01_Open", "Sc09_Stage/St10_Open_Piano_01/St10_Piano_01_Close", "Sc09_Stage/St10_Open_Piano_01/St10_Piano_01_Open/St10_Key_01",
+			"Sc09_Stage/St10_Open_Piano_02/St10_Piano_02_Open", "Sc09_Stage/St10_Open_Piano_02/St10_Piano_02_Close", "Sc09_Stage/St10_Open_Piano_02/St10_Piano_02_Open/St10_Score_01",
+			"Sc09_Cabinet/Sc09_Drawer_Open_01/St10_Eraser", "Sc09_Cabinet/Sc09_Drawer_Open_02/St10_Book", "Sc09_Cabinet/Sc09_Drawer_Open_03/St10_Natural_02"}},
 	};
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
@@ -132,7 +151,8 @@ public static class SceneBuilder
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
-	static readonly HashSet<string> CheckButton = new HashSet<string> {"st11_input_03"};
+	static readonly HashSet<string> CheckButton = new HashSet<string> {"st11_input_03",
+		"st10_input_01"};
 
 	public const string ToggleAnswer = "2101";
 	public const string TenkeyAnswer = "2580";
@@ -434,13 +454,16 @@ public static class SceneBuilder
 			Transform place = where == "" ? parent : where.StartsWith ("Screen") ? manager.screen.screens [int.Parse (where.Substring (6))].transform
 				: where.Contains ("/") ? EngineHost.Find (where).transform : Closeup (manager.up_screen, where, parent).transform;
 			float z = where == "" || where.StartsWith ("Screen") ? 0f : where.Contains ("/") ? place.position.z : -3f;
-			// An object already in its place (a common close-up's drawer) is taken as it is, for this scene's start state.
-			Transform held = parent.Find (name) ?? place.Find (name) ?? Prop (name, place).transform;
-			held.SetParent (place);
-			held.position = new Vector3 (held.position.x, held.position.y, z);
-			Start (held.gameObject, name);
+			// Every object of that name on the stage goes there; one already in its place (a common drawer) stays as it is.
+			List<Transform> held = parent.Cast<Transform> ().Where (t => t.name == name).ToList ();
+			if (held.Count == 0) held.Add (place.Find (name) ?? Prop (name, place).transform);
+			foreach (Transform obj in held) {
+				obj.SetParent (place);
+				obj.position = new Vector3 (obj.position.x, obj.position.y, z);
+				Start (obj.gameObject, name);
+			}
 			Type type;
-			if (Components.TryGetValue (name, out type)) Puzzle (held.gameObject.AddComponent (type), name, parent, manager);
+			if (Components.TryGetValue (name, out type)) Puzzle (held [0].gameObject.AddComponent (type), name, parent, manager);
 		}
 		if (scene == "Stage11") {
 			// The key, freed by the magnet, is picked up by dragging it off.
@@ -504,7 +527,7 @@ public static class SceneBuilder
 			Set (puzzle, "input_max", 3);
 			Set (puzzle, "answer_text", ToggleAnswer);
 			Set (puzzle, "answer_text_02", "1020");
-			Puzzles.Add (name + ": answer " + ToggleAnswer + " (call " + name + ".ToggleInput i to turn part i; 100 checks)");
+			Puzzles.Add (name + ": answer " + ToggleAnswer + (Has (puzzle, "clear2") ? ", then 1020" : "") + " (call " + name + ".ToggleInput i to turn part i; 100 checks)");
 		} else if (Has (puzzle, "tenkey_obj")) {
 			Set (puzzle, "tenkey_obj", Enumerable.Range (0, 12).Select (i => Prop (ObjectName (name) + "_Key_" + i, parent)).ToArray ());
 			Set (puzzle, "display_num", Enumerable.Range (0, 6).Select (i => Prop (ObjectName (name) + "_Display_" + i, parent)).ToArray ());
