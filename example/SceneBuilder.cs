@@ -42,6 +42,7 @@ public static class SceneBuilder
 	static readonly Dictionary<string, string> Handlers = new Dictionary<string, string> {
 		{"st10_input_01.clear2", "InputClear_02"},
 		{"st10_input_02.clear", "InputClear_03"},
+		{"st11_get_line.clear", "GetKey"},
 	};
 
 	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
@@ -58,6 +59,8 @@ public static class SceneBuilder
 		{"st13_maglight", "St13_MagLight"}, {"st13_up_safebox", "St13_Up_SafeBox"}, {"st13_set_handle_01", "St13_Set_Handle"},
 		{"st13_safe_open_00", "St13_Safe_Open"}, {"st13_safe_open_01", "St13_Safe_Close"},
 		{"st03_case_open_00", "Up_Case_01 _Open"}, {"st03_case_open_01", "Up_Case_01 _Close"},
+		{"st11_up_winebottle", "UP_WineBottle_01"}, {"st11_key_02_00", "St11_Key_02"}, {"st11_box_open_00", "St11_Box_Open"}, {"st11_box_open_01", "St11_Box_Close"},
+		{"st11_novelbook_open_00", "St11_NovelBook_Open"}, {"st11_novelbook_open_01", "St11_NovelBook_Close"}, {"st11_memo_open_00", "St11_Memo_Open"}, {"st11_memo_open_01", "St11_Memo_Close"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, or "locked" (not yet tappable), at the start.
@@ -70,21 +73,43 @@ public static class SceneBuilder
 		{"st11_key", "locked"}, {"result_base", "hidden"}, {"result_frame", "hidden"},
 		{"st03_case_open_00", "hidden"}, {"st03_case_open_01", "locked"},
 		{"text_num", "hidden"}, {"text_title", "hidden"}, {"text_subtitle", "hidden"},
+		{"st11_screw_00", "hidden"}, {"st11_magnet_00", "hidden"}, {"st11_bottle_00", "hidden"}, {"st11_bottle_01", "hidden"}, {"st11_use_screw", "hidden"},
+		{"Sc11_WineShelf_Close", "locked"}, {"Sc11_Drawer_Close_03", "locked"}, {"st11_up_box_01", "hidden"}, {"st11_up_box_02", "hidden"},
+		{"st11_box_open_00", "hidden"}, {"st11_novelbook_open_00", "hidden"}, {"St11_NovelBook_Open", "locked"}, {"st11_memo_open_00", "hidden"},
+		{"st11_input_obj_03", "hidden"}, {"st11_input_check", "locked"}, {"st11_safe_dummy", "hidden"}, {"st11_open_safe", "hidden"},
+		{"item_winebottle_01", "hidden"}, {"item_winebottle_02", "hidden"}, {"item_scroll_01", "hidden"}, {"item_box_01", "hidden"},
+		{"item_box_02", "hidden"}, {"item_memo_01", "hidden"}, {"item_memo_02", "hidden"}, {"item_novelbook_01", "hidden"},
+		{"st13_use_key", "hidden"}, {"st13_sprinkler", "hidden"}, {"st13_set_handle_00", "hidden"}, {"st13_safe_open_00", "hidden"}, {"st13_safe_open_01", "locked"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
 	// object that opens it) or a screen ("Screen01"); a plain "object" lies on the stage. "" holds the common ones.
+	// A where that names an object already in a close-up (an open drawer, a safe's inside) puts the object in it.
 	static readonly Dictionary<string, string[]> Places = new Dictionary<string, string[]> {
 		{"", new[] {"Screen01/Sc01_Picture"}},
 		{"Stage06", new[] {"St06_MajorDoll/St06_Up_MajorDoll", "St06_MajorDoll/Up_Doll_01", "St06_Door_01/Up_DoorBase"}},
 		{"Stage07", new[] {"St07_Door_01/Up_DoorBase", "Sc02_Clock/Sc02_Get_Coin"}},
 		{"Stage09", new[] {"item_soap_01/Up_Soap_01", "item_sponge_01/Up_Sponge_01", "item_paper_01/St09_PageSelect"}},
-		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
+		{"Stage11", new[] {"St11_Door_03/Up_DoorBase", "Screen12/Sc12_Get_Screw", "Screen13/Sc13_Get_Magnet",
+			"Sc11_WineShelf/St11_Use_Key", "Sc11_WineShelf/St11_Key_Hole", "Sc11_WineShelf/Sc11_WineShelf_Close", "Sc11_WineShelf_Open/Sc11_Get_Wine_Open",
+			"Sc11_Cabinet/St11_Input_Obj_01", "Sc11_Cabinet/Sc11_Drawer_Close_03", "Sc11_Drawer_Open_03/Sc11_Get_Box",
+			"item_winebottle_01/UP_WineBottle_01", "item_winebottle_01/St11_Use_Screw", "item_winebottle_02/St11_Scroll", "item_scroll_01/Up_Scroll_01",
+			"St11_BoxFront/St11_Input_Obj_02", "St11_BoxFront/St11_Up_Box_00", "St11_BoxFront/St11_Up_Box_01", "St11_BoxFront/St11_Up_Box_02",
+			"item_box_01/St11_BoxFront", "item_box_02/St11_Box_Open", "item_box_02/St11_Box_Close", "St11_Box_Open/St11_Memo",
+			"item_memo_01/Up_Memo_01", "item_memo_02/St11_Memo_Open", "item_memo_02/St11_Memo_Close",
+			"item_novelbook_01/St11_NovelBook_Open", "item_novelbook_01/St11_NovelBook_Close",
+			"St11_Panel/St11_Set_Brooch", "St11_Panel/St11_Input_Obj_03", "St11_Input_Obj_03/St11_Input_03", "St11_Panel/St11_Input_Check",
+			"St11_Panel/St11_Safe_Obj", "St11_Panel/St11_Open_Safe_01", "St11_Open_Safe_01/St11_Key_02",
+			// item views open from the item bar only: no opener on the stage
+			"item_winebottle_01", "item_winebottle_02", "item_scroll_01", "item_box_01", "item_box_02", "item_memo_01", "item_memo_02", "item_novelbook_01"}},
 		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
+		{"Stage13", new[] {"St13_Safe/St13_Up_SafeBox", "St13_Safe/St13_Use_Key", "St13_Safe/St13_Safe_Open", "St13_Safe/St13_Safe_Close",
+			"St13_Safe_Open/St13_Handle", "Screen12/St13_Set_Handle", "Screen12/St13_Set_Handle_00", "Screen15/St13_Remove_Fire"}},
 	};
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
 	static readonly Dictionary<string, Type> Components = new Dictionary<string, Type> {
+		{"st11_get_line", typeof (Gimmic_DragObject)},
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
@@ -384,9 +409,9 @@ public static class SceneBuilder
 		foreach (string entry in Places [""].Concat (Places.ContainsKey (scene) ? Places [scene] : new string[0])) {
 			string name = entry.Split ('/').Last (), where = entry.Contains ("/") ? entry.Split ('/') [0] : "";
 			Transform place = where == "" ? parent : where.StartsWith ("Screen") ? manager.screen.screens [int.Parse (where.Substring (6))].transform
-				: Closeup (manager.up_screen, where, parent).transform;
+				: Inside (manager.up_screen.obj.transform, where) ?? Closeup (manager.up_screen, where, parent).transform;
 			float z = where == "" || where.StartsWith ("Screen") ? 0f : -3f;
-			Transform held = parent.Find (name) ?? Prop (name, place).transform;
+			Transform held = parent.Find (name) ?? place.Find (name) ?? Prop (name, place).transform;
 			held.SetParent (place);
 			held.position = new Vector3 (held.position.x, held.position.y, z);
 			Start (held.gameObject, name);
@@ -394,13 +419,30 @@ public static class SceneBuilder
 			if (Components.TryGetValue (name, out type)) Puzzle (held.gameObject.AddComponent (type), name, parent, manager);
 		}
 		if (scene == "Stage11") {
-			// The key, freed by the magnet, is picked up by dragging it off.
-			DragMoveObject drag = ((Manager11)manager).st11_key.AddComponent<DragMoveObject> ();
-			Set (drag, "press", new UnityEvent ());
-			Wire (drag, "release", manager, "GetKey");
+			// The key, freed by the magnet, is picked up by dragging it onto the line.
+			GameObject key = ((Manager11)manager).st11_key;
+			Gimmic_DragObject line = ((Manager11)manager).st11_get_line.GetComponent<Gimmic_DragObject> ();
+			line.drag_obj = new[] {key};
+			UnityEvent press = new UnityEvent (), release = new UnityEvent ();
+			press.AddListener (() => line.Event_ObjectPress (key));
+			release.AddListener (line.Event_ObjectRelease);
+			DragMoveObject drag = key.AddComponent<DragMoveObject> ();
+			Set (drag, "press", press);
+			Set (drag, "release", release);
 		}
 		// Stage03's key lies in the open case.
 		if (scene == "Stage03") ((Manager03)manager).st03_key.transform.SetParent (((Manager03)manager).st03_case_open [0].transform);
+	}
+
+	// A close-up, or an object already lying in one (an open drawer, a safe's inside), of that name.
+	static Transform Inside (Transform root, string name)
+	{
+		foreach (Transform child in root) if (child.name == name) return child;
+		foreach (Transform child in root) {
+			Transform found = Inside (child, name);
+			if (found != null) return found;
+		}
+		return null;
 	}
 
 	// Puts the object in its start state from the Initial table; false where it has none.
@@ -466,6 +508,14 @@ public static class SceneBuilder
 			Set (puzzle, "input", puzzle.gameObject.AddComponent<UIInput> ());
 			Set (puzzle, "answer_text", new[] {KeyboardAnswer});
 			Puzzles.Add (name + ": answer " + KeyboardAnswer);
+		} else if (Has (puzzle, "set_space")) {
+			// A drag puzzle on its slot: the slot's trigger tells what lies on it, its magnet pulls it in.
+			puzzle.GetComponent<Collider> ().isTrigger = true;
+			puzzle.gameObject.AddComponent<UnityPhysicsTrigger> ();
+			puzzle.gameObject.AddComponent<DragMagnet> ();
+			Set (puzzle, "set_space", new[] {puzzle.gameObject});
+			Set (puzzle, "answer_text", "0");
+			Puzzles.Add (name + ": drag the piece onto " + puzzle.name);
 		} else {
 			return;
 		}

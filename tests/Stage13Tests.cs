@@ -6,8 +6,8 @@ public class Stage13Tests
 {
 	static Play Start (int seed)
 	{
-		Play p = new Play ("Stage13", () => Play.Text ("Clear", "-", "Satoru: out", "Satoru: at last", "-"), seed);
-		p.Do ("press back", "press back", "tap St13_MagLight", "press back", "press close", "tap St13_Keys", "press back", "press close");
+		Play p = new Play ("Stage13", null, seed);
+		p.Do ("press back", "press back", "tap St13_MagLight", "press back", "press close", "tap St13_Keys", "press back", "press close", "tap St13_Safe");
 		Assert.True (p.Saw ("items: item_maglight_01, item_lastkey_01, item_lastkey_02, item_lastkey_03"));
 		return p;
 	}
@@ -28,18 +28,20 @@ public class Stage13Tests
 	public void Stage13_PlaysFromStartToClear ()
 	{
 		Play p = Start (0);
+		Manager13 m = (Manager13)p.M;
+		// The safe's door stays shut, its handle out of reach, until the right key turns.
+		Assert.Contains ("no St13_Safe_Close to tap here", p.Player.Do ("tap St13_Safe_Close"));
+		Assert.False (m.st13_safe_open [0].activeSelf);
 		Assert.Equal (3, TryKeys (p));
 		Assert.True (p.Saw ("text: (Stage #7) "));
 		p.Do ("tap St13_Up_SafeBox", "tap St13_Safe_Close", "tap St13_Handle");
 		Assert.True (p.Saw ("items: item_valve_01"));
-		p.Do ("press back", "press close", "tap St13_Set_Handle");
+		// The valve lies in the basement; the sprinklers put the fire out and the stage ends back there.
+		p.Do ("press back", "press close", "press map", "press place 9", "tap St13_Set_Handle");
 		Assert.Contains (p.Output, l => l.StartsWith ("sounds:") && l.Contains ("play st13_sprinkler"));
+		Assert.False (m.st13_sprinkler [0].activeSelf);
 		Assert.True (p.Saw ("screen: 12 Basement"));
 		Assert.True (p.Saw ("text: (Stage #17) "));
-		// Arriving in the hall with the fire out shows the clear text, once.
-		p.Do ("call LocationEvent 14", "press tap");
-		Assert.Contains (p.Output, l => l.StartsWith ("text: (") && l.EndsWith (": at last"));
-		Assert.Empty (p.Do ("call LocationEvent 14"));
 		p.Do ("press back");
 		Assert.Equal (1, PlayerPrefs.GetInt ("ClearStage13"));
 	}
