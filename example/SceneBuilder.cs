@@ -44,6 +44,7 @@ public static class SceneBuilder
 		{"st10_input_02.clear", "InputClear_03"},
 		{"st09_input_02_obj.clear", "InputClear_02"}, {"st09_input_04_obj.clear", "InputClear_04"}, {"st09_keyboard.clear", "KeyboardClear"}, {"st09_keyboard.faild", "KeyboardFaild"},
 		{"st06_input_02_obj.clear", "InputClear02"}, {"st07_input_01_obj.clear", "InputClear01"}, {"st07_input_03_obj.clear", "InputClear03"},
+		{"st11_get_line.clear", "GetKey"},
 	};
 
 	// Objects the scene names otherwise than the field in TitleCase (array elements as "field_NN").
@@ -72,6 +73,8 @@ public static class SceneBuilder
 		{"st10_piano_02_open_01", "St10_Piano_02_Close"}, {"st10_set_piano_01_03", "St10_SetPiano"}, {"st10_keyhole", "St10_KeyHole"}, {"st10_keyhole_02", "St10_KeyHole_02"},
 		{"st10_removescore", "St10_ScoreRemove"}, {"st10_up_hintscore_00", "St10_Up_HintScore_01"}, {"st10_up_hintscore_01", "St10_Up_HintScore_02"},
 		{"st10_teaset_moved_01", "St10_Teaset_Moved"},
+		{"st11_up_winebottle", "UP_WineBottle_01"}, {"st11_key_02_00", "St11_Key_02"}, {"st11_box_open_00", "St11_Box_Open"}, {"st11_box_open_01", "St11_Box_Close"},
+		{"st11_novelbook_open_00", "St11_NovelBook_Open"}, {"st11_novelbook_open_01", "St11_NovelBook_Close"}, {"st11_memo_open_00", "St11_Memo_Open"}, {"st11_memo_open_01", "St11_Memo_Close"},
 	};
 
 	// Objects (a field's, all of an array's, or one element "field_NN") the scene holds hidden, "locked" (not yet tappable),
@@ -100,6 +103,11 @@ public static class SceneBuilder
 		{"st10_book_open_00", "hidden"}, {"st10_piano_01_open_00", "hidden"}, {"st10_piano_02_open_00", "hidden"}, {"st10_teaset_moved", "hidden"}, {"st10_mat_revers", "hidden"},
 		{"Sc09_Drawer_Close_01", "locked"}, {"Sc09_Drawer_Close_03", "locked"}, {"Sc09_Piano_Close", "locked"}, {"Sc09_Stage", "hidden"}, {"St10_HintScore_01", "hidden"},
 		{"St10_HintScore_02", "hidden"},
+		{"st11_screw_00", "hidden"}, {"st11_magnet_00", "hidden"}, {"st11_bottle_00", "hidden"}, {"st11_bottle_01", "hidden"}, {"st11_use_screw", "hidden"},
+		{"Sc11_WineShelf_Close", "locked"}, {"Sc11_Drawer_Close_03", "locked"}, {"st11_up_box_01", "hidden"}, {"st11_up_box_02", "hidden"},
+		{"st11_box_open_00", "hidden"}, {"st11_novelbook_open_00", "hidden"}, {"St11_NovelBook_Open", "locked"}, {"st11_memo_open_00", "hidden"},
+		{"st11_input_obj_03", "hidden"}, {"st11_input_check", "locked"}, {"st11_safe_dummy", "hidden"}, {"st11_open_safe", "hidden"},
+		{"st13_use_key", "hidden"}, {"st13_sprinkler", "hidden"}, {"st13_set_handle_00", "hidden"}, {"st13_safe_open_00", "hidden"}, {"st13_safe_open_01", "locked"},
 	};
 
 	// Objects no field holds, or a field's object put in its place: "where/object", where is a close-up (made with the
@@ -124,7 +132,16 @@ public static class SceneBuilder
 			"St09_Suitcase/St09_Input_02_Obj", "St09_Suitcase/St09_Suitcase_Open_00", "St09_Suitcase/St09_Suitcase_Open_00/St09_Key",
 			"Sc06_Cabinet/Sc06_Drawer_Close_01", "Sc06_Cabinet/Sc06_Drawer_Close_03", "Sc06_Cabinet/St09_Keyhole", "Sc06_Cabinet/St09_Keyhole/St09_Use_Key",
 			"Sc06_Cabinet/St09_Input_04_Obj", "Sc06_Cabinet/Sc06_Drawer_Open_01/St09_Paper", "Sc06_Cabinet/Sc06_Drawer_Open_02/St09_Up_Dummy"}},
-		{"Stage11", new[] {"Sc11_WineShelf/Sc11_Get_Wine_Open", "St11_Door_03/Up_DoorBase"}},
+		{"Stage11", new[] {"St11_Door_03/Up_DoorBase", "Screen12/Sc12_Get_Screw", "Screen13/Sc13_Get_Magnet",
+			"Sc11_WineShelf/St11_Use_Key", "Sc11_WineShelf/St11_Key_Hole", "Sc11_WineShelf/Sc11_WineShelf_Close", "Sc11_WineShelf/Sc11_WineShelf_Open/Sc11_Get_Wine_Open",
+			"Sc11_Cabinet/St11_Input_Obj_01", "Sc11_Cabinet/Sc11_Drawer_Close_03", "Sc11_Cabinet/Sc11_Drawer_Open_03/Sc11_Get_Box",
+			"item_winebottle_01/UP_WineBottle_01", "item_winebottle_01/St11_Use_Screw", "item_winebottle_02/St11_Scroll", "item_scroll_01/Up_Scroll_01",
+			"St11_BoxFront/St11_Input_Obj_02", "St11_BoxFront/St11_Up_Box_00", "St11_BoxFront/St11_Up_Box_01", "St11_BoxFront/St11_Up_Box_02",
+			"item_box_01/St11_BoxFront", "item_box_02/St11_Box_Open", "item_box_02/St11_Box_Close", "item_box_02/St11_Box_Open/St11_Memo",
+			"item_memo_01/Up_Memo_01", "item_memo_02/St11_Memo_Open", "item_memo_02/St11_Memo_Close",
+			"item_novelbook_01/St11_NovelBook_Open", "item_novelbook_01/St11_NovelBook_Close",
+			"St11_Panel/St11_Set_Brooch", "St11_Panel/St11_Input_Obj_03", "St11_Panel/St11_Input_Obj_03/St11_Input_03", "St11_Panel/St11_Input_Check",
+			"St11_Panel/St11_Safe_Obj", "St11_Panel/St11_Open_Safe_01", "St11_Panel/St11_Open_Safe_01/St11_Key_02"}},
 		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
 		{"Stage08", new[] {"St08_Shelf_03/St08_Shelf_Open_03", "St08_Shelf_03/St08_Shelf_Close_03", "St08_Shelf_03/St08_UseKey_02", "St08_Shelf_03/St08_Shelf_Open_03/St08_Get_Case",
 			"St08_Shelf_01/St08_Drawer_Open_01", "St08_Shelf_01/St08_Drawer_Close_01", "St08_Shelf_01/St08_Drawer_Open_02", "St08_Shelf_01/St08_Drawer_Close_02",
@@ -142,12 +159,15 @@ public static class SceneBuilder
 			"Sc09_Stage/St10_Open_Piano_01/St10_Piano_01_Open", "Sc09_Stage/St10_Open_Piano_01/St10_Piano_01_Close", "Sc09_Stage/St10_Open_Piano_01/St10_Piano_01_Open/St10_Key_01",
 			"Sc09_Stage/St10_Open_Piano_02/St10_Piano_02_Open", "Sc09_Stage/St10_Open_Piano_02/St10_Piano_02_Close", "Sc09_Stage/St10_Open_Piano_02/St10_Piano_02_Open/St10_Score_01",
 			"Sc09_Cabinet/Sc09_Drawer_Open_01/St10_Eraser", "Sc09_Cabinet/Sc09_Drawer_Open_02/St10_Book", "Sc09_Cabinet/Sc09_Drawer_Open_03/St10_Natural_02"}},
+		{"Stage13", new[] {"St13_Safe/St13_Up_SafeBox", "St13_Safe/St13_Use_Key", "St13_Safe/St13_Safe_Open", "St13_Safe/St13_Safe_Close",
+			"St13_Safe/St13_Safe_Open/St13_Handle", "Screen12/St13_Set_Handle", "Screen12/St13_Set_Handle_00", "Screen15/St13_Remove_Fire"}},
 	};
 
 	// Puzzles that no field holds as one: the field's (or placed) object carries the component.
 	static readonly Dictionary<string, Type> Components = new Dictionary<string, Type> {
 		{"st09_input_02_obj", typeof (Gimmic_ToggleObject)}, {"st09_input_04_obj", typeof (St09_Input_04)}, {"st09_keyboard", typeof (Gimmic_Keyboard)},
 		{"st06_input_02_obj", typeof (St06_Input_02)}, {"st07_input_01_obj", typeof (Gimmic_ToggleObject)}, {"st07_input_03_obj", typeof (Gimmic_Tenkey)},
+		{"st11_get_line", typeof (Gimmic_DragObject)},
 	};
 
 	// Puzzles checked by their own check button, not as soon as the code is complete.
@@ -466,10 +486,16 @@ public static class SceneBuilder
 			if (Components.TryGetValue (name, out type)) Puzzle (held [0].gameObject.AddComponent (type), name, parent, manager);
 		}
 		if (scene == "Stage11") {
-			// The key, freed by the magnet, is picked up by dragging it off.
-			DragMoveObject drag = ((Manager11)manager).st11_key.AddComponent<DragMoveObject> ();
-			Set (drag, "press", new UnityEvent ());
-			Wire (drag, "release", manager, "GetKey");
+			// The key, freed by the magnet, is picked up by dragging it onto the line.
+			GameObject key = ((Manager11)manager).st11_key;
+			Gimmic_DragObject line = ((Manager11)manager).st11_get_line.GetComponent<Gimmic_DragObject> ();
+			line.drag_obj = new[] {key};
+			UnityEvent press = new UnityEvent (), release = new UnityEvent ();
+			press.AddListener (() => line.Event_ObjectPress (key));
+			release.AddListener (line.Event_ObjectRelease);
+			DragMoveObject drag = key.AddComponent<DragMoveObject> ();
+			Set (drag, "press", press);
+			Set (drag, "release", release);
 		}
 		// Stage03's key lies in the open case.
 		if (scene == "Stage03") ((Manager03)manager).st03_key.transform.SetParent (((Manager03)manager).st03_case_open [0].transform);
@@ -539,6 +565,14 @@ public static class SceneBuilder
 			Set (puzzle, "input", puzzle.gameObject.AddComponent<UIInput> ());
 			Set (puzzle, "answer_text", new[] {KeyboardAnswer});
 			Puzzles.Add (name + ": answer " + KeyboardAnswer);
+		} else if (Has (puzzle, "set_space")) {
+			// A drag puzzle on its slot: the slot's trigger tells what lies on it, its magnet pulls it in.
+			puzzle.GetComponent<Collider> ().isTrigger = true;
+			puzzle.gameObject.AddComponent<UnityPhysicsTrigger> ();
+			puzzle.gameObject.AddComponent<DragMagnet> ();
+			Set (puzzle, "set_space", new[] {puzzle.gameObject});
+			Set (puzzle, "answer_text", "0");
+			Puzzles.Add (name + ": drag the piece onto " + puzzle.name);
 		} else {
 			return;
 		}
