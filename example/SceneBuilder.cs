@@ -142,7 +142,7 @@ public static class SceneBuilder
 			"item_novelbook_01/St11_NovelBook_Open", "item_novelbook_01/St11_NovelBook_Close",
 			"St11_Panel/St11_Set_Brooch", "St11_Panel/St11_Input_Obj_03", "St11_Panel/St11_Input_Obj_03/St11_Input_03", "St11_Panel/St11_Input_Check",
 			"St11_Panel/St11_Safe_Obj", "St11_Panel/St11_Open_Safe_01", "St11_Panel/St11_Open_Safe_01/St11_Key_02"}},
-		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/St03_Key"}},
+		{"Stage03", new[] {"item_case_01/Up_Case_01 _Open", "item_case_01/Up_Case_01 _Close", "item_case_01/St03_Screw", "item_case_01/St03_Case_Lock", "item_case_01/Up_Case_01 _Open/St03_Key"}},
 		{"Stage08", new[] {"St08_Shelf_03/St08_Shelf_Open_03", "St08_Shelf_03/St08_Shelf_Close_03", "St08_Shelf_03/St08_UseKey_02", "St08_Shelf_03/St08_Shelf_Open_03/St08_Get_Case",
 			"St08_Shelf_01/St08_Drawer_Open_01", "St08_Shelf_01/St08_Drawer_Close_01", "St08_Shelf_01/St08_Drawer_Open_02", "St08_Shelf_01/St08_Drawer_Close_02",
 			"St08_Shelf_01/St08_UseKey_01", "St08_Shelf_01/St08_Input_02", "item_case_02/St08_Input_01", "item_case_02/St08_Case_Open", "item_case_02/St08_Case_Close",
@@ -487,18 +487,23 @@ public static class SceneBuilder
 		}
 		if (scene == "Stage11") {
 			// The key, freed by the magnet, is picked up by dragging it onto the line.
-			GameObject key = ((Manager11)manager).st11_key;
 			Gimmic_DragObject line = ((Manager11)manager).st11_get_line.GetComponent<Gimmic_DragObject> ();
-			line.drag_obj = new[] {key};
-			UnityEvent press = new UnityEvent (), release = new UnityEvent ();
-			press.AddListener (() => line.Event_ObjectPress (key));
-			release.AddListener (line.Event_ObjectRelease);
-			DragMoveObject drag = key.AddComponent<DragMoveObject> ();
-			Set (drag, "press", press);
-			Set (drag, "release", release);
+			line.drag_obj = new[] {((Manager11)manager).st11_key};
+			Draggable (line);
 		}
-		// Stage03's key lies in the open case.
-		if (scene == "Stage03") ((Manager03)manager).st03_key.transform.SetParent (((Manager03)manager).st03_case_open [0].transform);
+	}
+
+	// The drag puzzle's pieces move with the pointer; their press and release go to the puzzle.
+	static void Draggable (Gimmic_DragObject puzzle)
+	{
+		foreach (GameObject item in puzzle.drag_obj) {
+			DragMoveObject move = item.AddComponent<DragMoveObject> ();
+			UnityEvent press = new UnityEvent (), release = new UnityEvent ();
+			press.AddListener (() => puzzle.Event_ObjectPress (item));
+			release.AddListener (puzzle.Event_ObjectRelease);
+			Set (move, "press", press);
+			Set (move, "release", release);
+		}
 	}
 
 	// Puts the object in its start state from the Initial table; false where it has none.
@@ -671,14 +676,7 @@ public static class SceneBuilder
 			slot.AddComponent<DragMagnet> ();
 		}
 		drag.drag_obj = new[] {"Item_A", "Item_B"}.Select (part).ToArray ();
-		foreach (GameObject item in drag.drag_obj) {
-			DragMoveObject move = item.AddComponent<DragMoveObject> ();
-			UnityEvent press = new UnityEvent (), release = new UnityEvent ();
-			press.AddListener (() => drag.Event_ObjectPress (item));
-			release.AddListener (drag.Event_ObjectRelease);
-			Set (move, "press", press);
-			Set (move, "release", release);
-		}
+		Draggable (drag);
 		drag.answer_text = DragAnswer;
 		drag.autocheck = true;
 		Puzzles.Add ("DragPuzzle: answer " + DragAnswer + ", the filled slots (drag Item_A Slot_0, drag Item_B Slot_2)");
