@@ -211,9 +211,11 @@ public class Player
 			method = target.Split ('.') [1];
 			FieldInfo field = Manager.GetType ().GetField (name);
 			obj = field != null ? field.GetValue (Manager) : null;
-			// An object (a field's, or one of that name): the component on it with that method.
-			if (obj == null || obj is GameObject) obj = (obj is GameObject ? new[] {(GameObject)obj} : EngineHost.Objects.Where (o => o.name == name))
-				.SelectMany (o => o.GetComponents<MonoBehaviour> ()).FirstOrDefault (c => Method (c, method, arg) != null);
+			// An object (a field's, or any of that name): the component on it with that method.
+			if (obj == null || obj is GameObject) {
+				IEnumerable<GameObject> objs = obj is GameObject ? new[] {(GameObject)obj} : EngineHost.Objects.Where (o => o.name == name);
+				obj = objs.SelectMany (o => o.GetComponents<MonoBehaviour> ()).FirstOrDefault (c => Method (c, method, arg) != null);
+			}
 			if (obj == null) return "no " + name + " with " + method;
 		}
 		MethodInfo info = Method (obj, method, arg);

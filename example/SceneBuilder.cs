@@ -493,9 +493,15 @@ public static class SceneBuilder
 		}
 	}
 
-	// The drag puzzle's pieces move with the pointer; their press and release go to the puzzle.
+	// The drag puzzle's slots tell by their trigger what lies on them and pull it in with their magnet; its pieces move
+	// with the pointer, their press and release going to the puzzle.
 	static void Draggable (Gimmic_DragObject puzzle)
 	{
+		foreach (GameObject slot in puzzle.set_space) {
+			slot.GetComponent<Collider> ().isTrigger = true;
+			slot.AddComponent<UnityPhysicsTrigger> ();
+			slot.AddComponent<DragMagnet> ();
+		}
 		foreach (GameObject item in puzzle.drag_obj) {
 			DragMoveObject move = item.AddComponent<DragMoveObject> ();
 			UnityEvent press = new UnityEvent (), release = new UnityEvent ();
@@ -571,10 +577,7 @@ public static class SceneBuilder
 			Set (puzzle, "answer_text", new[] {KeyboardAnswer});
 			Puzzles.Add (name + ": answer " + KeyboardAnswer);
 		} else if (Has (puzzle, "set_space")) {
-			// A drag puzzle on its slot: the slot's trigger tells what lies on it, its magnet pulls it in.
-			puzzle.GetComponent<Collider> ().isTrigger = true;
-			puzzle.gameObject.AddComponent<UnityPhysicsTrigger> ();
-			puzzle.gameObject.AddComponent<DragMagnet> ();
+			// A drag puzzle on its slot (its pieces are made Draggable where the scene names them).
 			Set (puzzle, "set_space", new[] {puzzle.gameObject});
 			Set (puzzle, "answer_text", "0");
 			Puzzles.Add (name + ": drag the piece onto " + puzzle.name);
@@ -670,11 +673,6 @@ public static class SceneBuilder
 		// Items dragged onto slots: each slot's trigger tells what lies in it, its magnet pulls it on.
 		Gimmic_DragObject drag = Make ("DragPuzzle", root, Vector3.zero).AddComponent<Gimmic_DragObject> ();
 		drag.set_space = new[] {"Slot_0", "Slot_1", "Slot_2"}.Select (part).ToArray ();
-		foreach (GameObject slot in drag.set_space) {
-			slot.GetComponent<Collider> ().isTrigger = true;
-			slot.AddComponent<UnityPhysicsTrigger> ();
-			slot.AddComponent<DragMagnet> ();
-		}
 		drag.drag_obj = new[] {"Item_A", "Item_B"}.Select (part).ToArray ();
 		Draggable (drag);
 		drag.answer_text = DragAnswer;
