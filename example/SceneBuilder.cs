@@ -38,6 +38,9 @@ public static class SceneBuilder
 		new object[] {"sc11_cabinet_open", "Sc11_Drawer", 1, 6, "Sc11_Cabinet", 11},
 	};
 
+	// The screen a scene starts on (GameManager.start_location), where it is not 0.
+	static readonly Dictionary<string, int> StartLocations = new Dictionary<string, int> {{"Stage11", 11}, {"Stage13", 14}};
+
 	// Puzzle events whose handler is not Input{Clear,Faild}{_}NN of the field's number.
 	static readonly Dictionary<string, string> Handlers = new Dictionary<string, string> {
 		{"st10_input_01.clear2", "InputClear_02"},
@@ -210,6 +213,7 @@ public static class SceneBuilder
 
 		GameManager manager = (GameManager)Make ("Manager", null, Vector3.zero).AddComponent (ManagerType (scene));
 		manager.ui_camera = ui_camera;
+		StartLocations.TryGetValue (scene, out manager.start_location);
 		manager.ui = BuildUI (manager);
 		manager.screen = BuildScreens ();
 		manager.up_screen = BuildUpscreen (manager.screen);
@@ -575,7 +579,7 @@ public static class SceneBuilder
 			Set (puzzle, "input_label", puzzle.gameObject.AddComponent<UILabel> ());
 			Set (puzzle, "input", puzzle.gameObject.AddComponent<UIInput> ());
 			Set (puzzle, "answer_text", new[] {KeyboardAnswer});
-			Puzzles.Add (name + ": answer " + KeyboardAnswer);
+			Puzzles.Add (name + ": answer " + KeyboardAnswer + " (call " + name + ".TextInput word, then " + name + ".TextCheck)");
 		} else if (Has (puzzle, "set_space")) {
 			// A drag puzzle on its slot (its pieces are made Draggable where the scene names them).
 			Set (puzzle, "set_space", new[] {puzzle.gameObject});

@@ -121,7 +121,8 @@ public class GameEngine : MonoBehaviour
 		UpscreenChange (string.Empty);
 		up_screen.item_view.SetActive (false);
 		up_screen.obj.SetActive (false);
-		ui.tool.top.obj.SetActive (true);
+		//下のバーまで隠した画面（キーボードなど）では上のバーも隠したまま
+		if (ui.tool.bottom.obj.activeSelf) ui.tool.top.obj.SetActive (true);
 	}
 
 	//アイテム

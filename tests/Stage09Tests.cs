@@ -37,6 +37,8 @@ public class Stage09Tests
 		p.Do ("tap St09_Use_Key", "press back", "tap Sc06_Drawer_Close_01", "tap St09_Paper", "press back", "press close",
 			"press item 0", "press item 0", "tap St09_PageSelect");
 		Assert.True (m.st09_keyboard.activeSelf);
+		// The keyboard hides both toolbars: no map over it.
+		Assert.Contains ("map is not shown", p.Player.Do ("press map"));
 		p.Do ("call st09_keyboard.TextInput LOCK", "call st09_keyboard.TextCheck");
 		Assert.False (m.st09_keyboard.activeSelf);
 		Assert.False (m.st09_paper_text.activeSelf);

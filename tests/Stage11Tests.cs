@@ -28,8 +28,8 @@ public class Stage11Tests
 		Assert.Contains ("no Sc11_Drawer_Close_03 to tap here", p.Player.Do ("tap Sc11_Drawer_Close_03"));
 		Assert.False (m.up_screen.sc11_cabinet_open [4].activeSelf);
 		p.Do ("call st11_input_01.ToggleInput 0", "call st11_input_01.ToggleInput 0", "call st11_input_01.ToggleInput 1", "call st11_input_01.ToggleInput 3");
-		// The box taken, the book event waits at the entrance (reached through the basement: the map's entrance is shut at start).
-		p.Do ("tap Sc11_Drawer_Close_03", "tap Sc11_Get_Box", "press back", "press close", "press map", "press place 9", "press map", "press place 0");
+		// The box taken, the book event waits at the entrance (the map reached from the passage).
+		p.Do ("tap Sc11_Drawer_Close_03", "tap Sc11_Get_Box", "press back", "press close", "press map", "press place 0");
 		Assert.Contains (p.Output, l => l.StartsWith ("text: (") && l.EndsWith (": a book"));
 		p.Do ("press tap");
 		Assert.True (p.Saw ("close-up: Sc00_Letter"));

@@ -7,6 +7,8 @@ public class Stage13Tests
 	static Play Start (int seed)
 	{
 		Play p = new Play ("Stage13", null, seed);
+		// The intro plays in the hall; the entrance's fire waits for the first arrival there.
+		Assert.DoesNotContain (p.Output, l => l.Contains ("comm_fire"));
 		p.Do ("press back", "press back", "tap St13_MagLight", "press back", "press close", "tap St13_Keys", "press back", "press close", "tap St13_Safe");
 		Assert.True (p.Saw ("items: item_maglight_01, item_lastkey_01, item_lastkey_02, item_lastkey_03"));
 		return p;

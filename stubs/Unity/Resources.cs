@@ -78,7 +78,9 @@ namespace UnityEngine
 				list.CopyTo(array, 0);
 				return array;
 			}
+			// As Unity's serializer: what the JSON leaves out keeps its default ("" for a string, an empty list).
 			object value = Activator.CreateInstance(type);
+			Serialization.FillDefaults(value);
 			Fill(value, json);
 			return value;
 		}
