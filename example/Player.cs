@@ -131,11 +131,12 @@ public class Player
 	// Shown: active, and no widget above it faded out (NGUI's alpha passes down to the children).
 	static bool Visible (GameObject obj)
 	{
+		if (!obj.activeInHierarchy) return false;
 		for (Transform t = obj.transform; t != null; t = t.parent) {
 			UIWidget widget = t.GetComponent<UIWidget> ();
 			if (widget != null && widget.alpha <= 0f) return false;
 		}
-		return obj.activeInHierarchy;
+		return true;
 	}
 
 	// A pointer press and release on the object, through the engine.

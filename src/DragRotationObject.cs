@@ -124,9 +124,9 @@ public class DragRotationObject : MonoBehaviour
 		}else{
 			on_area = true;
 		}
-		// The position is sampled now but applied one frame later.
+		// The position is sampled now but applied one frame later, if the dummy is still there.
 		yield return null;
-		if(on_area){
+		if(on_area && dummy != null){
 			dummy.transform.position = current_offset;
 			axis.transform.LookAt2D(dummy.transform, Vector2.up);
 			float angle = axis.transform.localEulerAngles.z;

@@ -717,11 +717,11 @@ public class GameManager : GameEngine
 			yield return new WaitForSeconds(fade_time);
 			AdsBanner(true);
 		} else if (mode == "out") {
-			top_fade.FadeOut (fade_time,1f,0f);
-			bottom_fade.FadeOut (fade_time,1f,0f);
+			StartCoroutine(top_fade.FadeOut (fade_time,1f,0f));
+			StartCoroutine(bottom_fade.FadeOut (fade_time,1f,0f));
 			yield return new WaitForSeconds(fade_time);
-			top_fade.gameObject.SetActive(true);
-			bottom_fade.gameObject.SetActive(true);
+			top_fade.gameObject.SetActive(false);
+			bottom_fade.gameObject.SetActive(false);
 		}
 		btn.AllBtnLimiter(false);
 		ScreenActive (true);

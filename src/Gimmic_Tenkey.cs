@@ -31,17 +31,16 @@ public class Gimmic_Tenkey : MonoBehaviour {
 		} else if (num == 101) {
 			TenkeyReset ();
 		} else {
-			if (input_cnt <= input_max) {
+			if (input_cnt < input_max) {
 				input_cnt++;
 				input_text = input_text + num;
 				NumberDisplay ();
-			}
-
-			if (autocheck == true) {
-				// With autocheck on, the code is checked as soon as input_max digits have been
-				// entered.
-				if (input_cnt == input_max) {
-					TenkeyCheck ();
+				if (autocheck == true) {
+					// With autocheck on, the code is checked as soon as input_max digits have been
+					// entered.
+					if (input_cnt == input_max) {
+						TenkeyCheck ();
+					}
 				}
 			}
 		}

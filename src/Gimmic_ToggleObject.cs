@@ -96,7 +96,9 @@ public class Gimmic_ToggleObject : MonoBehaviour {
 		}
 
 		for (int i = 0; i < input_objs.Length; i++) {
-			if (mode == Mode.Color) {
+			if (mode == Mode.Sprite) {
+				input_objs [i].GetComponent<SpriteController> ().ChangeNum (0);
+			} else if (mode == Mode.Color) {
 				input_objs [i].GetComponent<SpriteRenderer> ().color = change_color [0];
 			} else if (mode == Mode.Position) {
 				input_objs [i].transform.localPosition = change_transform [0];

@@ -760,7 +760,7 @@ public class Manager11 : GameManager
 		AudioController.Play("st07_slide");
 		st11_open_safe[0].SetActive(true);
 		yield return new WaitForSeconds(1.0f);
-		st11_open_safe[0].SetActive(true);
+		st11_open_safe[0].SetActive(false);
 		st11_open_safe[1].SetActive(true);
 		st11_safe_dummy[0].SetActive(false);
 		st11_safe_dummy[1].SetActive(true);

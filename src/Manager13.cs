@@ -76,8 +76,8 @@ public class Manager13 : GameManager {
 					UseHandle();
 					break;
 				case "St13_Remove_Fire":
-					// remove_fire 1 means the fire is already out, so a different line is shown.
-					if(remove_fire == 1) {
+					// remove_fire 1 or 2 means the fire is already out, so a different line is shown.
+					if(remove_fire >= 1) {
 						UpscreenShow("TextUp","upscreen");//Upscreenを読込
 						TextShow("Stage",14);//UpscreenのText開始					
 					} else {

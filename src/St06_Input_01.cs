@@ -100,6 +100,7 @@ public class St06_Input_01 : MonoBehaviour {
 		for(int i = 0 ; i < input_objs.Length ; i++){
 			//スプライト変更
 			if(mode == Mode.Sprite){
+				input_objs[i].GetComponent<SpriteController>().ChangeNum(0) ;
 			//色をトグル式
 			}else if(mode == Mode.Color){
 				input_objs[i].GetComponent<SpriteRenderer>().color = change_color[0] ;

@@ -30,13 +30,13 @@ public class St08_Input_02: MonoBehaviour
 		} else if(num == 101){
 			TenkeyReset ();
 		} else{
-			if (input_cnt <= input_max) {
+			if (input_cnt < input_max) {
 				input_cnt++;
 				input_text += num;
 				NumberDisplay ();
-			}
-			if (autocheck && input_cnt == input_max) {
-				TenkeyCheck ();
+				if (autocheck && input_cnt == input_max) {
+					TenkeyCheck ();
+				}
 			}
 		}
 	}

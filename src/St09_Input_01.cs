@@ -23,15 +23,15 @@ public class St09_Input_01 : MonoBehaviour
 		} else if (num == 101) {
 			TenkeyReset ();
 		} else {
-			if (input_cnt <= input_max) {
+			if (input_cnt < input_max) {
 				input_cnt++;
 				input_text += num.ToString ();
 				NumberDisplay ();
-			}
-			// With autocheck, entering input_max digits checks the code at once, and a wrong code
-			// is reset before faild fires.
-			if (autocheck && input_cnt == input_max) {
-				TenkeyCheck ();
+				// With autocheck, entering input_max digits checks the code at once, and a wrong code
+				// is reset before faild fires.
+				if (autocheck && input_cnt == input_max) {
+					TenkeyCheck ();
+				}
 			}
 		}
 	}

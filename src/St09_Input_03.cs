@@ -89,11 +89,11 @@ public class St09_Input_03 : MonoBehaviour
 	public void TenkeyReset ()
 	{
 		for (int i = 0; i < input_num.Length; i++) {
-			// Values return to 0; Sprite mode leaves the visuals as they were.
 			input_num [i] = 0;
 		}
 		for (int i = 0; i < input_objs.Length; i++) {
 			if (mode == Mode.Sprite) {
+				input_objs [i].GetComponent<SpriteController> ().ChangeNum (0);
 			} else if (mode == Mode.Color) {
 				SpriteRenderer sprt = input_objs [i].GetComponent<SpriteRenderer> ();
 				sprt.color = change_color [0];

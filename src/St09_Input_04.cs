@@ -77,6 +77,7 @@ public class St09_Input_04 : MonoBehaviour
 		}
 		for (int i = 0; i < input_objs.Length; i++) {
 			if (mode == Mode.Sprite) {
+				input_objs [i].GetComponent<SpriteController> ().ChangeNum (0);
 			} else if (mode == Mode.Color) {
 				SpriteRenderer sprt = input_objs [i].GetComponent<SpriteRenderer> ();
 				sprt.color = change_color [0];

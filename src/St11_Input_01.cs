@@ -89,11 +89,9 @@ public class St11_Input_01 : MonoBehaviour
 		}
 
 		for(int i = 0; i < input_objs.Length; i++){
-			// Sprite mode only zeroes the values here. The other modes also reset each element to
-			// entry 0.
-			if(mode == Mode.Sprite) continue;
-			
-			if(mode == Mode.Color) input_objs[i].GetComponent<SpriteRenderer>().color = change_color[0];	
+			// Each element goes back to entry 0.
+			if(mode == Mode.Sprite) input_objs[i].GetComponent<SpriteController>().ChangeNum(0);
+			else if(mode == Mode.Color) input_objs[i].GetComponent<SpriteRenderer>().color = change_color[0];	
 			else if(mode == Mode.Position) input_objs[i].transform.localPosition = change_transform[0];	
 			else if(mode == Mode.Rotation) input_objs[i].transform.localEulerAngles = change_transform[0];
 		}

@@ -33,14 +33,14 @@ public class St11_Input_02 : MonoBehaviour
 				
 			// input_text starts null, and appending a number to null yields just that number's
 			// text.
-			if(input_cnt <= input_max) {
+			if(input_cnt < input_max) {
 				input_cnt ++;
 				input_text +=  num;
 				NumberDisplay();
-			}
-			// With autocheck, the check fires as soon as exactly input_max digits are entered.
-			if(autocheck == true && input_cnt == input_max) {
-				TenkeyCheck();
+				// With autocheck, the check fires as soon as exactly input_max digits are entered.
+				if(autocheck == true && input_cnt == input_max) {
+					TenkeyCheck();
+				}
 			}
 		}
 	}

@@ -26,13 +26,13 @@ public class St11_Input_03 : MonoBehaviour {
 		} else if(num == 101) {//Reset Button
 			TenkeyReset();
 		} else {
-			if(input_cnt <= input_max) {
+			if(input_cnt < input_max) {
 				input_cnt++;
 				input_text += num;
 				NumberDisplay();
-			}
-			if(autocheck && input_cnt == input_max) {
-				TenkeyCheck();
+				if(autocheck && input_cnt == input_max) {
+					TenkeyCheck();
+				}
 			}
 		}
 	}

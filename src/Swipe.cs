@@ -18,7 +18,7 @@ public class Swipe : MonoBehaviour
 	/// <summary>
 	/// Makes sure only one direction is checked per press, since exit and release both call Check.
 	/// </summary>
-	private bool limiter;
+	private bool limiter = true;
 
 	/// <summary>
 	/// それぞれの方向に対するイベント

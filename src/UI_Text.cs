@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -165,7 +166,7 @@ public class UI_Text : MonoBehaviour {
             // TextSkipShow sets text_completed to true, which ends typing at the next character.
             if (!text_completed)
             {
-                if (scroll_text[i] == '[')
+                if (scroll_text[i] == '[' && scroll_text.IndexOf(']', i) >= 0)
                 {
                 string temp_text = scroll_text.Remove(0, i);
                 string add_text = temp_text.Substring(0, temp_text.IndexOf("]") + 1);
@@ -176,7 +177,7 @@ public class UI_Text : MonoBehaviour {
                     Regex regex = new Regex("[^0-9.]");
                     // Everything except digits and dots is stripped, so "[w0.1]" waits 0.1 seconds
                     // per character. A failed parse leaves the wait at 0.
-                    float.TryParse(regex.Replace(add_text, ""), out wait_time);
+                    float.TryParse(regex.Replace(add_text, ""), NumberStyles.Float, CultureInfo.InvariantCulture, out wait_time);
                 }
                 else if (add_text.Contains("[/w"))
                 {

@@ -690,16 +690,14 @@ public class St08_Input_01 : MonoBehaviour
 		} else if(num == 101){
 			TenkeyReset ();
 		} else{
-		// Since the comparison is <= and not <, one digit more than input_max can still be
-		// appended. With autocheck on, a full entry is checked before that can happen.
-		if (input_cnt <= input_max) {
+		if (input_cnt < input_max) {
 			input_cnt++;
 			input_text += num;
 			NumberDisplay ();
-		}
 			if (autocheck && input_cnt == input_max) {
 				TenkeyCheck ();
 			}
+		}
 		}
 	}
 	public void TenkeyReset(){

@@ -135,6 +135,9 @@ public class St10_Input_01 : MonoBehaviour
 		{
 			switch (mode)
 			{
+			case Mode.Sprite:
+				input_objs[j].GetComponent<SpriteController>().ChangeNum(0);
+				break;
 			case Mode.Color:
 				input_objs[j].GetComponent<SpriteRenderer>().color = change_color[0];
 				break;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -64,7 +65,7 @@ public class EngineTests
 		ev.parameters.Add (Line (TextParameter.Character.Jin, "a red door", "red", "[ff0000]"));
 		ev.parameters.Add (Line (TextParameter.Character.Jin, "slow words", "slow", "[w0.5]"));
 		ev.parameters.Add (Line (TextParameter.Character.Jin, "his name", "", "JinName"));
-		ev.parameters.Add (Line (TextParameter.Character.Jin, "the end", "", ""));
+		ev.parameters.Add (Line (TextParameter.Character.Jin, "the [end", "", ""));
 		ev.parameters.Add (new TextParameter ());
 		Play p = new Play ("Stage13");
 		Resources.Register ("Names", ev);
@@ -72,8 +73,15 @@ public class EngineTests
 		EngineHost.RunUntilIdle ();
 		Assert.Equal ("a [ff0000]red[-] door", p.M.ui.text.text_labels.text);
 		Assert.Equal ("？？？", p.M.ui.chara.name_label.text);
-		p.M.btn.TapBtn ();
-		EngineHost.Run (0.7f);
+		// A device whose locale writes 0,5 waits the same.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			p.M.btn.TapBtn ();
+			EngineHost.Run (0.7f);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.Equal ("sl", p.M.ui.text.text_labels.text);
 		p.M.btn.TapBtn ();
 		Assert.Equal ("slow words", p.M.ui.text.text_labels.text);
@@ -81,6 +89,8 @@ public class EngineTests
 		Assert.Equal ("？？？", p.M.ui.chara.name_label.text);
 		p.Do ("press tap");
 		Assert.Equal ("仁", p.M.ui.chara.name_label.text);
+		// A bracket with no closing one is typed as it is.
+		Assert.Equal ("the [end", p.M.ui.text.text_labels.text);
 		Assert.True (p.Saw ("buttons: back"));
 		p.Do ("press back");
 		Assert.True (p.Saw ("screen: 14 Hall"));

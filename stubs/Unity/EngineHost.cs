@@ -219,7 +219,7 @@ namespace UnityEngine
 				}
 				objects.Remove(o);
 			}
-			go.transform.DetachSilently();
+			((Transform)go.components[0]).DetachSilently();
 		}
 
 		internal static void DestroyComponent(Component c)

@@ -20,7 +20,14 @@ namespace UnityEngine
 			EngineHost.Register(this);
 		}
 
-		public Transform transform { get { return (Transform)components[0]; } }
+		public Transform transform
+		{
+			get
+			{
+				if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+				return (Transform)components[0];
+			}
+		}
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
 
@@ -98,5 +105,10 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { EngineHost.SendToObject(this, methodName, null); }
 
 		public static GameObject Find(string name) { return EngineHost.FindObject(name, false); }
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 }
