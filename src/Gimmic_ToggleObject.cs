@@ -76,10 +76,10 @@ public class Gimmic_ToggleObject : MonoBehaviour {
 			SpriteController sprite = input_objs [num].GetComponent<SpriteController> ();
 			sprite.ChangeNum (input_num [num]);
 		} else if (mode == Mode.Color) {
-			SpriteRenderer color = input_objs [num].GetComponent<SpriteRenderer> ();
+			SpriteRenderer sprt = input_objs [num].GetComponent<SpriteRenderer> ();
 			// The state indexes change_color or change_transform, so those arrays need at least
 			// input_max entries.
-			color.color = change_color [input_num [num]];
+			sprt.color = change_color [input_num [num]];
 		} else if (mode == Mode.Position) {
 			Transform transform = input_objs [num].transform;
 			transform.localPosition = change_transform [input_num [num]];

@@ -35,8 +35,8 @@ public class JsonCheck
         // Reset per run; read IsError only after the coroutine has finished.
         IsError = false;
         string version = "103";
-        string __os = "android";
-        string adcheck_url = "https://" + "game-studio.example/" + "phantom" + "/json/jsoncheck.php?version=" + version + "&os=" + __os;
+        string os = "android";
+        string adcheck_url = "https://" + "game-studio.example/" + "phantom" + "/json/jsoncheck.php?version=" + version + "&os=" + os;
         using (UnityWebRequest request = UnityWebRequest.Get(adcheck_url))
         {
             yield return request.Send();

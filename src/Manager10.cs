@@ -109,11 +109,11 @@ public class Manager10 : GameManager
 		base.Gimmic(obj3d, obj2d);
 		// Dispatch is by the tapped object's name, so renaming a scene object silently breaks its
 		// case.
-		string text = string.Empty;
-		if ((bool)obj3d)
+		string name3d = string.Empty;
+		if (obj3d)
 		{
-			text = obj3d.name;
-			switch (text)
+			name3d = obj3d.name;
+			switch (name3d)
 			{
 			case "St10_Up_Dummy":
 				TextShow("Stage", 16);

@@ -73,11 +73,11 @@ public class Manager11 : GameManager
 	protected override void Gimmic(Transform obj3d = null, Transform obj2d = null)
 	{
 		base.Gimmic(obj3d,obj2d);
-		string tag_3d = "";
-		string tag_2d = "";
+		string name_3d = "";
+		string name_2d = "";
 		if(obj3d != null){
-			tag_3d = obj3d.name;
-			switch(tag_3d)
+			name_3d = obj3d.name;
+			switch(name_3d)
 			{
 				case "St11_Key":
 					TextClose();
@@ -160,9 +160,9 @@ public class Manager11 : GameManager
 			}
 		}
 
-		if(obj2d != null) tag_2d = obj2d.name;
+		if(obj2d != null) name_2d = obj2d.name;
 
-		switch(tag_2d)
+		switch(name_2d)
 		{
 			default:
 			break;

@@ -79,8 +79,8 @@ public class St06_Input_02 : MonoBehaviour {
 			sprt.ChangeNum(input_num[num]) ;
 		//色をトグル式
 		}else if(mode == Mode.Color){
-			SpriteRenderer sprt2 = input_objs[num].GetComponent<SpriteRenderer>() ;
-			sprt2.color = change_color[input_num[num]] ;
+			SpriteRenderer sprite_renderer = input_objs[num].GetComponent<SpriteRenderer>() ;
+			sprite_renderer.color = change_color[input_num[num]] ;
 		//移動トグル式
 		}else if(mode == Mode.Position){
 			Transform transf = input_objs[num].transform ;

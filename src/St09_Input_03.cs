@@ -98,9 +98,9 @@ public class St09_Input_03 : MonoBehaviour
 				SpriteRenderer sprt = input_objs [i].GetComponent<SpriteRenderer> ();
 				sprt.color = change_color [0];
 			} else if (mode == Mode.Position) {
-				Vector3 trans = input_objs [i].transform.localPosition;
-				trans = new Vector3 (trans.x, change_transform [input_num [0]].y,trans.z);
-				input_objs [i].transform.localPosition = trans;
+				Vector3 pos = input_objs [i].transform.localPosition;
+				pos = new Vector3 (pos.x, change_transform [input_num [0]].y,pos.z);
+				input_objs [i].transform.localPosition = pos;
 			} else if (mode == Mode.Rotation) {
 				Transform trans = input_objs [i].transform;
 				trans.localEulerAngles = change_transform [0];

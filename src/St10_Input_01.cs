@@ -111,9 +111,9 @@ public class St10_Input_01 : MonoBehaviour
 		}
 		case Mode.Position:
 		{
-			Transform transform2 = input_objs[num].transform;
+			Transform trans = input_objs[num].transform;
 			// Position mode only changes Y; X and Z keep the object's own values.
-			transform2.localPosition = new Vector3(transform2.localPosition.x, change_transform[input_num[num]].y, transform2.localPosition.z);
+			trans.localPosition = new Vector3(trans.localPosition.x, change_transform[input_num[num]].y, trans.localPosition.z);
 			break;
 		}
 		case Mode.Rotation:

@@ -104,8 +104,8 @@ public class St10_Input_02 : MonoBehaviour
 		}
 		case Mode.Rotation:
 		{
-			Transform transform2 = input_objs[num].transform;
-			transform2.localEulerAngles = change_transform[input_num[num]];
+			Transform trans = input_objs[num].transform;
+			trans.localEulerAngles = change_transform[input_num[num]];
 			break;
 		}
 		}

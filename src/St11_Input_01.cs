@@ -68,8 +68,8 @@ public class St11_Input_01 : MonoBehaviour
 		    pic.ChangeNum(input_num[num]);
 		}
 		else if(mode == Mode.Color) {	
-			SpriteRenderer tra = input_objs[num].GetComponent<SpriteRenderer>();
-		    tra.color = change_color[input_num[num]];
+			SpriteRenderer sprt = input_objs[num].GetComponent<SpriteRenderer>();
+		    sprt.color = change_color[input_num[num]];
 		}
 		else if(mode == Mode.Position) {	
 			Transform tra = input_objs[num].transform;
