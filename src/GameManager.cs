@@ -259,8 +259,7 @@ public class GameManager : GameEngine
 		case "master": AudioController.Play("btn_door"); StartCoroutine(FadeLocationMove(8)); return; //2F：マスタールーム
 		case "hall": AudioController.Play("btn_door"); StartCoroutine(FadeLocationMove(14)); return; //前廊下
 		default:
-			int num = int.Parse(move);
-			screen.ScreenMove(num);
+			screen.ScreenMove(int.Parse(move));
 			break;
 		}
 

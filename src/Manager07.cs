@@ -56,8 +56,6 @@ public class Manager07 : GameManager
     // 数字パズル中身
     public GameObject st07_input_03_obj;
 
-    private static Dictionary<string,int> rs;
-
     protected override IEnumerator Start()
     {
         // The fade panel is initialised before base.Start so it is in its starting state before
@@ -159,7 +157,6 @@ public class Manager07 : GameManager
     public override void TapBtnAction()
     {
         base.TapBtnAction();
-        string text_gimmic = ui.text.text_gimmic;
     }
 
     //  バックしたとき用

@@ -179,8 +179,7 @@ public class Manager08 : GameManager
 		}
 		}
 		if(obj2d != null){
-			string objName2d = obj2d.name;
-			switch(objName2d){
+			switch(obj2d.name){
 			default:
 				break;
 			}

@@ -15,7 +15,7 @@ public class Manager12 : GameManager {
 		black_fade.Init();
 		// The base setup coroutine must finish before the screen fades in and the intro text
 		// starts.
-		yield return StartCoroutine(se());
+		yield return StartCoroutine(base.Start());
 		yield return StartCoroutine(ui.fade.FadeOut(2));
 		yield return StartCoroutine(ToolbarFade("in",0.01f));
 		
@@ -86,11 +86,6 @@ public class Manager12 : GameManager {
 	public void ShakeEnd() {
 		ui.tool.action.obj.SetActive(true);
 	}
-	
-	/// <summary>
-	/// Wraps base.Start so the overriding Start can still run the base coroutine to completion.
-	/// </summary>
-	private IEnumerator se() {return base.Start();}
 	
 	private void UnderBed_Event() {
 		ui.tool.top.obj.SetActive(false);

@@ -35,7 +35,7 @@ public class Manager13 : GameManager {
 		// keys opens the safe.
 		random_num = UnityEngine.Random.Range(0,3);
 		black_fade.Init();
-		yield return StartCoroutine(sg());
+		yield return StartCoroutine(base.Start());
 		yield return StartCoroutine(ui.fade.FadeOut(2));
 		yield return StartCoroutine(ToolbarFade("in",0.01f));
 		Intro_Event01();
@@ -347,8 +347,6 @@ public class Manager13 : GameManager {
 		st13_safe_open[1].SetActive(!open);
 	}
 
-	private IEnumerator sg() {return base.Start();}
-	
 	private void Intro_Event01() {
 		ui.tool.top.obj.SetActive(false);
 		UpscreenShow("TextUp","upscreen");//Upscreenを読込

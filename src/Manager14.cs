@@ -20,7 +20,7 @@ public class Manager14 : GameManager {
 
 	protected override IEnumerator Start() {
 		black_fade.Init();		
-		yield return StartCoroutine(si());
+		yield return StartCoroutine(base.Start());
 		AudioController.Play("burn");
 		yield return StartCoroutine(ui.fade.FadeOut(2));
 		yield return StartCoroutine(ToolbarFade("in",0.01f));
@@ -139,8 +139,6 @@ public class Manager14 : GameManager {
 		ui.tool.action.obj.SetActive(true);
 	}
 	
-	private IEnumerator si() {return base.Start();}
-
 	private void Intro_Event() {
 		ui.tool.top.obj.SetActive(false);
 		UpscreenShow("TextUp","upscreen");//Upscreenを読込

@@ -135,7 +135,6 @@ public class SelectManager : GameManager
 	[ContextMenu("SetBtnSelect")] void SetBtnSelect() {
 		for (int i = 0 ; i < 14 ; i++) {
 			List<Transform> childs = btn_select[i].transform.GetChildrenWithoutGrandchildren<Transform>();
-			int extra_cnt = 0;
 
 			for (int j = 0 ; j < childs.Count ; j++) {
 
